@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class DestroyByTime : MonoBehaviour 
+{   void Start ()
+	{ Destroy(gameObject, 150);
+	}
+}
