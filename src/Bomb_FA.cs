@@ -47,11 +47,26 @@ public class Bomb_FA : MonoBehaviour
         base.gameObject.GetComponent<SphereCollider>().radius = 0.01f;
         RaycastHit raycastHit;
         // Short rays in five directions look for a nearby OurForces aircraft so the bomb can take
-        // its speed and aircraft type.
+        // its speed, aircraft type, slot, flight order and side.
         if ((Physics.Raycast(base.transform.position, base.transform.TransformDirection(Vector3.forward * 100f), out raycastHit, 50f) || Physics.Raycast(base.transform.position, base.transform.TransformDirection(Vector3.up * 100f), out raycastHit, 50f) || Physics.Raycast(base.transform.position, base.transform.TransformDirection(Vector3.up * 100f * -1f), out raycastHit, 50f) || Physics.Raycast(base.transform.position, base.transform.TransformDirection(Vector3.right * 100f), out raycastHit, 50f) || Physics.Raycast(base.transform.position, base.transform.TransformDirection(Vector3.right * -100f), out raycastHit, 50f)) && raycastHit.collider.gameObject.tag == "OurForces")
         {
             this.velocityBomb = raycastHit.collider.gameObject.GetComponent<Rigidbody>().velocity.magnitude;
-            this.aircraftType = raycastHit.collider.gameObject.GetComponent<Ctrl_Aircraft_FA>().type_Aircraft;
+            Ctrl_Aircraft_FA aircraft = raycastHit.collider.gameObject.GetComponent<Ctrl_Aircraft_FA>();
+            this.aircraftType = aircraft.type_Aircraft;
+            // The launcher's slot and order steer the guided bomb at its land target, and its
+            // side picks the marker colour.
+            if (aircraft.signal_IsEnemy == 0)
+            {
+                this.aircraftNum = aircraft.viewNum_OurForces;
+                this.aircraftOrder = aircraft.flightOrder;
+                this.affiliatedGroup = 1;
+            }
+            if (aircraft.signal_IsEnemy == 1)
+            {
+                this.aircraftNum = aircraft.viewNum_Enemy;
+                this.aircraftOrder = aircraft.flightOrder;
+                this.affiliatedGroup = 2;
+            }
         }
 		UnityEngine.Object.Destroy(base.gameObject, 30f);
     }

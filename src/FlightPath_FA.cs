@@ -77,6 +77,7 @@ public class FlightPath_FA : MonoBehaviour {
 					screenPoint.y = Screen.height-size_TI/2;
 					screenPoint.x = (Camera.main.WorldToScreenPoint(transform.position).x-Screen.width/2)/(Camera.main.WorldToScreenPoint(transform.position).y-Screen.height/2)*(screenPoint.y-Screen.height/2)+Screen.width/2;
 				} 
+				GUI.DrawTexture(new Rect(screenPoint.x-size_TI/4, Screen.height-screenPoint.y-size_TI/4, size_TI/2, size_TI/2), image_FlightPathFlag);
 
 			} else {
 				// GUI y grows downward while screen y grows upward, hence the Screen.height - y
@@ -120,10 +121,11 @@ public class FlightPath_FA : MonoBehaviour {
 					screenPoint.y = Screen.height-size_TI/2;
 					screenPoint.x = (Camera.main.WorldToScreenPoint(transform.position).x-Screen.width/2)/(Camera.main.WorldToScreenPoint(transform.position).y-Screen.height/2)*(screenPoint.y-Screen.height/2)+Screen.width/2;
 				} 
+				GUI.DrawTexture(new Rect(screenPoint.x-size_TI/4, Screen.height-screenPoint.y-size_TI/4, size_TI/2, size_TI/2), image_FlightPathFlag);
 
 			} else {
 				// For points behind the camera the projection is mirrored, so the marker is pushed
-				// out to the nearest edge by screen half instead of being drawn.
+				// out to the nearest edge by screen half and drawn there.
 				if (screenPoint.x <= Screen.width/2){
 					screenPoint.x = size_TI/2;
 					screenPoint.y = (Camera.main.WorldToScreenPoint(transform.position).y-Screen.height/2)/(Camera.main.WorldToScreenPoint(transform.position).x-Screen.width/2)*(screenPoint.x-Screen.width/2)+Screen.height/2;
@@ -148,6 +150,7 @@ public class FlightPath_FA : MonoBehaviour {
 				if (screenPoint.x > Screen.width-size_TI/2){
 					screenPoint.x = Screen.width-size_TI/2;
 				} 
+				GUI.DrawTexture(new Rect(screenPoint.x-size_TI/4, Screen.height-screenPoint.y-size_TI/4, size_TI/2, size_TI/2), image_FlightPathFlag);
 			}
 		}
 	}
