@@ -1,0 +1,191 @@
+// Stand-in for UnityEngine's object model (Object, GameObject, Component, Behaviour,
+// MonoBehaviour): plain C#, enough for the project's scripts to run under Host.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public class Object
+	{
+		string objectName = "";
+		internal bool destroyed;
+
+		public string name { get { return objectName; } set { objectName = value; } }
+
+		// Unity's null: a destroyed object compares equal to null and is false.
+		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
+		public static bool operator ==(Object a, Object b)
+		{
+			bool an = IsNull(a), bn = IsNull(b);
+			if (an || bn) return an && bn;
+			return ReferenceEquals(a, b);
+		}
+		public static bool operator !=(Object a, Object b) { return !(a == b); }
+		public static implicit operator bool(Object o) { return !IsNull(o); }
+		public override bool Equals(object other) { return other is Object o ? this == o : other == null && IsNull(this); }
+		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
+		public override string ToString() { return name; }
+
+		public static void Destroy(Object obj) { Destroy(obj, 0f); }
+		public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Host.ScheduleDestroy(obj, t); }
+		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Host.DestroyNow(obj); }
+		public static void DontDestroyOnLoad(Object target)
+		{
+			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+			if (go != null) go.transform.root.gameObject.keepOnLoad = true;
+		}
+
+		public static Object Instantiate(Object original) { return Host.Clone(original, null, null, null); }
+		public static Object Instantiate(Object original, Transform parent) { return Host.Clone(original, null, null, parent); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Host.Clone(original, position, rotation, null); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Host.Clone(original, position, rotation, parent); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Host.Clone(original, null, null, null); }
+		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Host.Clone(original, null, null, parent); }
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Host.Clone(original, position, rotation, null); }
+
+		public static T FindObjectOfType<T>() where T : Object
+		{
+			foreach (GameObject go in Host.LiveObjects())
+				if (go.activeInHierarchy)
+					foreach (Component c in go.components) if (c is T t && !c.destroyed) return t;
+			return null;
+		}
+	}
+
+	public sealed class GameObject : Object
+	{
+		internal readonly List<Component> components = new List<Component>();
+		internal bool active = true;
+		internal bool isAsset;
+		internal bool keepOnLoad;
+		readonly Transform m_transform;
+
+		public string tag = "Untagged";
+		public int layer;
+
+		public GameObject() : this("New Game Object") { }
+		public GameObject(string name, params Type[] components)
+		{
+			this.name = name;
+			m_transform = new Transform();
+			m_transform.gameObject = this;
+			this.components.Add(m_transform);
+			Host.Register(this);
+			foreach (Type t in components) AddComponent(t);
+		}
+
+		public Transform transform { get { return m_transform; } }
+		public GameObject gameObject { get { return this; } }
+		public bool activeSelf { get { return active; } }
+		public bool activeInHierarchy
+		{
+			get { return active && !destroyed && (m_transform.parent == null || m_transform.parent.gameObject.activeInHierarchy); }
+		}
+
+		public void SetActive(bool value)
+		{
+			if (active == value) return;
+			active = value;
+			Host.Refresh(this);
+		}
+
+		public bool CompareTag(string t) { return tag == t; }
+
+		public T GetComponent<T>() { foreach (Component c in components) if (c is T t && !c.destroyed) return t; return default(T); }
+		public Component GetComponent(Type type) { foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c; return null; }
+		public T[] GetComponents<T>() { List<T> l = new List<T>(); foreach (Component c in components) if (c is T t && !c.destroyed) l.Add(t); return l.ToArray(); }
+		public T GetComponentInChildren<T>()
+		{
+			T own = GetComponent<T>();
+			if (own != null) return own;
+			foreach (Transform child in m_transform.children) { T t = child.gameObject.GetComponentInChildren<T>(); if (t != null) return t; }
+			return default(T);
+		}
+		public T[] GetComponentsInChildren<T>()
+		{
+			List<T> l = new List<T>(GetComponents<T>());
+			foreach (Transform child in m_transform.children) l.AddRange(child.gameObject.GetComponentsInChildren<T>());
+			return l.ToArray();
+		}
+		public T GetComponentInParent<T>()
+		{
+			for (Transform t = m_transform; t != null; t = t.parent) { T c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
+			return default(T);
+		}
+
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+		public Component AddComponent(Type type)
+		{
+			Component c = (Component)Activator.CreateInstance(type, true);
+			c.gameObject = this;
+			components.Add(c);
+			Host.Refresh(this);
+			return c;
+		}
+
+		public static GameObject Find(string name)
+		{
+			foreach (GameObject go in Host.LiveObjects()) if (go.name == name && go.activeInHierarchy) return go;
+			return null;
+		}
+		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+		public static GameObject FindGameObjectWithTag(string tag)
+		{
+			foreach (GameObject go in Host.LiveObjects()) if (go.tag == tag && go.activeInHierarchy) return go;
+			return null;
+		}
+		public static GameObject[] FindGameObjectsWithTag(string tag)
+		{
+			List<GameObject> l = new List<GameObject>();
+			foreach (GameObject go in Host.LiveObjects()) if (go.tag == tag && go.activeInHierarchy) l.Add(go);
+			return l.ToArray();
+		}
+	}
+
+	public class Component : Object
+	{
+		internal GameObject owner;
+		public GameObject gameObject { get { return owner; } internal set { owner = value; } }
+		public Transform transform { get { return owner.transform; } }
+		public string tag { get { return owner.tag; } set { owner.tag = value; } }
+		public new string name { get { return owner.name; } set { owner.name = value; } }
+		public bool CompareTag(string t) { return owner.tag == t; }
+		public T GetComponent<T>() { return owner.GetComponent<T>(); }
+		public Component GetComponent(Type type) { return owner.GetComponent(type); }
+		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
+		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
+		public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
+		public override string ToString() { return owner.name + " (" + GetType().Name + ")"; }
+	}
+
+	public class Behaviour : Component
+	{
+		internal bool isEnabled = true;
+		// Messages already delivered: Awake, OnEnable (without its OnDisable), Start.
+		internal bool awoken, enableSent, started;
+		public bool enabled
+		{
+			get { return isEnabled; }
+			set { if (isEnabled == value) return; isEnabled = value; Host.Refresh(gameObject); }
+		}
+		public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+		public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time); }
+		public void CancelInvoke() { Host.CancelInvoke(this, null); }
+		public void CancelInvoke(string methodName) { Host.CancelInvoke(this, methodName); }
+		public bool IsInvoking(string methodName) { return Host.IsInvoking(this, methodName); }
+		public static void print(object message) { Debug.Log(message); }
+	}
+
+	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+	[AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
+	[AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
+	[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
+}
