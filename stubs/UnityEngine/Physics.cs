@@ -216,12 +216,13 @@ namespace UnityEngine
 			List<Collider> all = Colliders();
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			List<(Collider, Collider)> entered = new List<(Collider, Collider)>();
+			Rigidbody[] bodies = all.ConvertAll(c => c.attachedRigidbody).ToArray();
 			for (int i = 0; i < all.Count; i++)
 			{
-				Rigidbody ri = all[i].attachedRigidbody;
+				Rigidbody ri = bodies[i];
 				for (int j = i + 1; j < all.Count; j++)
 				{
-					Rigidbody rj = all[j].attachedRigidbody;
+					Rigidbody rj = bodies[j];
 					if (ri == null && rj == null) continue;
 					if (ri != null && ReferenceEquals(ri, rj)) continue;
 					if (!Overlap(all[i], all[j])) continue;
