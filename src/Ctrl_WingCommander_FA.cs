@@ -484,7 +484,7 @@ public class Ctrl_WingCommander_FA : MonoBehaviour {
 
 	/// <summary>
 	/// Reserves the first free slot in the block for this aircraft type by marking it on. The
-	/// blocks are 1–25 for type 0, 26–50 for type 1, 51–75 for type 2, and 76–99 for type 3. It
+	/// blocks are 1–25 for type 0, 26–50 for type 1, 51–75 for type 2, and 76–100 for type 3. It
 	/// returns 0 when the block is full or the type is unknown, and slot 0 is never handed out.
 	/// </summary>
 	public int UnregisteredNumber_OurForces(int type_Aircraft){
@@ -514,9 +514,7 @@ public class Ctrl_WingCommander_FA : MonoBehaviour {
 				}
 			}
 		} else if (type_Aircraft == 3) {
-			// The loop uses < 100 rather than <= 100, so slot 100 is never reserved and type 3
-			// gets 24 slots instead of 25.
-			for (int i = 76; i < 100; i++) {
+			for (int i = 76; i <= 100; i++) {
 				if (unitOn_OurForces [i] == 0) {
 					unitOn_OurForces [i] = 1;
 					rtn = i;
@@ -667,9 +665,7 @@ public class Ctrl_WingCommander_FA : MonoBehaviour {
 
 		if (type_Aircraft == 0) {
 		
-			// The upper bound is the formation size, not an absolute slot number. For any viewNum
-			// of 3 or more, the loop therefore runs zero times and no leader is promoted.
-			for (int i = viewNum + 1; i < sizeOfFormation_OurForces; i++) {
+			for (int i = viewNum + 1; i < formationNum_OurForces [viewNum] + sizeOfFormation_OurForces; i++) {
 				if (isLeader_OurForces [i] == 0) {
 					if (status_OurForces [i] == 1 || status_OurForces [i] == -1) {
 						if (formationNum_OurForces [i] == formationNum_OurForces [viewNum]) {
@@ -682,7 +678,7 @@ public class Ctrl_WingCommander_FA : MonoBehaviour {
 			}
 		} else if (type_Aircraft == 1) {
 
-			for (int i = viewNum + 1; i < sizeOfFormationBomber_OurForces; i++) {
+			for (int i = viewNum + 1; i < formationNum_OurForces [viewNum] + sizeOfFormationBomber_OurForces; i++) {
 				if (isLeader_OurForces [i] == 0) {
 					if (status_OurForces [i] == 1 || status_OurForces [i] == -1) {
 						if (formationNum_OurForces [i] == formationNum_OurForces [viewNum]) {
@@ -695,7 +691,7 @@ public class Ctrl_WingCommander_FA : MonoBehaviour {
 
 		} else if (type_Aircraft == 2) {
 
-			for (int i = viewNum + 1; i < sizeOfFormationJet_OurForces; i++) {
+			for (int i = viewNum + 1; i < formationNum_OurForces [viewNum] + sizeOfFormationJet_OurForces; i++) {
 				if (isLeader_OurForces [i] == 0) {
 					if (status_OurForces [i] == 1 || status_OurForces [i] == -1) {
 						if (formationNum_OurForces [i] == formationNum_OurForces [viewNum]) {
@@ -707,7 +703,7 @@ public class Ctrl_WingCommander_FA : MonoBehaviour {
 			}
 		} else if (type_Aircraft == 3) {
 
-			for (int i = viewNum + 1; i < sizeOfFormationHel_OurForces; i++) {
+			for (int i = viewNum + 1; i < formationNum_OurForces [viewNum] + sizeOfFormationHel_OurForces; i++) {
 				if (isLeader_OurForces [i] == 0) {
 					if (status_OurForces [i] == 1 || status_OurForces [i] == -1) {
 						if (formationNum_OurForces [i] == formationNum_OurForces [viewNum]) {
@@ -1056,7 +1052,7 @@ public class Ctrl_WingCommander_FA : MonoBehaviour {
 				}
 			}
 		} else if (type_Aircraft == 3) {
-			for (int i = 76; i < 100; i++) {
+			for (int i = 76; i <= 100; i++) {
 				if (unitOn_Enemy [i] == 0) {
 					unitOn_Enemy [i] = 1;
 					rtn = i;
@@ -1184,7 +1180,7 @@ public class Ctrl_WingCommander_FA : MonoBehaviour {
 		//사용 중 시, status_OurForces[i] == 0이어도 분대장 남아있으면 넘어가기
 
 		if (type_Aircraft == 0) {
-			for (int i = viewNum + 1; i < sizeOfFormation_Enemy; i++) {
+			for (int i = viewNum + 1; i < formationNum_Enemy [viewNum] + sizeOfFormation_Enemy; i++) {
 				if (isLeader_Enemy [i] == 0) {
 					if (status_Enemy [i] == 1 || status_Enemy [i] == -1) {
 						if (formationNum_Enemy [i] == formationNum_Enemy [viewNum]) {
@@ -1196,7 +1192,7 @@ public class Ctrl_WingCommander_FA : MonoBehaviour {
 				}
 			}
 		} else if (type_Aircraft == 1) {
-			for (int i = viewNum + 1; i < sizeOfFormationBomber_Enemy; i++) {
+			for (int i = viewNum + 1; i < formationNum_Enemy [viewNum] + sizeOfFormationBomber_Enemy; i++) {
 				if (isLeader_Enemy [i] == 0) {
 					if (status_Enemy [i] == 1 || status_Enemy [i] == -1) {
 						if (formationNum_Enemy [i] == formationNum_Enemy [viewNum]) {
@@ -1209,7 +1205,7 @@ public class Ctrl_WingCommander_FA : MonoBehaviour {
 			}
 
 		} else if (type_Aircraft == 2) {
-			for (int i = viewNum + 1; i < sizeOfFormationJet_Enemy; i++) {
+			for (int i = viewNum + 1; i < formationNum_Enemy [viewNum] + sizeOfFormationJet_Enemy; i++) {
 				if (isLeader_Enemy [i] == 0) {
 					if (status_Enemy [i] == 1 || status_Enemy [i] == -1) {
 						if (formationNum_Enemy [i] == formationNum_Enemy [viewNum]) {
@@ -1221,7 +1217,7 @@ public class Ctrl_WingCommander_FA : MonoBehaviour {
 				}
 			}
 		} else if (type_Aircraft == 3) {
-			for (int i = viewNum + 1; i < sizeOfFormationHel_Enemy; i++) {
+			for (int i = viewNum + 1; i < formationNum_Enemy [viewNum] + sizeOfFormationHel_Enemy; i++) {
 				if (isLeader_Enemy [i] == 0) {
 					if (status_Enemy [i] == 1 || status_Enemy [i] == -1) {
 						if (formationNum_Enemy [i] == formationNum_Enemy [viewNum]) {
@@ -1636,16 +1632,12 @@ public class Ctrl_WingCommander_FA : MonoBehaviour {
 
 	}
 
-	/// <summary>
-	/// The group test indexes affiliatedGroup_LandUnit through myLandTargetID_Enemy[i], not through
-	/// i itself. The result depends on what that enemy slot last targeted.
-	/// </summary>
 	public void FindMyNewAirTarget_LandUnit(int viewNum){
 		int found = 0;
 		//타겟을 모두 찾지 못했을 시 (모두다 격파), 교전 조건 (타겟이 없고, 기다리고 있는 항공기가 있으면)
 		for (int i = myLandTargetID_Enemy [viewNum] + 1; i < unitOn_LandUnit.Length; i++) {
 			//대상 타겟 조건 (살아있으면, 진영이 敵이면, 今 기다리는 항공기가 타겟팅하고 있는 유닛이 아니면)
-			if (status_LandUnit [i] == 1 && affiliatedGroup_LandUnit [myLandTargetID_Enemy [i]] == 1) {
+			if (status_LandUnit [i] == 1 && affiliatedGroup_LandUnit [i] == 1) {
 				myLandTargetID_Enemy [viewNum] = i;
 				haveLandTarget_Enemy [viewNum] = 1;
 				found = 1;
@@ -1655,7 +1647,7 @@ public class Ctrl_WingCommander_FA : MonoBehaviour {
 		if (found == 0) {
 			for (int i = 1; i < unitOn_LandUnit.Length; i++) {
 				//대상 타겟 조건
-				if (status_LandUnit [i] == 1 && affiliatedGroup_LandUnit [myLandTargetID_Enemy [i]] == 1) {
+				if (status_LandUnit [i] == 1 && affiliatedGroup_LandUnit [i] == 1) {
 					myLandTargetID_Enemy [viewNum] = i;
 					haveLandTarget_Enemy [viewNum] = 1;
 					found = 1;
@@ -2235,5 +2227,22 @@ public class Ctrl_WingCommander_FA : MonoBehaviour {
 		WingCommander_OurForces ();
 		WingCommander_Enemy ();
 		TurnOffUpdateSignals ();
+		SelectFlightPath ();
+	}
+
+	/// <summary>
+	/// On the map view with the flight path toggle on, a left click on Land places a flight path
+	/// marker there and gives that point to the viewed unit's formation.
+	/// </summary>
+	void SelectFlightPath(){
+		if (view.camPos == 120 && signal_SelectFlightPath == 1 && Input.GetMouseButtonDown (0)) {
+			RaycastHit hit;
+			if (Physics.Raycast (Camera.main.ScreenPointToRay (Input.mousePosition), out hit) && hit.collider.gameObject.tag == "Land") {
+				selectedFormationNum_OurForces = formationNum_OurForces [selectedViewNum_OurForces];
+				Instantiate (flightPath, hit.point, Quaternion.identity);
+				transform_FormationFlightPath_OurForces [selectedFormationNum_OurForces] = hit.point;
+				haveFormationFlightPath_OurForces [selectedFormationNum_OurForces] = 1;
+			}
+		}
 	}
 }
