@@ -1,9 +1,77 @@
 // FA scenes, ground side: the land units, munitions and effects that join the 'WingCommander_FA'
 // scene, and the 'FlightLoop_FA' scene (one GeneralFlight_FA aircraft flying its five points).
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public static partial class Scenes_FA
 {
+	// ---- WingCommander_FA: the ground forces ----
+
+	// Our land units stand between our airfield and our return point; the enemy's, with its AA
+	// unit, stand short of the enemy's return point, so our bombers reach them on one leg.
+	public static readonly Vector3[] LandOurForces = { new Vector3(-400, 0, 1500), new Vector3(400, 0, 1600) };
+	public static readonly Vector3[] LandEnemy = { new Vector3(-300, 0, 4200), new Vector3(300, 0, 4300) };
+	public static readonly Vector3 AAEnemy = new Vector3(0, 0, 4600);
+
+	static partial void AddGroundForces(GameObject land, GameObject wingCommander, GameObject explosionPrefab)
+	{
+		// The explosion of bombs, rockets and crashes: it leaves a scorch decal and a wreck zone
+		// (type 0 spawns both) and throws fragments.
+		GameObject decal = Host.Prefab("Decal_FA");
+		decal.transform.localScale = new Vector3(40, 0.1f, 40);
+		GameObject deathZone = Host.Prefab("DeathZone_FA");
+		deathZone.AddComponent<DeathZone_FA>();
+		SphereCollider zone = deathZone.AddComponent<SphereCollider>();
+		zone.radius = 80f;
+		zone.isTrigger = true;
+		Explosion_FA explosion = explosionPrefab.GetComponent<Explosion_FA>();
+		if (explosion == null) explosion = explosionPrefab.AddComponent<Explosion_FA>();
+		explosion.typeExplosion = 0;
+		explosion.decal = decal;
+		explosion.deathZone = deathZone;
+		explosion.explosionSoundClip = new AudioClip("Explosion");
+		for (int i = 0; i < 4; i++)
+		{
+			Transform fragment = GroundKit.Marker("Fragment_" + i, explosionPrefab.transform, new Vector3(i - 1.5f, 1, 0));
+			fragment.gameObject.AddComponent<Rigidbody>();
+			fragment.gameObject.AddComponent<Fragments_FA>();
+		}
+
+		// The AA guns' bullets; a hit on Land leaves a short-lived speck.
+		GameObject bulletHit = Host.Prefab("AABulletHit_FA");
+		bulletHit.AddComponent<Rigidbody>();
+		bulletHit.AddComponent<Fragments_FA>();
+		GameObject bullet = Host.Prefab("AABullet_FA");
+		bullet.AddComponent<Rigidbody>();
+		SphereCollider bulletCollider = bullet.AddComponent<SphereCollider>();
+		bulletCollider.radius = 1f;
+		bulletCollider.isTrigger = true;
+		Bullet_FA b = bullet.AddComponent<Bullet_FA>();
+		b.type_Bullet = 1;
+		b.velocityBullet = 1500f;
+		b.bulletHit = bulletHit;
+
+		List<Ctrl_LandUnit_FA> units = new List<Ctrl_LandUnit_FA>();
+		for (int i = 0; i < LandOurForces.Length; i++)
+			units.Add(GroundKit.LandUnit("LandUnit_OurForces_" + i, LandOurForces[i], Quaternion.identity, i, 0));
+		for (int i = 0; i < LandEnemy.Length; i++)
+			units.Add(GroundKit.LandUnit("LandUnit_Enemy_" + i, LandEnemy[i], Quaternion.Euler(0, 180, 0), i, 1));
+		Ctrl_LandUnit_FA aa = GroundKit.LandUnit("AAUnit_Enemy", AAEnemy, Quaternion.Euler(0, 180, 0), 2, 1);
+		units.Add(aa);
+		GroundKit.AAGuns(aa.transform, bullet);
+
+		// A flare drifting down over the enemy's ground forces.
+		GameObject flare = new GameObject("Flare_FA");
+		flare.transform.position = AAEnemy + new Vector3(0, 1500, -200);
+		flare.AddComponent<Rigidbody>();
+		flare.AddComponent<Flare_FA>();
+
+		System.Func<string> previous = SceneLoader.Report;
+		SceneLoader.Report = () => (previous != null ? previous() + " | " : "") + "land " +
+			string.Join(" ", units.Select(u => u.name + (u.signal_IsDestroyed == 1 ? " destroyed" : " live")));
+	}
+
 	// ---- FlightLoop_FA ----
 
 	public static readonly Vector3[] LoopPoints =
@@ -42,6 +110,46 @@ public static partial class Scenes_FA
 	// Helpers of this file (kept apart from the aircraft side's own).
 	static class GroundKit
 	{
+		// A land unit: a box on the ground with a kinematic body, so explosions and wreck zones
+		// reach it.
+		internal static Ctrl_LandUnit_FA LandUnit(string name, Vector3 position, Quaternion rotation, int type, int isEnemy)
+		{
+			GameObject go = new GameObject(name);
+			go.tag = "LandUnit";
+			go.transform.position = position;
+			go.transform.rotation = rotation;
+			BoxCollider box = go.AddComponent<BoxCollider>();
+			box.size = new Vector3(10, 4, 12);
+			box.center = new Vector3(0, 2, 0);
+			go.AddComponent<Rigidbody>().isKinematic = true;
+			Ctrl_LandUnit_FA unit = go.AddComponent<Ctrl_LandUnit_FA>();
+			unit.unitType = type;
+			unit.signal_IsEnemy = isEnemy;
+			return unit;
+		}
+
+		// The AA mount: Radar_FA, a horizontal axis carrying a vertical one, its side and top
+		// markers, and two guns with muzzle flashes, clear of the unit's own box.
+		internal static void AAGuns(Transform unit, GameObject bullet)
+		{
+			Radar_FA radar = Marker("Radar", unit, new Vector3(0, 5, 0)).gameObject.AddComponent<Radar_FA>();
+			Transform axisH = Marker("AxisH", unit, new Vector3(0, 5, 0));
+			axisH.gameObject.AddComponent<Rotator_FA>();
+			Transform axisV = Marker("AxisV", axisH, new Vector3(0, 1, 0));
+			axisV.gameObject.AddComponent<Rotator_FA>();
+			radar.axisH = axisH.gameObject;
+			radar.axisV = axisV.gameObject;
+			radar.point_Left = Marker("point_Left", axisV, new Vector3(-3, 0, 0));
+			radar.point_Right = Marker("point_Right", axisV, new Vector3(3, 0, 0));
+			radar.point_Up = Marker("point_Up", axisV, new Vector3(0, 3, 0));
+			radar.point_Down = Marker("point_Down", axisV, new Vector3(0, -3, 0));
+			radar.point_GunL = Marker("GunL", axisV, new Vector3(-1.5f, 0, 7));
+			radar.point_GunR = Marker("GunR", axisV, new Vector3(1.5f, 0, 7));
+			Marker("MuzzleFlash", radar.point_GunL, Vector3.zero).gameObject.AddComponent<MuzzleFlash_FA>();
+			Marker("MuzzleFlash", radar.point_GunR, Vector3.zero).gameObject.AddComponent<MuzzleFlash_FA>();
+			radar.bullet = bullet;
+		}
+
 		// The main camera, named as the _FA scripts find it, with its view controller.
 		internal static GameObject MainView(Vector3 position)
 		{
