@@ -404,10 +404,15 @@ public class Ctrl_Aircraft_FA : MonoBehaviour {
 		}
 	}
 
-	// On the airfield the aircraft only turns about its own vertical axis and keeps level.
+	// On the airfield the aircraft only turns about its own vertical axis and keeps level; it
+	// slows down to turn tightly while the point is well off its nose.
 	void TaxiToTarget(Vector3 target){
 		Control_WingToTargetByTurning(target, 2f);
 		Vector3 flatForward = new Vector3(m_transform.forward.x, 0f, m_transform.forward.z);
+		Vector3 flatTarget = new Vector3(target.x - m_transform.position.x, 0f, target.z - m_transform.position.z);
+		if (Vector3.Angle(flatForward, flatTarget) > 20f){
+			velocity_Advanced = Mathf.Min(velocity_Advanced, velocity_Taxi * 0.2f);
+		}
 		if (flatForward != Vector3.zero){
 			m_transform.rotation = Quaternion.Lerp(m_transform.rotation, Quaternion.LookRotation(flatForward), Time.deltaTime * 5f);
 		}
@@ -457,6 +462,13 @@ public class Ctrl_Aircraft_FA : MonoBehaviour {
 		}
 	}
 
+	// On the approach the aircraft is guided straight at the next path point with its wings level,
+	// turning at most 40 degrees per second, so it glides down the path without overshooting it.
+	void GuideToTarget(Vector3 target){
+		Quaternion toTarget = Quaternion.LookRotation(target - m_transform.position);
+		m_transform.rotation = Quaternion.RotateTowards(m_transform.rotation, toTarget, Time.deltaTime * 40f);
+	}
+
 	/// <summary>
 	/// From point 3 it descends past point 2 to touch down at point 1, then rolls to point 0 and
 	/// stops there, waiting at base.
@@ -470,7 +482,7 @@ public class Ctrl_Aircraft_FA : MonoBehaviour {
 			} else {
 				velocity_Advanced = Mathf.Lerp(velocity_Advanced, velocity_Aircraft * 0.6f, Time.deltaTime);
 			}
-			FlightToTarget(point);
+			GuideToTarget(point);
 			if (Vector3.Distance(m_transform.position, point) < (destination_TL == 3 ? 150f : 60f)){
 				destination_TL--;
 			}
