@@ -16,6 +16,7 @@ public static class SceneLoader
 		// Battle (the files with no suffix)
 
 		// FA
+		Host.RegisterScene("WingCommander_FA", Scenes_FA.WingCommander);
 
 		// LE
 
