@@ -1,4 +1,5 @@
 // The wing-commander air war (_FA): scene builders.
+using System.Linq;
 using UnityEngine;
 
 public static partial class Scenes_FA
@@ -77,6 +78,8 @@ public static partial class Scenes_FA
 		wingCommander.AddComponent<Ctrl_WingCommander_FA>().flightPath = flightPath;
 
 		AddGroundForces(land, wingCommander, explosion);
+		SceneLoader.Report = () => string.Join(", ", Host.Objects().Select(o => o.GetComponent<Ctrl_Aircraft_FA>()).Where(a => a != null)
+			.Select(a => a.name + " status " + a.statusFlight + " order " + a.flightOrder + (a.signal_TakingOff == 1 || a.signal_Landing == 1 ? " TL " + a.destination_TL : "")));
 	}
 
 	static SphereCollider Sphere(GameObject go, float radius, bool trigger)
