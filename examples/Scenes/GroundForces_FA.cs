@@ -8,11 +8,11 @@ public static partial class Scenes_FA
 {
 	// ---- WingCommander_FA: the ground forces ----
 
-	// Our land units stand between our airfield and our return point; the enemy's, with its AA
-	// unit, stand short of the enemy's return point, so our bombers reach them on one leg.
-	public static readonly Vector3[] LandOurForces = { new Vector3(-400, 0, 1500), new Vector3(400, 0, 1600) };
-	public static readonly Vector3[] LandEnemy = { new Vector3(-300, 0, 4200), new Vector3(300, 0, 4300) };
-	public static readonly Vector3 AAEnemy = new Vector3(0, 0, 4600);
+	// Our land units stand beside our airfield; the enemy's hold the front short of our return
+	// point, their AA unit behind them watching the east flank.
+	public static readonly Vector3[] LandOurForces = { new Vector3(-400, 0, 1000), new Vector3(400, 0, 1100) };
+	public static readonly Vector3[] LandEnemy = { new Vector3(-300, 0, 2300), new Vector3(300, 0, 2400) };
+	public static readonly Vector3 AAEnemy = new Vector3(0, 0, 2700);
 
 	static partial void AddGroundForces(GameObject land, GameObject wingCommander, GameObject explosionPrefab)
 	{
@@ -57,13 +57,13 @@ public static partial class Scenes_FA
 			units.Add(GroundKit.LandUnit("LandUnit_OurForces_" + i, LandOurForces[i], Quaternion.identity, i, 0));
 		for (int i = 0; i < LandEnemy.Length; i++)
 			units.Add(GroundKit.LandUnit("LandUnit_Enemy_" + i, LandEnemy[i], Quaternion.Euler(0, 180, 0), i, 1));
-		Ctrl_LandUnit_FA aa = GroundKit.LandUnit("AAUnit_Enemy", AAEnemy, Quaternion.Euler(0, 180, 0), 2, 1);
+		Ctrl_LandUnit_FA aa = GroundKit.LandUnit("AAUnit_Enemy", AAEnemy, Quaternion.Euler(0, 90, 0), 2, 1);
 		units.Add(aa);
 		GroundKit.AAGuns(aa.transform, bullet);
 
 		// A flare drifting down over the enemy's ground forces.
 		GameObject flare = new GameObject("Flare_FA");
-		flare.transform.position = AAEnemy + new Vector3(0, 1500, -200);
+		flare.transform.position = AAEnemy + new Vector3(0, 1500, -400);
 		flare.AddComponent<Rigidbody>();
 		flare.AddComponent<Flare_FA>();
 
