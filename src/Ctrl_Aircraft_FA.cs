@@ -655,8 +655,8 @@ public class Ctrl_Aircraft_FA : MonoBehaviour {
 			velocity_Advanced = velocity_Aircraft * 1.3f;
 			FlightToTarget(place);
 		} else {
-			m_transform.position = Vector3.Lerp(m_transform.position, place, Time.deltaTime * 2f);
-			m_transform.rotation = Quaternion.Lerp(m_transform.rotation, leader.rotation, Time.deltaTime * 2f);
+			m_transform.position = Vector3.Lerp(m_transform.position, place, Time.deltaTime * 5f);
+			m_transform.rotation = Quaternion.Lerp(m_transform.rotation, leader.rotation, Time.deltaTime * 5f);
 		}
 	}
 
