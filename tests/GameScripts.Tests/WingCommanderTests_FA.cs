@@ -256,8 +256,9 @@ public class WingCommanderTests_FA
 		Transform target = WC.FindMyAirTargetTransform_OurForces(1);
 		Assert.StartsWith("Enemy_", target.name);
 		float start = Vector3.Distance(a.transform.position, target.position);
-		Host.RunSeconds(8f);
-		Assert.True(Vector3.Distance(a.transform.position, target.position) < start / 2f);
+		Host.RunSeconds(3f);
+		Assert.True(Vector3.Distance(a.transform.position, target.position) < start - 800f);
+		Assert.True(Vector3.Angle(a.transform.forward, target.position - a.transform.position) < 30f);
 	}
 
 	[Fact]
@@ -316,6 +317,43 @@ public class WingCommanderTests_FA
 			Vector3 local = leader.InverseTransformPoint(Enemy(pair.Item2).transform.position);
 			Assert.True(Vector3.Distance(local, new Vector3(x, 0f, z)) < 30f, type + " " + local);
 		}
+	}
+
+	[Fact]
+	public void FormationLeader_FliesToItsFormationFlightPath()
+	{
+		Load();
+		var wc = WC;
+		Vector3 path = new Vector3(3000f, 0f, 5000f);
+		wc.transform_FormationFlightPath_Enemy[51] = path;
+		wc.haveFormationFlightPath_Enemy[51] = 1;
+		wc.WingCommandOrder_FormationFlight(1, 3);
+		Vector3 flat = new Vector3(path.x, Enemy(2).transform.position.y, path.z);
+		float start = Vector3.Distance(Enemy(2).transform.position, flat);
+		Host.RunSeconds(6f);
+		Assert.True(Vector3.Distance(Enemy(2).transform.position, flat) < start - 1000f);
+		// Formation 1 has no path: its leader keeps to the return point.
+		Assert.True(Vector3.Distance(Enemy(0).transform.position, Scenes_FA.ReturnEnemy) < 1500f);
+	}
+
+	// The enemy's land-target search for a land unit takes the next live unit of our ground side
+	// (group 1), and falls back to an individual return order when none is left.
+	[Fact]
+	public void FindMyNewAirTarget_LandUnit_TakesTheNextUnitOfGroup1()
+	{
+		Load();
+		var wc = WC;
+		for (int i = 1; i <= 3; i++) { wc.status_LandUnit[i] = 1; wc.affiliatedGroup_LandUnit[i] = i == 3 ? 1 : 2; }
+		wc.FindMyNewAirTarget_LandUnit(1);
+		Assert.Equal(3, wc.myLandTargetID_Enemy[1]);
+		Assert.Equal(1, wc.haveLandTarget_Enemy[1]);
+		wc.status_LandUnit[3] = 0;
+		wc.flightOrder_Enemy[1] = 3;
+		wc.FindMyNewAirTarget_LandUnit(1);
+		Assert.Equal(0, wc.haveLandTarget_Enemy[1]);
+		Assert.Equal(0, wc.flightOrder_Enemy[1]);
+		Assert.Equal(1, wc._updateIndividualWingCommandOrder_Enemy);
+		Assert.Equal(1, wc.selectedIndividualNum_Enemy);
 	}
 
 	// ---------------------------------------------------------------- damage
