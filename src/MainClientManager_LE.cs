@@ -69,8 +69,8 @@ public class MainClientManager_LE : MonoBehaviour
 						this.missionStarted = true;
 						this.soundOn = false;
 
-						// LoadMission handles only 1, so continuing also opens Mission_01_LE.
-						this.LoadMission(1);
+						// Continues with the saved mission.
+						this.LoadMission(this.mainData.currentMissionNum);
 					}
 				}
 
@@ -109,13 +109,14 @@ public class MainClientManager_LE : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Any number other than 1 loads nothing.
+	/// 1 to 15 load that mission, as MissionClientManager_LE.LoadMissionScene does; any other
+	/// number loads nothing.
 	/// </summary>
 	private void LoadMission(int sceneNum)
 	{
-		if(sceneNum == 1)
+		if(sceneNum >= 1 && sceneNum <= 15)
 		{
-			SceneManager.LoadScene("Mission_01_LE");
+			SceneManager.LoadScene("Mission_" + sceneNum.ToString("00") + "_LE");
 		}
 	}
 }

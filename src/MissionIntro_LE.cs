@@ -99,6 +99,9 @@ public class MissionIntro_LE : MonoBehaviour
 
 			if (alphaInfo > 0.0f) 
 			{
+				// The caption is centred across the screen by its measured width.
+				GUI.Label (new Rect (Screen.width * 0.5f - sizeInfo.x * 0.5f, infoSize, sizeInfo.x, sizeInfo.y), str_MissionIntro, styleInfo);
+
 				// Alpha drops by 0.06 per second, so the caption lasts about 17 seconds before
 				// this object destroys itself; the fade pauses while the menu is open or the
 				// mission has finished.
