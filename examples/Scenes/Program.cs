@@ -18,6 +18,13 @@ public static class SceneLoader
 		// FA
 
 		// LE
+		Host.RegisterScene("MainMenu_LE", Scenes_LE.MainMenu);
+		for (int n = 1; n <= 15; n++)
+		{
+			int number = n;
+			Host.RegisterScene("Mission_" + number.ToString("00") + "_LE", () => Scenes_LE.Mission(number));
+		}
+		Host.RegisterScene("MissionEnding_LE", Scenes_LE.Ending);
 
 	}
 

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
@@ -395,11 +396,11 @@ public class MenuAndMissionTests_LE
 		Click("Ads_CallAAGun_LE");
 		Host.RunSeconds(1.1f);
 
-		Assert.Equal(live, Object.FindObjectsOfType<FlakExplosion_LE>().Length);
+		Assert.Equal(live, Flak());
 		Host.RunSeconds(18f);
-		Assert.NotEmpty(Object.FindObjectsOfType<FlakExplosion_LE>());
+		Assert.NotEqual(0, Flak());
 		Host.RunSeconds(3.1f);
-		Assert.Empty(Object.FindObjectsOfType<FlakExplosion_LE>());
+		Assert.Equal(0, Flak());
 	}
 
 	[Fact]
@@ -435,10 +436,12 @@ public class MenuAndMissionTests_LE
 
 		Assert.Equal(1500, Play.num_Bullets);
 		Assert.True(GameObject.Find("GunBarrel_LExtended").activeSelf);
-		Assert.NotEmpty(Object.FindObjectsOfType<FlakExplosion_LE>());
+		Assert.NotEqual(0, Flak());
 		Assert.Equal(players + 4, Registered(false));
 		Assert.Equal(0, Play.count_Reinforcements);
 	}
+
+	static int Flak() { return Host.Objects().Count(o => o.GetComponent<FlakExplosion_LE>() != null); }
 
 	// Planes registered with CombatManager_LE on one side.
 	static int Registered(bool enemy)
