@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -11,9 +12,11 @@ public class MenuAndMissionTests_LE
 	static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 	static MissionPlayManager_LE Play { get { return Get<MissionPlayManager_LE>("MissionPlayManager_LE"); } }
 	static MissionClientManager_LE Client { get { return Get<MissionClientManager_LE>("MissionClientManager_LE"); } }
+	static Ctrl_Aircraft_LE Player { get { return Get<Ctrl_Aircraft_LE>("PlayerAircraft_LE"); } }
 	static UnityAds_LE Ads { get { return Get<UnityAds_LE>("UnityAds_LE"); } }
 	static string SaveFile { get { return Host.PersistentDataPath + "/playerInfo.dat"; } }
 
+	static string Saved() { return File.ReadAllText(SaveFile).Replace(" ", ""); }
 	static bool Drawn(string texture) { return Host.Draws.Exists(d => d.Texture == texture); }
 
 	static void Click(string texture)
@@ -36,6 +39,15 @@ public class MenuAndMissionTests_LE
 		if (text != null) File.WriteAllText(SaveFile, text);
 		Host.LoadScene("MainMenu_LE");
 		Host.Run(2);
+	}
+
+	// Continue's rect overlaps Start's, which is drawn first: click the part above Start.
+	static void ClickContinue()
+	{
+		GuiDraw b = Host.Draws.Find(d => d.Texture == "Continue_LE");
+		Assert.NotNull(b);
+		Host.Click(b.Rect.center.x, b.Rect.y + b.Rect.height * 0.2f);
+		Host.Run(1);
 	}
 
 	static void Finish(KeyCode key)
@@ -100,7 +112,7 @@ public class MenuAndMissionTests_LE
 		MenuWithSave("{\"missionNumInfo_LE\":7}");
 		Assert.Equal(7, MainDataManager_LE.mainData.currentMissionNum);
 
-		Click("Continue_LE");
+		ClickContinue();
 
 		Assert.Equal("Mission_07_LE", Host.ActiveScene);
 		Assert.Equal(7, Play.thisMissionNum);
@@ -120,19 +132,11 @@ public class MenuAndMissionTests_LE
 		Click("Confirm_LE");
 
 		Assert.Equal("Mission_04_LE", Host.ActiveScene);
-		Assert.Equal("{\"missionNumInfo_LE\":4}", File.ReadAllText(SaveFile).Replace(" ", ""));
+		Assert.Equal("{\"missionNumInfo_LE\":4}", Saved());
 		Host.LoadScene("MainMenu_LE");
 		Host.Run(2);
-		Click("Continue_LE");
+		ClickContinue();
 		Assert.Equal("Mission_04_LE", Host.ActiveScene);
-	}
-
-	[Fact]
-	public void SavedNumber_IsReadByAFreshMenu()
-	{
-		MenuWithSave("{\"missionNumInfo_LE\":12}");
-		Assert.True(Drawn("Continue_LE"));
-		Assert.Equal(12, MainDataManager_LE.mainData.currentMissionNum);
 	}
 
 	[Theory]
@@ -153,7 +157,7 @@ public class MenuAndMissionTests_LE
 		MenuWithSave("{\"missionNumInfo_LE\":0}");
 
 		Assert.Equal(1, MainDataManager_LE.mainData.currentMissionNum);
-		Assert.Contains("1", File.ReadAllText(SaveFile));
+		Assert.Equal("{\"missionNumInfo_LE\":1}", Saved());
 		Assert.False(Drawn("Continue_LE"));
 	}
 
@@ -167,7 +171,7 @@ public class MenuAndMissionTests_LE
 		Host.Run(1);
 
 		Assert.Equal(1, MainDataManager_LE.mainData.currentMissionNum);
-		Assert.Contains("1", File.ReadAllText(SaveFile));
+		Assert.Equal("{\"missionNumInfo_LE\":1}", Saved());
 		Assert.False(Drawn("Continue_LE"));
 	}
 
@@ -343,7 +347,7 @@ public class MenuAndMissionTests_LE
 		Assert.False(ads.action_ChargingAmmo || ads.action_ExtendingGun || ads.action_CallAAGun || ads.action_Reinforcements);
 		Assert.Equal(300, Play.num_Bullets);
 		Assert.False(Play.hide_ExtendingGun);
-		Assert.False(GameObject.Find("GunBarrel_LExtended").activeSelf);
+		Assert.False(Player.gunBarrelLExtended.activeSelf);
 		Assert.Null(GameObject.Find("FlakExplosion_LE(Clone)"));
 		Assert.Equal(0, Play.count_Reinforcements);
 		Assert.Equal(players, Registered(false));
@@ -378,8 +382,8 @@ public class MenuAndMissionTests_LE
 		Click("Ads_ExtendingGun_LE");
 		Host.Run(1);
 
-		Assert.True(GameObject.Find("GunBarrel_LExtended").activeSelf);
-		Assert.True(GameObject.Find("GunBarrel_RExtended").activeSelf);
+		Assert.True(Player.gunBarrelLExtended.activeSelf);
+		Assert.True(Player.gunBarrelRExtended.activeSelf);
 		Assert.True(Play.hide_ExtendingGun);
 		Assert.False(Drawn("Ads_ExtendingGun_LE"));
 	}
@@ -388,19 +392,17 @@ public class MenuAndMissionTests_LE
 	public void AAStrike_SpawnsFlakOnEachLiveEnemy_Until19Seconds()
 	{
 		ReadyMission();
-		CombatManager_LE combat = Get<CombatManager_LE>("CombatManager_LE");
-		combat.isLive_Enemy[1] = false;
+		Get<CombatManager_LE>("CombatManager_LE").isLive_Enemy[1] = false;
 		int live = Registered(true) - 1;
 
 		Advertisement.SetNextResultForTest(ShowResult.Finished);
 		Click("Ads_CallAAGun_LE");
-		Host.RunSeconds(1.1f);
+		Assert.Equal(0, NewFlak(1f));
+		Assert.Equal(live, NewFlak(0.1f));
+		Assert.NotEqual(0, NewFlak(17.9f));
 
-		Assert.Equal(live, Flak());
-		Host.RunSeconds(18f);
-		Assert.NotEqual(0, Flak());
-		Host.RunSeconds(3.1f);
-		Assert.Equal(0, Flak());
+		Assert.Equal(0, NewFlak(2f));
+		Assert.False(Play.missionFinished);
 	}
 
 	[Fact]
@@ -435,13 +437,19 @@ public class MenuAndMissionTests_LE
 		Host.RunSeconds(1.2f);
 
 		Assert.Equal(1500, Play.num_Bullets);
-		Assert.True(GameObject.Find("GunBarrel_LExtended").activeSelf);
-		Assert.NotEqual(0, Flak());
+		Assert.True(Player.gunBarrelLExtended.activeSelf);
+		Assert.NotNull(GameObject.Find("FlakExplosion_LE(Clone)"));
 		Assert.Equal(players + 4, Registered(false));
 		Assert.Equal(0, Play.count_Reinforcements);
 	}
 
-	static int Flak() { return Host.Objects().Count(o => o.GetComponent<FlakExplosion_LE>() != null); }
+	// Flak bursts that appear while running these seconds.
+	static int NewFlak(float seconds)
+	{
+		HashSet<GameObject> before = new HashSet<GameObject>(Host.Objects());
+		Host.RunSeconds(seconds);
+		return Host.Objects().Count(o => !before.Contains(o) && o.GetComponent<FlakExplosion_LE>() != null);
+	}
 
 	// Planes registered with CombatManager_LE on one side.
 	static int Registered(bool enemy)
