@@ -31,6 +31,9 @@ public static class Scenes_LE
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>();
 		cam.AddComponent<IntroActionManager_LE>().point_MainBomber = bomber.transform;
+
+		SceneLoader.Report = () => "saved mission " + (MainDataManager_LE.mainData != null ? MainDataManager_LE.mainData.currentMissionNum.ToString() : "-")
+			+ ", sound " + (client.soundOn ? "on" : "off");
 	}
 
 	// ---------------------------------------------------------------- missions
@@ -121,6 +124,18 @@ public static class Scenes_LE
 		onOff.turnRightButton = TouchButton("Button_TurnRight_LE", "TurnRight", controls.transform, false, true, false, true);
 
 		Bgm("MissionBGM_LE", true);
+
+		CombatManager_LE combat = GameObject.Find("CombatManager_LE").GetComponent<CombatManager_LE>();
+		SceneLoader.Report = () => "mission " + play.thisMissionNum + " points player " + play.missionPoints_Player
+			+ " enemy " + play.missionPoints_Enemy + ", status " + play.missionStatus + ", bullets " + play.num_Bullets
+			+ ", rockets " + play.num_Rockets + ", live planes player " + Count(combat.isLive_Player) + " enemy " + Count(combat.isLive_Enemy);
+	}
+
+	static int Count(bool[] flags)
+	{
+		int n = 0;
+		foreach(bool f in flags) if(f) n++;
+		return n;
 	}
 
 	// ---------------------------------------------------------------- ending
@@ -135,6 +150,8 @@ public static class Scenes_LE
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>();
 		cam.AddComponent<EndingView_LE>().point_Aircraft = plane.transform;
+
+		SceneLoader.Report = () => "back to the menu at 5 s";
 	}
 
 	// ---------------------------------------------------------------- parts

@@ -61,16 +61,17 @@ public class MenuAndMissionTests_LE
 	[Fact]
 	public void Start_LoadsMissionOneAndMutes()
 	{
-		SceneLoader.Load("MainMenu_LE");
-		Host.Run(1);
+		MenuWithSave("{\"missionNumInfo_LE\":7}");
 		MainClientManager_LE menu = Get<MainClientManager_LE>("MainClientManager_LE");
 		Assert.True(menu.soundOn);
 
 		Click("Start_LE");
 
 		Assert.False(menu.soundOn);
-		Assert.True(menu.missionStarted);
 		Assert.Equal("Mission_01_LE", Host.ActiveScene);
+		// A new campaign starts in memory only: the save still holds the old mission.
+		Assert.Equal(1, MainDataManager_LE.mainData.currentMissionNum);
+		Assert.Equal("{\"missionNumInfo_LE\":7}", Saved());
 	}
 
 	[Fact]
@@ -135,6 +136,7 @@ public class MenuAndMissionTests_LE
 		Assert.Equal("{\"missionNumInfo_LE\":4}", Saved());
 		Host.LoadScene("MainMenu_LE");
 		Host.Run(2);
+		Assert.Single(Host.Objects(), o => o.name == "MainDataManager_LE");
 		ClickContinue();
 		Assert.Equal("Mission_04_LE", Host.ActiveScene);
 	}
@@ -214,28 +216,34 @@ public class MenuAndMissionTests_LE
 		Assert.Null(GameObject.Find("MissionIntro_LE"));
 	}
 
-	[Fact]
-	public void FinalMission_IsMissionTen()
+	[Theory]
+	[InlineData("Mission_09_LE", false, "Mission 9: Turned Tide of the War, October 9th, 1940")]
+	[InlineData("Mission_10_LE", true, "Mission 10: Final Battle, October 24th, 1940")]
+	[InlineData("Mission_12_LE", false, null)]
+	public void OnlyMissionTenIsFinal_AndOnlyOneToTenHaveCaptions(string mission, bool final, string caption)
 	{
-		SceneLoader.Load("Mission_10_LE");
+		SceneLoader.Load(mission);
 		Host.Run(1);
-		Assert.True(Play.isFinalMission);
-		Assert.Contains("Final Battle", Host.Draws.Find(d => d.Owner is MissionIntro_LE).Text);
+		Assert.Equal(final, Play.isFinalMission);
+		Assert.Equal(caption, Host.Draws.Find(d => d.Owner is MissionIntro_LE).Text);
 	}
 
 	[Theory]
 	[InlineData(0, 2, 1)]
 	[InlineData(2, 0, -1)]
 	[InlineData(0, 0, -1)]
-	public void MissionPoints_DecideTheOutcome(int enemy, int player, int status)
+	public void MissionPoints_DecideTheOutcome_OnlyAfterFiveSeconds(int enemy, int player, int status)
 	{
-		ReadyMission();
+		SceneLoader.Load("Mission_01_LE");
+		Host.Run(1);
 		Assert.Equal(2, Play.missionPoints_Enemy);
 		Assert.Equal(2, Play.missionPoints_Player);
 
 		Play.missionPoints_Enemy = enemy;
 		Play.missionPoints_Player = player;
-		Host.Run(2);
+		Host.RunSeconds(4.8f);
+		Assert.False(Play.missionFinished);
+		Host.RunSeconds(0.3f);
 
 		Assert.True(Play.missionFinished);
 		Assert.Equal(status, Play.missionStatus);
@@ -272,6 +280,7 @@ public class MenuAndMissionTests_LE
 		Assert.True(Drawn("Restart_LE") && Drawn("Home_LE"));
 		Assert.False(Drawn("ExitMission_LE"));
 		Assert.False(Drawn("Info_Bullet_LE"));
+		Assert.DoesNotContain(Host.Draws, d => d.Owner is MissionIntro_LE);
 
 		Click("Return_LE");
 
