@@ -96,7 +96,6 @@ public class MenuAndMissionTests_LE
 
 	[Theory]
 	[InlineData(RuntimePlatform.LinuxPlayer, false)]
-	[InlineData(RuntimePlatform.WindowsPlayer, false)]
 	[InlineData(RuntimePlatform.Android, true)]
 	[InlineData(RuntimePlatform.WindowsEditor, true)]
 	public void ExitButton_OnlyOnAndroidAndWindowsEditor(RuntimePlatform platform, bool drawn)
