@@ -231,7 +231,7 @@ namespace UnityEngine
 					bool internalState = type == typeof(Behaviour) && f.Name != "isEnabled";
 					if (internalState) continue;
 					bool serialized = own || type == typeof(Behaviour) || f.IsPublic || f.IsDefined(typeof(SerializeField), false);
-					if (!serialized || f.IsNotSerialized) continue;
+					if (!serialized || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}
 			}
