@@ -197,9 +197,11 @@ public class WingCommanderTests_FA
 		for (int i = 0; i < stepsRight; i++) Cell(3, 26);
 		Button(button);
 		Assert.Equal(expected, Enumerable.Range(0, 4).Where(i => Ours(i).signal_TakingOff == 1));
-		// Orders other than take-off don't move an aircraft waiting at base.
-		Button("ReturnA");
-		Assert.All(Enumerable.Range(0, 4).Except(expected), i => Assert.Equal(0, Ours(i).flightOrder));
+		// At base only a take-off order is taken; the ones on their way keep a landing order.
+		Host.RunSeconds(0.6f);
+		Button("LandA");
+		Assert.Equal(expected, Enumerable.Range(0, 4).Where(i => Ours(i).flightOrder == -1));
+		Assert.All(Enumerable.Range(0, 4).Except(expected), i => Assert.Equal(0, Ours(i).statusFlight));
 	}
 
 	[Fact]
@@ -469,7 +471,7 @@ public class WingCommanderTests_FA
 		Assert.InRange(point.y, -0.01f, 0.01f);
 		Assert.True(point.x > a.transform.position.x + 100f);
 		Host.RunSeconds(5.1f);
-		Assert.Equal(0, Count<FlightPath_FA>() - 2);
+		Assert.Equal(2, Count<FlightPath_FA>());   // the placed marker lasts 5 s; the return points stay
 
 		Button("Map");
 		Assert.Equal(0, view.camPos);
