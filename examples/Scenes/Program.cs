@@ -14,6 +14,7 @@ public static class SceneLoader
 	public static void RegisterAll()
 	{
 		// Battle (the files with no suffix)
+		Host.RegisterScene("Battle", BattleScene.Build);
 
 		// FA
 

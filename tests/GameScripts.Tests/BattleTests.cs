@@ -1,0 +1,349 @@
+// The 'Battle' game (scripts with no suffix), run through its scene (BattleScene): first one test a
+// job, then the rules those jobs rest on.
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class BattleTests
+{
+	static CombatManager Combat { get { return GameObject.Find("CombatManager").GetComponent<CombatManager>(); } }
+	static ViewManager View { get { return GameObject.Find("ViewManager").GetComponent<ViewManager>(); } }
+	static Aircraft Plane(string name) { return GameObject.Find(name).GetComponent<Aircraft>(); }
+	static Tank TankOf(string name) { return GameObject.Find(name).GetComponent<Tank>(); }
+	static Transform Cam { get { return GameObject.Find("Main Camera").transform; } }
+	static GameObject PlayerBullet { get { return Plane("PlayerAircraft1").bullet; } }
+	static GameObject EnemyBullet { get { return Plane("EnemyAircraft1").bullet; } }
+
+	static int Slot(MonoBehaviour unit)
+	{
+		CombatManager c = Combat;
+		return System.Array.IndexOf(unit.CompareTag("Enemy") ? c.transform_Enemy : c.transform_Player, unit.transform);
+	}
+
+	// Hit points are private and nothing shows them but death: read them to see a hit's cost.
+	static int HP(MonoBehaviour unit)
+	{
+		return (int)unit.GetType().GetField("myHP", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(unit);
+	}
+
+	// n bullets set off inside the unit, flying along it; the next frame's physics step delivers them.
+	static void Shoot(Component unit, GameObject bullet, int n, float up = 0f)
+	{
+		Transform t = unit.transform;
+		for (int i = 0; i < n; i++) Object.Instantiate(bullet, t.TransformPoint(new Vector3(0f, up, -1f)), t.rotation);
+		Host.Run(1);
+	}
+
+	static void Down(params string[] planes)
+	{
+		foreach (string p in planes) Shoot(Plane(p), p.StartsWith("Enemy") ? PlayerBullet : EnemyBullet, 20);
+	}
+
+	// Bullets with a tag that appeared since the last call.
+	static List<GameObject> New(string tag, HashSet<GameObject> seen)
+	{
+		List<GameObject> fresh = Host.Objects().Where(o => o.CompareTag(tag) && seen.Add(o)).ToList();
+		return fresh;
+	}
+
+	// ---------------------------------------------------------------- jobs
+
+	[Fact]
+	public void Planes_MeetHeadOn_AndBothSidesScoreHits()
+	{
+		SceneLoader.Load("Battle");
+		HashSet<GameObject> seen = new HashSet<GameObject>();
+		int player = 0, enemy = 0;
+		for (int f = 0; f < 400; f++)
+		{
+			Host.Run(1);
+			player += New("PlayerBullet", seen).Count;
+			enemy += New("EnemyBullet", seen).Count;
+		}
+		Assert.True(player > 0 && enemy > 0);
+		Assert.Contains(new[] { "PlayerAircraft1", "PlayerAircraft2", "PlayerAircraft3" }, p => HP(Plane(p)) < 100);
+		Assert.Contains(new[] { "EnemyAircraft1", "EnemyAircraft2", "EnemyAircraft3" }, p => HP(Plane(p)) < 100);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void Tanks_SitOnLand_AimTheirTurretsAtEnemyTanks_AndHold()
+	{
+		SceneLoader.Load("Battle");
+		Host.RunSeconds(2f);
+		CombatManager c = Combat;
+		foreach (string name in new[] { "PlayerTank1", "PlayerTank2", "EnemyTank1", "EnemyTank2" })
+		{
+			Tank k = TankOf(name);
+			Transform t = k.isEnemy ? c.GetMyLandTargetTransform_Enemy(Slot(k)) : c.GetMyLandTargetTransform_Player(Slot(k));
+			Assert.StartsWith(k.isEnemy ? "PlayerTank" : "EnemyTank", t.name);
+			Assert.True(Vector3.Angle(k.axis_Turret.forward, t.TransformPoint(Vector3.up * 3f) - k.axis_Turret.position) < 5f, name);
+			Assert.Equal(0f, k.transform.position.y, 2);
+			Vector3 before = k.transform.position;
+			Host.Run(10);
+			Assert.True(Vector3.Distance(before, k.transform.position) < 0.01f, name + " holds");
+		}
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void NextAndPrevious_ClickedOnScreen_PickTheFriendlyUnitTheCameraFollows()
+	{
+		SceneLoader.Load("Battle");
+		Host.Run(1);
+		Assert.True(Host.ClickButton("button_Next"));
+		Host.RunSeconds(3f);
+		Assert.Equal(2, View.viewID_selected);
+		Transform p2 = Plane("PlayerAircraft2").transform;
+		Assert.True(Vector3.Distance(Cam.position, p2.TransformPoint(new Vector3(0f, 5f, -15f))) < 60f);
+
+		Host.ClickButton("button_Next"); Host.Run(1);
+		Host.ClickButton("button_Next"); Host.RunSeconds(3f);
+		Transform turret = TankOf("PlayerTank1").axis_Turret;
+		Assert.True(Vector3.Distance(Cam.position, turret.TransformPoint(new Vector3(0f, 5f, -25f))) < 1f);
+
+		for (int i = 0; i < 5; i++) { Host.ClickButton("button_Previous"); Host.Run(1); }
+		Assert.Equal(1, View.viewID_selected);
+	}
+
+	[Fact]
+	public void Title_IsDrawn_AndPropellersTurn3000DegreesASecond()
+	{
+		SceneLoader.Load("Battle");
+		Host.Run(1);
+		GuiDraw title = Assert.Single(Host.Draws, d => d.Kind == "DrawTexture");
+		Assert.Equal("title", title.Texture);
+		Assert.Equal(new[] { 424f, 9.36f, 432f, 432f }, new[] { title.Rect.x, title.Rect.y, title.Rect.width, title.Rect.height }, (a, b) => Mathf.Abs(a - b) < 0.01f);
+		Host.Run(1);
+		foreach (Propeller p in Host.Objects().Select(o => o.GetComponent<Propeller>()).Where(p => p != null))
+			Assert.Equal(120f, p.transform.localEulerAngles.z, 2);
+	}
+
+	// ---------------------------------------------------------------- planes
+
+	[Fact]
+	public void Planes_ClaimTheLowestFreeSlots_AndAFallenPlanesSlotIsTakenAgain()
+	{
+		SceneLoader.Load("Battle");
+		CombatManager c = Combat;
+		for (int i = 1; i <= 3; i++)
+		{
+			Assert.Same(Plane("PlayerAircraft" + i).transform, c.transform_Player[i]);
+			Assert.Same(Plane("EnemyAircraft" + i).transform, c.transform_Enemy[i]);
+		}
+		Assert.False(c.unitOn_Player[6] || c.unitOn_Enemy[6] || c.unitOn_Player[0]);
+
+		Down("PlayerAircraft2");
+		Assert.False(c.unitOn_Player[2]);
+		GameObject fresh = Object.Instantiate(Plane("PlayerAircraft1").gameObject);
+		Assert.Same(fresh.transform, c.transform_Player[2]);
+		Assert.True(c.unitOn_Player[2] && c.isLive_Player[2] && c.isPlane_Player[2]);
+	}
+
+	[Fact]
+	public void Planes_WithNoLiveOpposingPlane_FlyBackToTheirOwnStart()
+	{
+		SceneLoader.Load("Battle");
+		Down("EnemyAircraft1", "EnemyAircraft2", "EnemyAircraft3");
+		Transform p = Plane("PlayerAircraft1").transform;
+		Vector3 start = BattleScene.PlayerPlanes[0];
+		p.position = start + new Vector3(600f, 0f, 0f);
+		float nearest = float.MaxValue;
+		for (int f = 0; f < 400; f++)
+		{
+			Host.Run(1);
+			nearest = Mathf.Min(nearest, Vector3.Distance(p.position, start));
+		}
+		Assert.False(Combat.haveOwnTarget_Player[1]);
+		Assert.True(nearest < 10f, "nearest " + nearest);
+	}
+
+	// The target is set still (inactive), 1000 ahead and 30 degrees off the nose: the plane turns
+	// onto the point 150 ahead of it and fires only while that point is within 4 degrees of its
+	// nose: a tick each 0.06 s, shots on 10 of each 31 ticks (9 in the first burst), left gun first.
+	[Fact]
+	public void Plane_ChasesItsTarget_AndFiresAlternateBurstsOnlyInsideIts4DegreeCone()
+	{
+		SceneLoader.Load("Battle");
+		Down("EnemyAircraft2", "EnemyAircraft3");
+		Aircraft a = Plane("PlayerAircraft1");
+		Transform target = Plane("EnemyAircraft1").transform;
+		target.gameObject.SetActive(false);
+		target.position = a.transform.position + Quaternion.Euler(0f, 30f, 0f) * Vector3.forward * 1000f;
+		target.rotation = Quaternion.identity;
+		Vector3 lead = target.TransformPoint(Vector3.forward * 150f);
+
+		HashSet<GameObject> seen = new HashSet<GameObject>(Host.Objects());
+		List<(int frame, bool left)> shots = new List<(int, bool)>();
+		float first = Vector3.Distance(a.transform.position, lead);
+		for (int f = 1; f <= 300; f++)
+		{
+			Host.Run(1);
+			float angle = Vector3.Angle(a.transform.forward, lead - a.transform.position);
+			foreach (GameObject b in New("PlayerBullet", seen))
+			{
+				if (b.transform.position == a.point_GunL.position) shots.Add((f, true));
+				else if (b.transform.position == a.point_GunR.position) shots.Add((f, false));
+				else continue;
+				Assert.True(angle < 4f, "shot at " + angle + " degrees");
+			}
+		}
+		Assert.Equal(1, Combat.myAirTargetID_Player[1]);
+		Assert.True(Vector3.Distance(a.transform.position, lead) < first - 300f);
+		Assert.True(shots.Count >= 19, "shots " + shots.Count);
+		Assert.True(shots[0].frame > 20);
+		for (int i = 0; i < shots.Count; i++) Assert.Equal(i % 2 == 0, shots[i].left);
+		int[] gaps = shots.Zip(shots.Skip(1), (x, y) => y.frame - x.frame).ToArray();
+		Assert.All(gaps.Take(8), g => Assert.Equal(3, g));
+		Assert.Equal(3 * 22, gaps[8]);
+	}
+
+	[Fact]
+	public void Plane_PicksANewTarget_WhenItsTargetIsShotDown()
+	{
+		SceneLoader.Load("Battle");
+		Host.Run(1);
+		CombatManager c = Combat;
+		int old = c.myAirTargetID_Player[1];
+		Shoot(c.transform_Enemy[old], PlayerBullet, 20);
+		Host.Run(2);
+		Assert.True(c.haveOwnTarget_Player[1]);
+		Assert.NotEqual(old, c.myAirTargetID_Player[1]);
+		Assert.True(c.isLive_Enemy[c.myAirTargetID_Player[1]]);
+	}
+
+	[Fact]
+	public void Plane_Dies_OnTheTwentiethOpposingBullet_FreesItsSlot_AndFalls()
+	{
+		SceneLoader.Load("Battle");
+		Aircraft a = Plane("EnemyAircraft2");
+		CombatManager c = Combat;
+		Shoot(a, EnemyBullet, 20);
+		Shoot(a, PlayerBullet, 19);
+		Assert.Equal(5, HP(a));
+		Assert.True(a.isLive && c.isLive_Enemy[2]);
+		Shoot(a, PlayerBullet, 1);
+		Assert.False(a.isLive || c.isLive_Enemy[2] || c.unitOn_Enemy[2]);
+
+		Vector3 p = a.transform.position;
+		float roll = a.transform.localEulerAngles.z;
+		Host.Run(1);
+		Assert.Equal(10f * 0.02f * 12f * 0.9f, Vector3.Distance(p, a.transform.position), 3);
+		Assert.Equal((roll + 3f) % 360f, a.transform.localEulerAngles.z, 2);
+	}
+
+	// ---------------------------------------------------------------- tanks
+
+	[Theory]
+	[InlineData("Land", 0f)]
+	[InlineData("Untagged", 20f)]
+	public void Tank_EasesDownOntoLand_OnlyOntoAColliderTaggedLand(string tag, float height)
+	{
+		SceneLoader.Load("Battle");
+		GameObject.Find("Land").tag = tag;
+		Tank k = TankOf("PlayerTank1");
+		k.transform.position += Vector3.up * 20f;
+		Host.Run(60);
+		Assert.Equal(height, k.transform.position.y, 1);
+	}
+
+	// Tanks hand their slots on to no one; planes do: a tank set up in a fallen plane's slot is
+	// found by wrapping past the end of the list.
+	[Fact]
+	public void Tanks_CycleThroughLiveLandTargets_WrappingToLowerSlots()
+	{
+		SceneLoader.Load("Battle");
+		Host.Run(1);
+		CombatManager c = Combat;
+		Assert.Equal(4, c.myLandTargetID_Player[4]);
+		Down("EnemyAircraft1");
+		GameObject fresh = Object.Instantiate(TankOf("EnemyTank1").gameObject);
+		Assert.Same(fresh.transform, c.transform_Enemy[1]);
+
+		Shoot(TankOf("EnemyTank1"), PlayerBullet, 20, 1f);
+		Host.Run(2);
+		Assert.Equal(5, c.myLandTargetID_Player[4]);
+		Shoot(TankOf("EnemyTank2"), PlayerBullet, 20, 1f);
+		Host.Run(2);
+		Assert.Equal(1, c.myLandTargetID_Player[4]);
+	}
+
+	// Only PlayerTank1 and its target run: the target sits still, side-on, so the point 150 to its
+	// right is straight behind it as seen from the tank.
+	[Fact]
+	public void Tank_TurnsHullAndTurret_HoldsOnAim_AndFiresOneShellPer5Seconds()
+	{
+		SceneLoader.Load("Battle");
+		foreach (GameObject o in Host.Objects().Where(o => o.transform.parent == null && (o.GetComponent<Aircraft>() != null || o.GetComponent<Tank>() != null)))
+			o.SetActive(o.name == "PlayerTank1");
+		Tank k = TankOf("PlayerTank1");
+		Transform target = Combat.transform_Enemy[4];
+		target.position = new Vector3(0f, 0f, 200f);
+		target.rotation = Quaternion.Euler(0f, -90f, 0f);
+		k.transform.position = new Vector3(0f, 0f, -200f);
+		k.transform.rotation = Quaternion.Euler(0f, 20f, 0f);
+		k.axis_Turret.localRotation = Quaternion.Euler(0f, -80f, 0f);
+
+		HashSet<GameObject> seen = new HashSet<GameObject>();
+		List<float> shots = new List<float>();
+		Vector3 start = k.transform.position;
+		Host.RunSeconds(0.5f);
+		Assert.True(Vector3.Distance(start, k.transform.position) > 1f);
+		Host.RunSeconds(2.5f);
+		Assert.True(Vector3.Angle(k.axis_Turret.forward, target.position + Vector3.up * 3f - k.axis_Turret.position) < 5f);
+		Vector3 held = k.transform.position;
+		for (int f = 0; f < 700; f++)
+		{
+			Host.Run(1);
+			foreach (GameObject s in New("TankBullet", seen)) { shots.Add(Time.time); Assert.Equal(k.point_Muzzle.position, s.transform.position); }
+		}
+		Assert.True(Vector3.Distance(held, k.transform.position) < 0.1f);
+		Assert.True(Vector3.Angle(k.transform.forward, target.position - k.transform.position) < 5f);
+		Assert.Equal(2, shots.Count);
+		Assert.InRange(shots[1] - shots[0], 5f, 5.05f);
+	}
+
+	[Fact]
+	public void Tank_ShellCosts30To119_OpposingBullet5_OwnSideNothing_AndTheSlotStaysTaken()
+	{
+		SceneLoader.Load("Battle");
+		Tank k = TankOf("PlayerTank1");
+		Shoot(k, PlayerBullet, 20, 1f);
+		Shoot(k, EnemyBullet, 19, 1f);
+		Assert.Equal(5, HP(k));
+		Shoot(k, EnemyBullet, 1, 1f);
+		Assert.False(k.isLive || Combat.isLive_Player[4]);
+		Assert.True(Combat.unitOn_Player[4]);
+
+		Tank other = TankOf("EnemyTank2");
+		Shoot(other, other.tankBullet, 1, 1f);
+		Assert.InRange(100 - HP(other), 30, 119);
+	}
+
+	// ---------------------------------------------------------------- screen, and the rest
+
+	[Theory]
+	[InlineData(RuntimePlatform.LinuxPlayer, false)]
+	[InlineData(RuntimePlatform.Android, true)]
+	public void ExitButton_IsDrawnOnlyOnAndroidOrTheWindowsEditor(RuntimePlatform platform, bool drawn)
+	{
+		SceneLoader.Load("Battle");
+		Host.Platform = platform;
+		Host.Run(1);
+		Assert.Equal(drawn, Host.Draws.Any(d => d.Texture == "button_Exit"));
+	}
+
+	[Fact]
+	public void DestroyByTime_RemovesItsObjectAfter150Seconds()
+	{
+		Host.Reset();
+		GameObject go = new GameObject("Shell");
+		go.AddComponent<DestroyByTime>();
+		Host.RunSeconds(149.9f);
+		Assert.True(go != null);
+		Host.RunSeconds(0.2f);
+		Assert.True(go == null, "at " + Time.time);
+	}
+}
