@@ -11,8 +11,8 @@ using UnityEngine;
 /// </summary>
 public static class BattleScene
 {
-    public static readonly Vector3[] PlayerPlanes = { new Vector3(-100f, 300f, -800f), new Vector3(0f, 300f, -800f), new Vector3(100f, 300f, -800f) };
-    public static readonly Vector3[] EnemyPlanes = { new Vector3(-100f, 300f, 800f), new Vector3(0f, 300f, 800f), new Vector3(100f, 300f, 800f) };
+    public static readonly Vector3[] PlayerPlanes = { new Vector3(-100f, 300f, -600f), new Vector3(0f, 300f, -600f), new Vector3(100f, 300f, -600f) };
+    public static readonly Vector3[] EnemyPlanes = { new Vector3(-100f, 300f, 600f), new Vector3(0f, 300f, 600f), new Vector3(100f, 300f, 600f) };
     // Tank.Awake adds up to ±100 on x and z to these.
     public static readonly Vector3[] PlayerTanks = { new Vector3(-60f, 0f, -200f), new Vector3(60f, 0f, -200f) };
     public static readonly Vector3[] EnemyTanks = { new Vector3(-60f, 0f, 200f), new Vector3(60f, 0f, 200f) };
@@ -22,7 +22,7 @@ public static class BattleScene
         GameObject cam = new GameObject("Main Camera");
         cam.tag = "MainCamera";
         cam.AddComponent<Camera>();
-        cam.transform.position = new Vector3(0f, 310f, -830f);
+        cam.transform.position = new Vector3(0f, 400f, -1100f);
 
         new GameObject("CombatManager").AddComponent<CombatManager>();
 

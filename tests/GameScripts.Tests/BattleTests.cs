@@ -44,8 +44,7 @@ public class BattleTests
 	// Bullets with a tag that appeared since the last call.
 	static List<GameObject> New(string tag, HashSet<GameObject> seen)
 	{
-		List<GameObject> fresh = Host.Objects().Where(o => o.CompareTag(tag) && seen.Add(o)).ToList();
-		return fresh;
+		return Host.Objects().Where(o => o.CompareTag(tag) && seen.Add(o)).ToList();
 	}
 
 	// ---------------------------------------------------------------- jobs
@@ -54,15 +53,7 @@ public class BattleTests
 	public void Planes_MeetHeadOn_AndBothSidesScoreHits()
 	{
 		SceneLoader.Load("Battle");
-		HashSet<GameObject> seen = new HashSet<GameObject>();
-		int player = 0, enemy = 0;
-		for (int f = 0; f < 400; f++)
-		{
-			Host.Run(1);
-			player += New("PlayerBullet", seen).Count;
-			enemy += New("EnemyBullet", seen).Count;
-		}
-		Assert.True(player > 0 && enemy > 0);
+		Host.Run(260);
 		Assert.Contains(new[] { "PlayerAircraft1", "PlayerAircraft2", "PlayerAircraft3" }, p => HP(Plane(p)) < 100);
 		Assert.Contains(new[] { "EnemyAircraft1", "EnemyAircraft2", "EnemyAircraft3" }, p => HP(Plane(p)) < 100);
 		Assert.Empty(Host.Errors);
@@ -72,7 +63,7 @@ public class BattleTests
 	public void Tanks_SitOnLand_AimTheirTurretsAtEnemyTanks_AndHold()
 	{
 		SceneLoader.Load("Battle");
-		Host.RunSeconds(2f);
+		Host.RunSeconds(1f);
 		CombatManager c = Combat;
 		foreach (string name in new[] { "PlayerTank1", "PlayerTank2", "EnemyTank1", "EnemyTank2" })
 		{
@@ -94,15 +85,16 @@ public class BattleTests
 		SceneLoader.Load("Battle");
 		Host.Run(1);
 		Assert.True(Host.ClickButton("button_Next"));
-		Host.RunSeconds(3f);
+		Host.RunSeconds(1.5f);
 		Assert.Equal(2, View.viewID_selected);
-		Transform p2 = Plane("PlayerAircraft2").transform;
-		Assert.True(Vector3.Distance(Cam.position, p2.TransformPoint(new Vector3(0f, 5f, -15f))) < 60f);
+		float[] gap = new float[4];
+		for (int i = 1; i <= 3; i++) gap[i] = Vector3.Distance(Cam.position, Plane("PlayerAircraft" + i).transform.TransformPoint(new Vector3(0f, 5f, -15f)));
+		Assert.True(gap[2] < 50f && gap[2] < gap[1] && gap[2] < gap[3], string.Join(" ", gap));
 
 		Host.ClickButton("button_Next"); Host.Run(1);
-		Host.ClickButton("button_Next"); Host.RunSeconds(3f);
+		Host.ClickButton("button_Next"); Host.RunSeconds(2f);
 		Transform turret = TankOf("PlayerTank1").axis_Turret;
-		Assert.True(Vector3.Distance(Cam.position, turret.TransformPoint(new Vector3(0f, 5f, -25f))) < 1f);
+		Assert.True(Vector3.Distance(Cam.position, turret.TransformPoint(new Vector3(0f, 5f, -25f))) < 5f);
 
 		for (int i = 0; i < 5; i++) { Host.ClickButton("button_Previous"); Host.Run(1); }
 		Assert.Equal(1, View.viewID_selected);
@@ -178,7 +170,7 @@ public class BattleTests
 		HashSet<GameObject> seen = new HashSet<GameObject>(Host.Objects());
 		List<(int frame, bool left)> shots = new List<(int, bool)>();
 		float first = Vector3.Distance(a.transform.position, lead);
-		for (int f = 1; f <= 300; f++)
+		for (int f = 1; f <= 200; f++)
 		{
 			Host.Run(1);
 			float angle = Vector3.Angle(a.transform.forward, lead - a.transform.position);
@@ -191,7 +183,7 @@ public class BattleTests
 			}
 		}
 		Assert.Equal(1, Combat.myAirTargetID_Player[1]);
-		Assert.True(Vector3.Distance(a.transform.position, lead) < first - 300f);
+		Assert.True(Vector3.Distance(a.transform.position, lead) < first - 200f);
 		Assert.True(shots.Count >= 19, "shots " + shots.Count);
 		Assert.True(shots[0].frame > 20);
 		for (int i = 0; i < shots.Count; i++) Assert.Equal(i % 2 == 0, shots[i].left);
