@@ -107,7 +107,10 @@ namespace UnityEngine
 		}
 
 		// ---- objects ----
-		internal static void Register(GameObject go) { objects.Add(go); }
+		internal static void Register(GameObject go) { objects.Add(go); Changed(); }
+		// Counts changes of what is in the scene, so physics can keep its collider list between them.
+		internal static int Version { get; private set; }
+		internal static void Changed() { Version++; }
 		internal static IEnumerable<GameObject> LiveObjects() { return objects.ToArray(); }
 		// Every object in the scene (not prefabs, not destroyed), in creation order.
 		public static List<GameObject> Objects() { return new List<GameObject>(objects); }
@@ -123,6 +126,7 @@ namespace UnityEngine
 		{
 			go.isAsset = true;
 			objects.Remove(go);
+			Changed();
 			foreach (Transform c in go.transform.children) MarkAsset(c.gameObject);
 		}
 
@@ -136,6 +140,7 @@ namespace UnityEngine
 		// Delivers Awake/OnEnable/OnDisable so that each behaviour matches its object's state.
 		internal static void Refresh(GameObject go)
 		{
+			Changed();
 			if (loading || go.isAsset || go.destroyed) return;
 			bool active = go.activeInHierarchy;
 			foreach (Component c in go.components.ToArray())
@@ -155,6 +160,7 @@ namespace UnityEngine
 		internal static void DestroyNow(Object obj)
 		{
 			if (obj.destroyed) return;
+			Changed();
 			GameObject go = obj as GameObject;
 			if (go == null)
 			{

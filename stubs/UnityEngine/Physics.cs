@@ -25,7 +25,7 @@ namespace UnityEngine
 	{
 		public bool isTrigger;
 		internal bool isEnabled = true;
-		public bool enabled { get { return isEnabled; } set { isEnabled = value; } }
+		public bool enabled { get { return isEnabled; } set { isEnabled = value; Host.Changed(); } }
 		public Rigidbody attachedRigidbody { get { return gameObject.GetComponentInParent<Rigidbody>(); } }
 		public Vector3 center;
 		internal virtual bool Contains(Vector3 p) { return false; }
@@ -139,15 +139,20 @@ namespace UnityEngine
 	{
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-		internal static void Reset() { touching.Clear(); }
+		internal static void Reset() { touching.Clear(); cached = null; }
+
+		static List<Collider> cached;
+		static int cachedVersion = -1;
 
 		static List<Collider> Colliders()
 		{
+			if (cached != null && cachedVersion == Host.Version) return cached;
 			List<Collider> list = new List<Collider>();
 			foreach (GameObject go in Host.LiveObjects())
 				if (go.activeInHierarchy)
 					foreach (Component c in go.components)
 						if (c is Collider col && col.isEnabled && !col.destroyed) list.Add(col);
+			cached = list; cachedVersion = Host.Version;
 			return list;
 		}
 
@@ -213,7 +218,7 @@ namespace UnityEngine
 					foreach (Component c in go.components.ToArray())
 						if (c is Rigidbody rb && !rb.isKinematic && !rb.destroyed) rb.transform.position += rb.velocity * dt;
 
-			List<Collider> all = Colliders();
+			List<Collider> all = new List<Collider>(Colliders());
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			List<(Collider, Collider)> entered = new List<(Collider, Collider)>();
 			Rigidbody[] bodies = all.ConvertAll(c => c.attachedRigidbody).ToArray();
