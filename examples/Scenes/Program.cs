@@ -14,12 +14,20 @@ public static class SceneLoader
 	public static void RegisterAll()
 	{
 		// Battle (the files with no suffix)
+		Host.RegisterScene("Battle", BattleScene.Build);
 
 		// FA
 		Host.RegisterScene("WingCommander_FA", Scenes_FA.WingCommander);
 		Host.RegisterScene("FlightLoop_FA", Scenes_FA.FlightLoop);
 
 		// LE
+		Host.RegisterScene("MainMenu_LE", Scenes_LE.MainMenu);
+		for (int n = 1; n <= 15; n++)
+		{
+			int number = n;
+			Host.RegisterScene("Mission_" + number.ToString("00") + "_LE", () => Scenes_LE.Mission(number));
+		}
+		Host.RegisterScene("MissionEnding_LE", Scenes_LE.Ending);
 
 	}
 
