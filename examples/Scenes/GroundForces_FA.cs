@@ -23,7 +23,7 @@ public static partial class Scenes_FA
 		GameObject deathZone = Host.Prefab("DeathZone_FA");
 		deathZone.AddComponent<DeathZone_FA>();
 		SphereCollider zone = deathZone.AddComponent<SphereCollider>();
-		zone.radius = 80f;
+		zone.radius = 50f;
 		zone.isTrigger = true;
 		Explosion_FA explosion = explosionPrefab.GetComponent<Explosion_FA>();
 		if (explosion == null) explosion = explosionPrefab.AddComponent<Explosion_FA>();
@@ -111,11 +111,11 @@ public static partial class Scenes_FA
 	static class GroundKit
 	{
 		// A land unit: a box on the ground with a kinematic body, so explosions and wreck zones
-		// reach it.
+		// reach it. It is tagged Land, as the ground is: bombs, rockets and bullets end on it.
 		internal static Ctrl_LandUnit_FA LandUnit(string name, Vector3 position, Quaternion rotation, int type, int isEnemy)
 		{
 			GameObject go = new GameObject(name);
-			go.tag = "LandUnit";
+			go.tag = "Land";
 			go.transform.position = position;
 			go.transform.rotation = rotation;
 			BoxCollider box = go.AddComponent<BoxCollider>();
@@ -129,11 +129,12 @@ public static partial class Scenes_FA
 		}
 
 		// The AA mount: Radar_FA, a horizontal axis carrying a vertical one, its side and top
-		// markers, and two guns with muzzle flashes, clear of the unit's own box.
+		// markers, and two guns with muzzle flashes, on a mast: a bullet ends on Land within 15 of
+		// it, and the unit's own box is Land.
 		internal static void AAGuns(Transform unit, GameObject bullet)
 		{
-			Radar_FA radar = Marker("Radar", unit, new Vector3(0, 5, 0)).gameObject.AddComponent<Radar_FA>();
-			Transform axisH = Marker("AxisH", unit, new Vector3(0, 5, 0));
+			Radar_FA radar = Marker("Radar", unit, new Vector3(0, 20, 0)).gameObject.AddComponent<Radar_FA>();
+			Transform axisH = Marker("AxisH", unit, new Vector3(0, 20, 0));
 			axisH.gameObject.AddComponent<Rotator_FA>();
 			Transform axisV = Marker("AxisV", axisH, new Vector3(0, 1, 0));
 			axisV.gameObject.AddComponent<Rotator_FA>();
