@@ -1,7 +1,5 @@
 // FA scenes, ground side: the land units, munitions and effects that join the 'WingCommander_FA'
 // scene, and the 'FlightLoop_FA' scene (one GeneralFlight_FA aircraft flying its five points).
-using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 
 public static partial class Scenes_FA
@@ -10,9 +8,9 @@ public static partial class Scenes_FA
 
 	// Our land units stand beside our airfield; the enemy's hold the front short of our return
 	// point, their AA unit behind them watching the east flank.
-	public static readonly Vector3[] LandOurForces = { new Vector3(-400, 0, 1000), new Vector3(400, 0, 1100) };
-	public static readonly Vector3[] LandEnemy = { new Vector3(-300, 0, 2300), new Vector3(300, 0, 2400) };
-	public static readonly Vector3 AAEnemy = new Vector3(0, 0, 2700);
+	static readonly Vector3[] LandOurForces = { new Vector3(-400, 0, 1000), new Vector3(400, 0, 1100) };
+	static readonly Vector3[] LandEnemy = { new Vector3(-300, 0, 2300), new Vector3(300, 0, 2400) };
+	static readonly Vector3 AAEnemy = new Vector3(0, 0, 2700);
 
 	static partial void AddGroundForces(GameObject land, GameObject wingCommander, GameObject explosionPrefab)
 	{
@@ -52,13 +50,11 @@ public static partial class Scenes_FA
 		b.velocityBullet = 1500f;
 		b.bulletHit = bulletHit;
 
-		List<Ctrl_LandUnit_FA> units = new List<Ctrl_LandUnit_FA>();
 		for (int i = 0; i < LandOurForces.Length; i++)
-			units.Add(GroundKit.LandUnit("LandUnit_OurForces_" + i, LandOurForces[i], Quaternion.identity, i, 0));
+			GroundKit.LandUnit("LandUnit_OurForces_" + i, LandOurForces[i], Quaternion.identity, i, 0);
 		for (int i = 0; i < LandEnemy.Length; i++)
-			units.Add(GroundKit.LandUnit("LandUnit_Enemy_" + i, LandEnemy[i], Quaternion.Euler(0, 180, 0), i, 1));
+			GroundKit.LandUnit("LandUnit_Enemy_" + i, LandEnemy[i], Quaternion.Euler(0, 180, 0), i, 1);
 		Ctrl_LandUnit_FA aa = GroundKit.LandUnit("AAUnit_Enemy", AAEnemy, Quaternion.Euler(0, 90, 0), 2, 1);
-		units.Add(aa);
 		GroundKit.AAGuns(aa.transform, bullet);
 
 		// A flare drifting down over the enemy's ground forces.
@@ -66,10 +62,6 @@ public static partial class Scenes_FA
 		flare.transform.position = AAEnemy + new Vector3(0, 1500, -400);
 		flare.AddComponent<Rigidbody>();
 		flare.AddComponent<Flare_FA>();
-
-		System.Func<string> previous = SceneLoader.Report;
-		SceneLoader.Report = () => (previous != null ? previous() + " | " : "") + "land " +
-			string.Join(" ", units.Select(u => u.name + (u.signal_IsDestroyed == 1 ? " destroyed" : " live")));
 	}
 
 	// ---- FlightLoop_FA ----

@@ -439,7 +439,7 @@ public class WingCommanderTests_FA
 		Assert.Equal(0, View.camPos);
 		Cell(3, 28);
 		Assert.Equal(3, wc.view_Group);
-		Assert.Equal(0, wc.selectedViewNum_LandUnit);
+		Assert.Equal(1, wc.selectedViewNum_LandUnit);   // the first land unit of the ground forces
 	}
 
 	[Fact]
