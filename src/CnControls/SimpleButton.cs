@@ -69,6 +69,14 @@ namespace CnControls
 					{
 						player.turnRightByDevice = false;
 					}
+					if (isTiltLeftButton)
+					{
+						player.tiltLeftByButton = false;
+					}
+					if (isTiltRightButton)
+					{
+						player.tiltRightByButton = false;
+					}
 					if (isPullButton)
 					{
 						player.pullByButton = false;
