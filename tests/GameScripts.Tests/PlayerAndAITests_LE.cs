@@ -242,8 +242,10 @@ public class PlayerAndAITests_LE : System.IDisposable
 		Assert.Single(Splashes());
 		Assert.True(splash.font.position.y < label);
 
-		Host.RunSeconds(6.9f);
-		Assert.True(splash == null);
+		Host.RunSeconds(5.9f);
+		Assert.False(splash == null);
+		Host.Run(5);
+		Assert.True(splash == null);     // 7 s after it came
 	}
 
 	[Fact]
