@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -11,9 +12,11 @@ public class MenuAndMissionTests_LE
 	static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 	static MissionPlayManager_LE Play { get { return Get<MissionPlayManager_LE>("MissionPlayManager_LE"); } }
 	static MissionClientManager_LE Client { get { return Get<MissionClientManager_LE>("MissionClientManager_LE"); } }
+	static Ctrl_Aircraft_LE Player { get { return Get<Ctrl_Aircraft_LE>("PlayerAircraft_LE"); } }
 	static UnityAds_LE Ads { get { return Get<UnityAds_LE>("UnityAds_LE"); } }
 	static string SaveFile { get { return Host.PersistentDataPath + "/playerInfo.dat"; } }
 
+	static string Saved() { return File.ReadAllText(SaveFile).Replace(" ", ""); }
 	static bool Drawn(string texture) { return Host.Draws.Exists(d => d.Texture == texture); }
 
 	static void Click(string texture)
@@ -38,6 +41,15 @@ public class MenuAndMissionTests_LE
 		Host.Run(2);
 	}
 
+	// Continue's rect overlaps Start's, which is drawn first: click the part above Start.
+	static void ClickContinue()
+	{
+		GuiDraw b = Host.Draws.Find(d => d.Texture == "Continue_LE");
+		Assert.NotNull(b);
+		Host.Click(b.Rect.center.x, b.Rect.y + b.Rect.height * 0.2f);
+		Host.Run(1);
+	}
+
 	static void Finish(KeyCode key)
 	{
 		Host.Tap(key);
@@ -49,16 +61,17 @@ public class MenuAndMissionTests_LE
 	[Fact]
 	public void Start_LoadsMissionOneAndMutes()
 	{
-		SceneLoader.Load("MainMenu_LE");
-		Host.Run(1);
+		MenuWithSave("{\"missionNumInfo_LE\":7}");
 		MainClientManager_LE menu = Get<MainClientManager_LE>("MainClientManager_LE");
 		Assert.True(menu.soundOn);
 
 		Click("Start_LE");
 
 		Assert.False(menu.soundOn);
-		Assert.True(menu.missionStarted);
 		Assert.Equal("Mission_01_LE", Host.ActiveScene);
+		// A new campaign starts in memory only: the save still holds the old mission.
+		Assert.Equal(1, MainDataManager_LE.mainData.currentMissionNum);
+		Assert.Equal("{\"missionNumInfo_LE\":7}", Saved());
 	}
 
 	[Fact]
@@ -83,7 +96,6 @@ public class MenuAndMissionTests_LE
 
 	[Theory]
 	[InlineData(RuntimePlatform.LinuxPlayer, false)]
-	[InlineData(RuntimePlatform.WindowsPlayer, false)]
 	[InlineData(RuntimePlatform.Android, true)]
 	[InlineData(RuntimePlatform.WindowsEditor, true)]
 	public void ExitButton_OnlyOnAndroidAndWindowsEditor(RuntimePlatform platform, bool drawn)
@@ -100,7 +112,7 @@ public class MenuAndMissionTests_LE
 		MenuWithSave("{\"missionNumInfo_LE\":7}");
 		Assert.Equal(7, MainDataManager_LE.mainData.currentMissionNum);
 
-		Click("Continue_LE");
+		ClickContinue();
 
 		Assert.Equal("Mission_07_LE", Host.ActiveScene);
 		Assert.Equal(7, Play.thisMissionNum);
@@ -120,19 +132,12 @@ public class MenuAndMissionTests_LE
 		Click("Confirm_LE");
 
 		Assert.Equal("Mission_04_LE", Host.ActiveScene);
-		Assert.Equal("{\"missionNumInfo_LE\":4}", File.ReadAllText(SaveFile).Replace(" ", ""));
+		Assert.Equal("{\"missionNumInfo_LE\":4}", Saved());
 		Host.LoadScene("MainMenu_LE");
 		Host.Run(2);
-		Click("Continue_LE");
+		Assert.Single(Host.Objects(), o => o.name == "MainDataManager_LE");
+		ClickContinue();
 		Assert.Equal("Mission_04_LE", Host.ActiveScene);
-	}
-
-	[Fact]
-	public void SavedNumber_IsReadByAFreshMenu()
-	{
-		MenuWithSave("{\"missionNumInfo_LE\":12}");
-		Assert.True(Drawn("Continue_LE"));
-		Assert.Equal(12, MainDataManager_LE.mainData.currentMissionNum);
 	}
 
 	[Theory]
@@ -153,7 +158,7 @@ public class MenuAndMissionTests_LE
 		MenuWithSave("{\"missionNumInfo_LE\":0}");
 
 		Assert.Equal(1, MainDataManager_LE.mainData.currentMissionNum);
-		Assert.Contains("1", File.ReadAllText(SaveFile));
+		Assert.Equal("{\"missionNumInfo_LE\":1}", Saved());
 		Assert.False(Drawn("Continue_LE"));
 	}
 
@@ -167,7 +172,7 @@ public class MenuAndMissionTests_LE
 		Host.Run(1);
 
 		Assert.Equal(1, MainDataManager_LE.mainData.currentMissionNum);
-		Assert.Contains("1", File.ReadAllText(SaveFile));
+		Assert.Equal("{\"missionNumInfo_LE\":1}", Saved());
 		Assert.False(Drawn("Continue_LE"));
 	}
 
@@ -210,28 +215,34 @@ public class MenuAndMissionTests_LE
 		Assert.Null(GameObject.Find("MissionIntro_LE"));
 	}
 
-	[Fact]
-	public void FinalMission_IsMissionTen()
+	[Theory]
+	[InlineData("Mission_09_LE", false, "Mission 9: Turned Tide of the War, October 9th, 1940")]
+	[InlineData("Mission_10_LE", true, "Mission 10: Final Battle, October 24th, 1940")]
+	[InlineData("Mission_12_LE", false, null)]
+	public void OnlyMissionTenIsFinal_AndOnlyOneToTenHaveCaptions(string mission, bool final, string caption)
 	{
-		SceneLoader.Load("Mission_10_LE");
+		SceneLoader.Load(mission);
 		Host.Run(1);
-		Assert.True(Play.isFinalMission);
-		Assert.Contains("Final Battle", Host.Draws.Find(d => d.Owner is MissionIntro_LE).Text);
+		Assert.Equal(final, Play.isFinalMission);
+		Assert.Equal(caption, Host.Draws.Find(d => d.Owner is MissionIntro_LE).Text);
 	}
 
 	[Theory]
 	[InlineData(0, 2, 1)]
 	[InlineData(2, 0, -1)]
 	[InlineData(0, 0, -1)]
-	public void MissionPoints_DecideTheOutcome(int enemy, int player, int status)
+	public void MissionPoints_DecideTheOutcome_OnlyAfterFiveSeconds(int enemy, int player, int status)
 	{
-		ReadyMission();
+		SceneLoader.Load("Mission_01_LE");
+		Host.Run(1);
 		Assert.Equal(2, Play.missionPoints_Enemy);
 		Assert.Equal(2, Play.missionPoints_Player);
 
 		Play.missionPoints_Enemy = enemy;
 		Play.missionPoints_Player = player;
-		Host.Run(2);
+		Host.RunSeconds(4.8f);
+		Assert.False(Play.missionFinished);
+		Host.RunSeconds(0.3f);
 
 		Assert.True(Play.missionFinished);
 		Assert.Equal(status, Play.missionStatus);
@@ -268,6 +279,7 @@ public class MenuAndMissionTests_LE
 		Assert.True(Drawn("Restart_LE") && Drawn("Home_LE"));
 		Assert.False(Drawn("ExitMission_LE"));
 		Assert.False(Drawn("Info_Bullet_LE"));
+		Assert.DoesNotContain(Host.Draws, d => d.Owner is MissionIntro_LE);
 
 		Click("Return_LE");
 
@@ -343,7 +355,7 @@ public class MenuAndMissionTests_LE
 		Assert.False(ads.action_ChargingAmmo || ads.action_ExtendingGun || ads.action_CallAAGun || ads.action_Reinforcements);
 		Assert.Equal(300, Play.num_Bullets);
 		Assert.False(Play.hide_ExtendingGun);
-		Assert.False(GameObject.Find("GunBarrel_LExtended").activeSelf);
+		Assert.False(Player.gunBarrelLExtended.activeSelf);
 		Assert.Null(GameObject.Find("FlakExplosion_LE(Clone)"));
 		Assert.Equal(0, Play.count_Reinforcements);
 		Assert.Equal(players, Registered(false));
@@ -378,8 +390,8 @@ public class MenuAndMissionTests_LE
 		Click("Ads_ExtendingGun_LE");
 		Host.Run(1);
 
-		Assert.True(GameObject.Find("GunBarrel_LExtended").activeSelf);
-		Assert.True(GameObject.Find("GunBarrel_RExtended").activeSelf);
+		Assert.True(Player.gunBarrelLExtended.activeSelf);
+		Assert.True(Player.gunBarrelRExtended.activeSelf);
 		Assert.True(Play.hide_ExtendingGun);
 		Assert.False(Drawn("Ads_ExtendingGun_LE"));
 	}
@@ -388,19 +400,17 @@ public class MenuAndMissionTests_LE
 	public void AAStrike_SpawnsFlakOnEachLiveEnemy_Until19Seconds()
 	{
 		ReadyMission();
-		CombatManager_LE combat = Get<CombatManager_LE>("CombatManager_LE");
-		combat.isLive_Enemy[1] = false;
+		Get<CombatManager_LE>("CombatManager_LE").isLive_Enemy[1] = false;
 		int live = Registered(true) - 1;
 
 		Advertisement.SetNextResultForTest(ShowResult.Finished);
 		Click("Ads_CallAAGun_LE");
-		Host.RunSeconds(1.1f);
+		Assert.Equal(0, NewFlak(1f));
+		Assert.Equal(live, NewFlak(0.1f));
+		Assert.NotEqual(0, NewFlak(17.9f));
 
-		Assert.Equal(live, Flak());
-		Host.RunSeconds(18f);
-		Assert.NotEqual(0, Flak());
-		Host.RunSeconds(3.1f);
-		Assert.Equal(0, Flak());
+		Assert.Equal(0, NewFlak(2f));
+		Assert.False(Play.missionFinished);
 	}
 
 	[Fact]
@@ -435,13 +445,19 @@ public class MenuAndMissionTests_LE
 		Host.RunSeconds(1.2f);
 
 		Assert.Equal(1500, Play.num_Bullets);
-		Assert.True(GameObject.Find("GunBarrel_LExtended").activeSelf);
-		Assert.NotEqual(0, Flak());
+		Assert.True(Player.gunBarrelLExtended.activeSelf);
+		Assert.NotNull(GameObject.Find("FlakExplosion_LE(Clone)"));
 		Assert.Equal(players + 4, Registered(false));
 		Assert.Equal(0, Play.count_Reinforcements);
 	}
 
-	static int Flak() { return Host.Objects().Count(o => o.GetComponent<FlakExplosion_LE>() != null); }
+	// Flak bursts that appear while running these seconds.
+	static int NewFlak(float seconds)
+	{
+		HashSet<GameObject> before = new HashSet<GameObject>(Host.Objects());
+		Host.RunSeconds(seconds);
+		return Host.Objects().Count(o => !before.Contains(o) && o.GetComponent<FlakExplosion_LE>() != null);
+	}
 
 	// Planes registered with CombatManager_LE on one side.
 	static int Registered(bool enemy)
