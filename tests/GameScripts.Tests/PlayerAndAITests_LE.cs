@@ -44,8 +44,7 @@ public class PlayerAndAITests_LE : System.IDisposable
 	// Objects with this tag that were not there at the last call.
 	List<Transform> NewShots(string tag)
 	{
-		var shots = GameObject.FindGameObjectsWithTag(tag).Where(g => seen.Add(g)).Select(g => g.transform).ToList();
-		return shots;
+		return GameObject.FindGameObjectsWithTag(tag).Where(g => seen.Add(g)).Select(g => g.transform).ToList();
 	}
 
 	static List<T> All<T>() { return Host.Objects().SelectMany(g => g.GetComponents<T>()).ToList(); }
