@@ -157,9 +157,9 @@ public class GroundTests_FA
 	}
 
 	// The bomber's bomb and the jet's rocket, released from their launcher held aloft with the
-	// bombing order and a land target: each takes its launcher's slot, order and side, steers onto
-	// that target once released, and explodes once on it (a land unit is Land), which destroys
-	// it. The bomb also takes the bomber's speed.
+	// bombing order and a land target: each takes its launcher's slot, order and side (its marker
+	// is green, ours), steers onto that target once released, and explodes once on it (a land
+	// unit is Land), which destroys it. The bomb also takes the bomber's speed.
 	[Theory]
 	[InlineData(2, 26, 3, 300f, 200f)]
 	[InlineData(3, 51, 4, 2000f, 1500f)]
@@ -180,12 +180,16 @@ public class GroundTests_FA
 		if (aircraft == 2) Assert.Equal(150f, munition.GetComponent<Rigidbody>().velocity.magnitude, 1);
 
 		float first = Vector3.Angle(munition.transform.forward, target.position - munition.transform.position), best = first;
+		bool green = false, red = false;
 		RunUntil(() =>
 		{
 			if (munition) best = Mathf.Min(best, Vector3.Angle(munition.transform.forward, target.position - munition.transform.position));
+			green |= Host.Draws.Any(d => d.Owner != null && d.Owner.gameObject == munition && d.Texture == "TargetGreen");
+			red |= Host.Draws.Any(d => d.Owner != null && d.Owner.gameObject == munition && d.Texture == "TargetRed");
 			return Count("Explosion_FA") > 0;
 		}, 400);
 		Assert.True(first > 10f && best < 3f, first + " -> " + best);
+		Assert.True(green && !red);
 		GameObject explosion = Host.Objects().First(g => g.name == "Explosion_FA(Clone)");
 		// The rocket's forward ray reaches 50.
 		Assert.True(Vector3.Distance(explosion.transform.position, target.position) < 50f);
