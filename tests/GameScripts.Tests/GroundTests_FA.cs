@@ -13,7 +13,6 @@ public class GroundTests_FA
 	static Ctrl_Aircraft_FA Ours(int i) { return GameObject.Find("OurForces_" + i).GetComponent<Ctrl_Aircraft_FA>(); }
 	static Ctrl_Aircraft_FA Enemy(int i) { return GameObject.Find("Enemy_" + i).GetComponent<Ctrl_Aircraft_FA>(); }
 	static Ctrl_LandUnit_FA Unit(string name) { return GameObject.Find(name).GetComponent<Ctrl_LandUnit_FA>(); }
-	static readonly string[] EnemyUnits = { "LandUnit_Enemy_0", "LandUnit_Enemy_1", "AAUnit_Enemy" };
 
 	static void Load()
 	{
@@ -59,15 +58,14 @@ public class GroundTests_FA
 		Host.Run(3);
 	}
 
-	static int RunUntil(Func<bool> done, int maxFrames)
+	static void RunUntil(Func<bool> done, int maxFrames)
 	{
 		for (int f = 0; f < maxFrames; f++)
 		{
-			if (done()) return f;
+			if (done()) return;
 			Host.Run(1);
 		}
 		Assert.Fail("condition not reached in " + maxFrames + " frames");
-		return -1;
 	}
 
 	// ---- land units ----
@@ -106,7 +104,7 @@ public class GroundTests_FA
 	}
 
 	[Fact]
-	public void LandUnit_AnExplosionDestroysItOnce()
+	public void LandUnit_AnExplosionDestroysItOnceAndTheBombGuardCountsIt()
 	{
 		Load();
 		Ctrl_LandUnit_FA unit = Unit("LandUnit_Enemy_1");
@@ -120,6 +118,15 @@ public class GroundTests_FA
 		Explosion(unit.transform.position);
 		Host.Run(1);
 		Assert.Equal(2, WC.totalNum_LandUnit_Enemy);
+
+		// With none of the enemy's left, the Bomb buttons' guard holds.
+		Explosion(Unit("LandUnit_Enemy_0").transform.position);
+		Explosion(Unit("AAUnit_Enemy").transform.position);
+		Host.Run(1);
+		Assert.Equal(0, WC.totalNum_LandUnit_Enemy);
+		Assert.True(Host.ClickButton("BombA"));
+		Host.Run(2);
+		Assert.Equal(0, WC._updateAllWingCommandOrder_OurForces);
 	}
 
 	// ---- bombing ----
