@@ -149,8 +149,7 @@ public static partial class Scenes_FA
 			GameObject view = new GameObject("MainView_FA");
 			view.tag = "MainCamera";
 			view.transform.position = position;
-			Camera camera = view.AddComponent<Camera>();
-			camera.farClipPlane = 20000f;
+			view.AddComponent<Camera>();
 			view.AddComponent<Ctrl_MainView_FA>();
 			return view;
 		}

@@ -15,12 +15,7 @@ namespace UnityEngine.Advertisements
 	public static class Advertisement
 	{
 		static ShowResult? nextResult;
-		public static bool isInitialized { get; private set; }
-		public static bool isSupported { get { return true; } }
-
-		public static void Initialize(string gameId, bool testMode) { isInitialized = true; }
-		public static bool IsReady() { return false; }
-		public static bool IsReady(string placementId) { return false; }
+		public static void Initialize(string gameId, bool testMode) { }
 
 		public static void Show(string placementId, ShowOptions showOptions)
 		{

@@ -30,12 +30,6 @@ namespace CnControls
 			List<VirtualButton> list;
 			if (buttons.TryGetValue(button.Name, out list)) list.Remove(button);
 		}
-
-		public static bool GetButton(string name)
-		{
-			List<VirtualButton> list;
-			return buttons.TryGetValue(name, out list) && list.Exists(b => b.IsPressed);
-		}
 	}
 
 	public class ButtonInputHelper : MonoBehaviour { }

@@ -15,20 +15,12 @@ namespace UnityEngine
 		public Texture(string name) { this.name = name; }
 	}
 
-	public class Texture2D : Texture
-	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-		public Texture2D(string name) : base(name) { }
-	}
-
 	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
 	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
 	public class GUIStyleState
 	{
 		public Color textColor = Color.black;
-		public Texture2D background;
 	}
 
 	public class GUIContent
@@ -44,15 +36,13 @@ namespace UnityEngine
 	{
 		public int fontSize;
 		public FontStyle fontStyle;
-		public TextAnchor alignment;
-		public bool wordWrap;
 		public bool richText;
 		public GUIStyleState normal = new GUIStyleState();
 		public GUIStyle() { }
 		public GUIStyle(GUIStyle other)
 		{
-			fontSize = other.fontSize; fontStyle = other.fontStyle; alignment = other.alignment; wordWrap = other.wordWrap; richText = other.richText;
-			normal = new GUIStyleState { textColor = other.normal.textColor, background = other.normal.background };
+			fontSize = other.fontSize; fontStyle = other.fontStyle; richText = other.richText;
+			normal = new GUIStyleState { textColor = other.normal.textColor };
 		}
 		// A plain estimate: each character 0.6 of the font size wide, a line 1.2 of it high.
 		public Vector2 CalcSize(GUIContent content)
@@ -67,11 +57,8 @@ namespace UnityEngine
 	{
 		internal static Vector2? pendingClick;
 		static Vector2? click;
-		public static Color color = Color.white;
-		public static Color backgroundColor = Color.white;
-		public static int depth;
 
-		internal static void Reset() { pendingClick = null; click = null; color = Color.white; backgroundColor = Color.white; depth = 0; }
+		internal static void Reset() { pendingClick = null; click = null; }
 		internal static void BeginPass() { click = pendingClick; pendingClick = null; }
 		internal static void EndPass() { click = null; }
 
@@ -110,8 +97,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
-		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
 		public static Camera main
@@ -161,19 +146,10 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f;
 		public bool loop;
-		public bool mute;
-		public bool playOnAwake = true;
 		bool playing;
 		public bool isPlaying { get { return playing; } }
 		public void Play() { playing = true; }
-		public void Stop() { playing = false; }
-		public void Pause() { playing = false; }
-		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
-		void Awake() { if (playOnAwake && clip != null) Play(); }
 	}
-
-	public class AudioListener : Behaviour { }
 
 	// Public fields of plain classes, as Unity's serializer; bad JSON throws ArgumentException.
 	public static class JsonUtility

@@ -201,7 +201,7 @@ namespace UnityEngine
 		static GameObject CloneObject(GameObject source, Dictionary<Object, Object> map)
 		{
 			GameObject copy = new GameObject(source.name);
-			copy.tag = source.tag; copy.layer = source.layer; copy.active = source.active;
+			copy.tag = source.tag; copy.active = source.active;
 			map[source] = copy;
 			map[source.transform] = copy.transform;
 			copy.transform.m_localPosition = source.transform.m_localPosition;
@@ -224,7 +224,7 @@ namespace UnityEngine
 			return copy;
 		}
 
-		// Scripts: public and [SerializeField] fields, as Unity serializes them; the stand-in's own
+		// Scripts: public fields, as Unity serializes them; the stand-in's own
 		// components: all their state.
 		static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
 		{
@@ -236,7 +236,7 @@ namespace UnityEngine
 					if (f.IsInitOnly) continue;
 					bool internalState = type == typeof(Behaviour) && f.Name != "isEnabled";
 					if (internalState) continue;
-					bool serialized = own || type == typeof(Behaviour) || f.IsPublic || f.IsDefined(typeof(SerializeField), false);
+					bool serialized = own || type == typeof(Behaviour) || f.IsPublic;
 					if (!serialized || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}
@@ -314,7 +314,7 @@ namespace UnityEngine
 
 		static void Broadcast(string message)
 		{
-			foreach (Behaviour b in Running()) if (!b.destroyed && b.isActiveAndEnabled) Send(b, message);
+			foreach (Behaviour b in Running()) if (!b.destroyed && b.Runs) Send(b, message);
 		}
 
 		internal static void AddInvoke(MonoBehaviour target, string method, float delay) { invokes.Add((target, method, Time.time + delay)); }
@@ -331,7 +331,7 @@ namespace UnityEngine
 			Input.BeginFrame();
 			Time.BeginFrame(FrameTime);
 			foreach (Behaviour b in Running())
-				if (!b.started && !b.destroyed && b.isActiveAndEnabled) { b.started = true; Send(b, "Start"); }
+				if (!b.started && !b.destroyed && b.Runs) { b.started = true; Send(b, "Start"); }
 			fixedAccumulator += FrameTime * Time.timeScale;
 			while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
 			{
@@ -369,35 +369,23 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : frameDelta; } }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float fixedDeltaTime = 0.02f;
 		public static float time { get; private set; }
-		public static float unscaledTime { get; private set; }
 		public static float timeScale = 1f;
-		public static int frameCount { get { return Host.Frame; } }
-		public static float timeSinceLevelLoad { get { return time; } }
 		internal static bool inFixedStep;
 		static float frameDelta;
 
-		internal static void Reset() { time = 0f; unscaledTime = 0f; timeScale = 1f; frameDelta = 0f; unscaledDeltaTime = 0f; inFixedStep = false; }
+		internal static void Reset() { time = 0f; timeScale = 1f; frameDelta = 0f; inFixedStep = false; }
 		internal static void BeginFrame(float frame)
 		{
-			unscaledDeltaTime = frame;
 			frameDelta = frame * timeScale;
 			time += frameDelta;
-			unscaledTime += frame;
 		}
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Host.Log.Add(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Log(message); }
-		public static void LogError(object message) { Log(message); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}
 
 	public static class Screen
@@ -406,29 +394,20 @@ namespace UnityEngine
 		public static int height { get; internal set; } = 720;
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor, WebGLPlayer }
+	public enum RuntimePlatform { WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
 
 	public static class Application
 	{
 		public static RuntimePlatform platform { get { return Host.Platform; } }
 		public static bool isEditor { get { return Host.IsEditor; } }
 		public static string persistentDataPath { get { return Host.PersistentDataPath; } }
-		public static bool isMobilePlatform { get { return Host.Platform == RuntimePlatform.Android || Host.Platform == RuntimePlatform.IPhonePlayer; } }
-		public static int targetFrameRate;
-		public static void Quit() { Host.Log.Add("Application.Quit"); }
 	}
 }
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene
-	{
-		public string name;
-	}
-
 	public static class SceneManager
 	{
 		public static void LoadScene(string sceneName) { Host.RequestScene(sceneName); }
-		public static Scene GetActiveScene() { return new Scene { name = Host.ActiveScene }; }
 	}
 }

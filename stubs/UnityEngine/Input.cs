@@ -6,13 +6,8 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None, Backspace, Delete, Tab, Return, Escape, Space, Comma, Minus, Period, Slash, Equals, Plus,
-		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow, DownArrow, RightArrow, LeftArrow,
-		F1, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-		LeftShift, RightShift, LeftControl, RightControl, LeftAlt, RightAlt,
-		Mouse0, Mouse1, Mouse2
+		None, Delete, Space, Comma, Minus, Period, Equals, Alpha1, Alpha2, Alpha3, Alpha4, C, G, I, V, X,
+		UpArrow, DownArrow, RightArrow, LeftArrow, F1, F2, F3, F4, F9, F10, F12, Mouse0, Mouse1, Mouse2
 	}
 
 	public static class Input
@@ -26,14 +21,9 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0f; }
-		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
-		public static bool GetMouseButton(int button) { return held.Contains(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonDown(int button) { return down.Contains(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonUp(int button) { return up.Contains(KeyCode.Mouse0 + button); }
 		public static Vector3 acceleration { get { return Host.Acceleration; } }
 		public static Vector3 mousePosition { get { return Host.MousePosition; } }
-		public static bool anyKey { get { return held.Count > 0; } }
-		public static bool anyKeyDown { get { return down.Count > 0; } }
 
 		internal static void Press(KeyCode key) { nextDown.Add(key); }
 		internal static void Release(KeyCode key) { nextUp.Add(key); }

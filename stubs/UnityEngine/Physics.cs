@@ -1,7 +1,7 @@
-// Stand-in for Unity's physics, lite: Rigidbody velocity moves the body each fixed step (no
-// gravity, no forces); sphere and box colliders; Raycast and OverlapSphere; after each fixed step,
-// pairs that newly overlap get OnTriggerEnter (either is a trigger) or OnCollisionEnter, on both
-// sides. As in Unity, a pair needs a Rigidbody on one side, colliders of one body don't meet,
+// Stand-in for Unity's physics, lite: Rigidbody velocity and angular velocity move the body
+// each fixed step (no gravity, no forces); sphere and box colliders; Raycast and OverlapSphere;
+// after each fixed step, pairs that newly overlap get OnTriggerEnter (either is a trigger) or
+// OnCollisionEnter, on both sides. As in Unity, a pair needs a Rigidbody on one side, colliders of one body don't meet,
 // and a ray starting inside a collider doesn't hit it.
 using System;
 using System.Collections.Generic;
@@ -13,12 +13,6 @@ namespace UnityEngine
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
 		public bool isKinematic;
-		public bool useGravity = true;
-		public float mass = 1f;
-		public float drag;
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public void AddForce(Vector3 force) { velocity += force / mass * Time.fixedDeltaTime; }
-		public void MovePosition(Vector3 p) { transform.position = p; }
 	}
 
 	public class Collider : Component
@@ -216,7 +210,11 @@ namespace UnityEngine
 			foreach (GameObject go in Host.LiveObjects())
 				if (go.activeInHierarchy)
 					foreach (Component c in go.components.ToArray())
-						if (c is Rigidbody rb && !rb.isKinematic && !rb.destroyed) rb.transform.position += rb.velocity * dt;
+						if (c is Rigidbody rb && !rb.isKinematic && !rb.destroyed)
+						{
+							rb.transform.position += rb.velocity * dt;
+							if (rb.angularVelocity != Vector3.zero) rb.transform.Rotate(rb.angularVelocity * (Mathf.Rad2Deg * dt), Space.World);
+						}
 
 			List<Collider> all = new List<Collider>(Colliders());
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
