@@ -31,7 +31,7 @@ public static partial class Scenes_FA
 		explosion.explosionSoundClip = new AudioClip("Explosion");
 		for (int i = 0; i < 4; i++)
 		{
-			Transform fragment = GroundKit.Marker("Fragment_" + i, explosionPrefab.transform, new Vector3(i - 1.5f, 1, 0));
+			Transform fragment = Child(explosionPrefab.transform, "Fragment_" + i, new Vector3(i - 1.5f, 1, 0));
 			fragment.gameObject.AddComponent<Rigidbody>();
 			fragment.gameObject.AddComponent<Fragments_FA>();
 		}
@@ -77,29 +77,29 @@ public static partial class Scenes_FA
 
 	public static void FlightLoop()
 	{
-		GroundKit.MainView(new Vector3(0f, 560f, -300f));
+		MainView(new Vector3(0f, 560f, -300f));
 
 		GameObject aircraft = new GameObject("GeneralFlight_FA");
 		aircraft.transform.position = new Vector3(0f, 500f, 0f);
 		GeneralFlight_FA flight = aircraft.AddComponent<GeneralFlight_FA>();
-		flight.point_Left = GroundKit.Marker("point_Left", aircraft.transform, new Vector3(-5f, 0f, 0f));
-		flight.point_Right = GroundKit.Marker("point_Right", aircraft.transform, new Vector3(5f, 0f, 0f));
-		flight.point_Front = GroundKit.Marker("point_Front", aircraft.transform, new Vector3(0f, 0f, 5f));
-		flight.point_Behind = GroundKit.Marker("point_Behind", aircraft.transform, new Vector3(0f, 0f, -5f));
-		flight.point_Up = GroundKit.Marker("point_Up", aircraft.transform, new Vector3(0f, 5f, 0f));
-		flight.point_Down = GroundKit.Marker("point_Down", aircraft.transform, new Vector3(0f, -5f, 0f));
-		flight.point_FlightPoint1 = GroundKit.Marker("FlightPoint1", null, LoopPoints[0]);
-		flight.point_FlightPoint2 = GroundKit.Marker("FlightPoint2", null, LoopPoints[1]);
-		flight.point_FlightPoint3 = GroundKit.Marker("FlightPoint3", null, LoopPoints[2]);
-		flight.point_FlightPoint4 = GroundKit.Marker("FlightPoint4", null, LoopPoints[3]);
-		flight.point_FlightPoint5 = GroundKit.Marker("FlightPoint5", null, LoopPoints[4]);
+		flight.point_Left = Child(aircraft.transform, "point_Left", new Vector3(-5f, 0f, 0f));
+		flight.point_Right = Child(aircraft.transform, "point_Right", new Vector3(5f, 0f, 0f));
+		flight.point_Front = Child(aircraft.transform, "point_Front", new Vector3(0f, 0f, 5f));
+		flight.point_Behind = Child(aircraft.transform, "point_Behind", new Vector3(0f, 0f, -5f));
+		flight.point_Up = Child(aircraft.transform, "point_Up", new Vector3(0f, 5f, 0f));
+		flight.point_Down = Child(aircraft.transform, "point_Down", new Vector3(0f, -5f, 0f));
+		flight.point_FlightPoint1 = Child(null, "FlightPoint1", LoopPoints[0]);
+		flight.point_FlightPoint2 = Child(null, "FlightPoint2", LoopPoints[1]);
+		flight.point_FlightPoint3 = Child(null, "FlightPoint3", LoopPoints[2]);
+		flight.point_FlightPoint4 = Child(null, "FlightPoint4", LoopPoints[3]);
+		flight.point_FlightPoint5 = Child(null, "FlightPoint5", LoopPoints[4]);
 		flight.signal_IsMain = 1;
 
 		Transform view = GameObject.Find("MainView_FA").transform;
 		SceneLoader.Report = () => "aircraft " + GroundKit.Fmt(aircraft.transform.position) + " view " + GroundKit.Fmt(view.position);
 	}
 
-	// Helpers of this file (kept apart from the aircraft side's own).
+	// Helpers of the ground side (the markers and the camera come from the aircraft side's file).
 	static class GroundKit
 	{
 		// A land unit: a box on the ground with a kinematic body, so explosions and wreck zones
@@ -125,42 +125,22 @@ public static partial class Scenes_FA
 		// it, and the unit's own box is Land.
 		internal static void AAGuns(Transform unit, GameObject bullet)
 		{
-			Radar_FA radar = Marker("Radar", unit, new Vector3(0, 20, 0)).gameObject.AddComponent<Radar_FA>();
-			Transform axisH = Marker("AxisH", unit, new Vector3(0, 20, 0));
+			Radar_FA radar = Child(unit, "Radar", new Vector3(0, 20, 0)).gameObject.AddComponent<Radar_FA>();
+			Transform axisH = Child(unit, "AxisH", new Vector3(0, 20, 0));
 			axisH.gameObject.AddComponent<Rotator_FA>();
-			Transform axisV = Marker("AxisV", axisH, new Vector3(0, 1, 0));
+			Transform axisV = Child(axisH, "AxisV", new Vector3(0, 1, 0));
 			axisV.gameObject.AddComponent<Rotator_FA>();
 			radar.axisH = axisH.gameObject;
 			radar.axisV = axisV.gameObject;
-			radar.point_Left = Marker("point_Left", axisV, new Vector3(-3, 0, 0));
-			radar.point_Right = Marker("point_Right", axisV, new Vector3(3, 0, 0));
-			radar.point_Up = Marker("point_Up", axisV, new Vector3(0, 3, 0));
-			radar.point_Down = Marker("point_Down", axisV, new Vector3(0, -3, 0));
-			radar.point_GunL = Marker("GunL", axisV, new Vector3(-1.5f, 0, 7));
-			radar.point_GunR = Marker("GunR", axisV, new Vector3(1.5f, 0, 7));
-			Marker("MuzzleFlash", radar.point_GunL, Vector3.zero).gameObject.AddComponent<MuzzleFlash_FA>();
-			Marker("MuzzleFlash", radar.point_GunR, Vector3.zero).gameObject.AddComponent<MuzzleFlash_FA>();
+			radar.point_Left = Child(axisV, "point_Left", new Vector3(-3, 0, 0));
+			radar.point_Right = Child(axisV, "point_Right", new Vector3(3, 0, 0));
+			radar.point_Up = Child(axisV, "point_Up", new Vector3(0, 3, 0));
+			radar.point_Down = Child(axisV, "point_Down", new Vector3(0, -3, 0));
+			radar.point_GunL = Child(axisV, "GunL", new Vector3(-1.5f, 0, 7));
+			radar.point_GunR = Child(axisV, "GunR", new Vector3(1.5f, 0, 7));
+			Child(radar.point_GunL, "MuzzleFlash", Vector3.zero).gameObject.AddComponent<MuzzleFlash_FA>();
+			Child(radar.point_GunR, "MuzzleFlash", Vector3.zero).gameObject.AddComponent<MuzzleFlash_FA>();
 			radar.bullet = bullet;
-		}
-
-		// The main camera, named as the _FA scripts find it, with its view controller.
-		internal static GameObject MainView(Vector3 position)
-		{
-			GameObject view = new GameObject("MainView_FA");
-			view.tag = "MainCamera";
-			view.transform.position = position;
-			view.AddComponent<Camera>();
-			view.AddComponent<Ctrl_MainView_FA>();
-			return view;
-		}
-
-		// An empty marker at a local position under parent (world position when parent is null).
-		internal static Transform Marker(string name, Transform parent, Vector3 localPosition)
-		{
-			GameObject go = new GameObject(name);
-			if (parent != null) go.transform.SetParent(parent, false);
-			go.transform.localPosition = localPosition;
-			return go.transform;
 		}
 
 		internal static string Fmt(Vector3 v)

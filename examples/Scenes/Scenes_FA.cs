@@ -16,11 +16,7 @@ public static partial class Scenes_FA
 
 	public static void WingCommander()
 	{
-		GameObject cam = new GameObject("MainView_FA");
-		cam.tag = "MainCamera";
-		cam.AddComponent<Camera>();
-		cam.AddComponent<Ctrl_MainView_FA>();
-		cam.transform.position = new Vector3(0, 50, -100);
+		MainView(new Vector3(0, 50, -100));
 
 		GameObject land = new GameObject("Land");
 		land.tag = "Land";
@@ -90,12 +86,24 @@ public static partial class Scenes_FA
 		return c;
 	}
 
+	// An empty child at a local position under parent (world position when parent is null).
 	static Transform Child(Transform parent, string name, Vector3 local)
 	{
 		GameObject go = new GameObject(name);
-		go.transform.SetParent(parent, false);
+		if (parent != null) go.transform.SetParent(parent, false);
 		go.transform.localPosition = local;
 		return go.transform;
+	}
+
+	// The main camera, named as the _FA scripts find it, with its view controller.
+	static GameObject MainView(Vector3 position)
+	{
+		GameObject view = new GameObject("MainView_FA");
+		view.tag = "MainCamera";
+		view.transform.position = position;
+		view.AddComponent<Camera>();
+		view.AddComponent<Ctrl_MainView_FA>();
+		return view;
 	}
 
 	static Transform[] Path(string side, Vector3[] points)

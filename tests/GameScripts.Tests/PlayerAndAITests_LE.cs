@@ -423,14 +423,13 @@ public class PlayerAndAITests_LE : System.IDisposable
 	}
 
 	[Fact]
-	public void ControlsShowOnlyAfterFiveSecondsWithTheMenuClosedBeforeTheEnd()
+	public void ControlsHideWithTheMenuOpenAndAfterTheEnd()
 	{
-		Load(4.8f);
+		// Hidden before 5 s and shown after: MenuAndMissionTests_LE.Mission_HudAmmoAndControlsAppearAfterFiveSeconds.
+		Load(5.1f);
 		GameObject[] all = { controls.joystick, controls.fireButton, controls.rocketButton, controls.turnLeftButton, controls.turnRightButton };
 		bool Shown() { return all.All(g => g.activeSelf); }
 		bool Hidden() { return all.All(g => !g.activeSelf); }
-		Assert.True(Hidden());
-		Host.RunSeconds(0.3f);
 		Assert.True(Shown());
 
 		MissionClientManager_LE client = GameObject.Find("MissionClientManager_LE").GetComponent<MissionClientManager_LE>();
