@@ -128,7 +128,8 @@ public static class Scenes_LE
 		CombatManager_LE combat = GameObject.Find("CombatManager_LE").GetComponent<CombatManager_LE>();
 		SceneLoader.Report = () => "mission " + play.thisMissionNum + " points player " + play.missionPoints_Player
 			+ " enemy " + play.missionPoints_Enemy + ", status " + play.missionStatus + ", bullets " + play.num_Bullets
-			+ ", rockets " + play.num_Rockets + ", live planes player " + Count(combat.isLive_Player) + " enemy " + Count(combat.isLive_Enemy);
+			+ ", rockets " + play.num_Rockets + ", live planes player " + Count(combat.isLive_Player) + " enemy " + Count(combat.isLive_Enemy)
+			+ ", player angles " + GameObject.Find("PlayerAircraft_LE").transform.localEulerAngles;
 	}
 
 	static int Count(bool[] flags)
