@@ -10,8 +10,6 @@ namespace UnityEngine
 {
 	public class Texture : Object
 	{
-		public int width = 1, height = 1;
-		public Texture() { }
 		public Texture(string name) { this.name = name; }
 	}
 
@@ -26,10 +24,7 @@ namespace UnityEngine
 	public class GUIContent
 	{
 		public string text;
-		public Texture image;
-		public GUIContent() { }
 		public GUIContent(string text) { this.text = text; }
-		public GUIContent(Texture image) { this.image = image; }
 	}
 
 	public class GUIStyle
@@ -38,12 +33,6 @@ namespace UnityEngine
 		public FontStyle fontStyle;
 		public bool richText;
 		public GUIStyleState normal = new GUIStyleState();
-		public GUIStyle() { }
-		public GUIStyle(GUIStyle other)
-		{
-			fontSize = other.fontSize; fontStyle = other.fontStyle; richText = other.richText;
-			normal = new GUIStyleState { textColor = other.normal.textColor };
-		}
 		// A plain estimate: each character 0.6 of the font size wide, a line 1.2 of it high.
 		public Vector2 CalcSize(GUIContent content)
 		{
@@ -75,22 +64,15 @@ namespace UnityEngine
 		}
 
 		public static bool Button(Rect position, string text) { return Pressed(position, text, null); }
-		public static bool Button(Rect position, string text, GUIStyle style) { return Pressed(position, text, null); }
-		public static bool Button(Rect position, Texture image) { return Pressed(position, null, image); }
 		public static bool Button(Rect position, Texture image, GUIStyle style) { return Pressed(position, null, image); }
-		public static bool Button(Rect position, GUIContent content) { return Pressed(position, content.text, content.image); }
-		public static bool Button(Rect position, GUIContent content, GUIStyle style) { return Pressed(position, content.text, content.image); }
 
 		public static void Label(Rect position, string text) { Record("Label", position, text, null); }
 		public static void Label(Rect position, string text, GUIStyle style) { Record("Label", position, text, null); }
 		public static void Label(Rect position, Texture image) { Record("Label", position, null, image); }
 		public static void Label(Rect position, Texture image, GUIStyle style) { Record("Label", position, null, image); }
-		public static void Label(Rect position, GUIContent content) { Record("Label", position, content.text, content.image); }
-		public static void Label(Rect position, GUIContent content, GUIStyle style) { Record("Label", position, content.text, content.image); }
 
 		public static void DrawTexture(Rect position, Texture image) { Record("DrawTexture", position, null, image); }
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { Record("DrawTexture", position, null, image); }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) { Record("DrawTexture", position, null, image); }
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect) { Record("DrawTexture", position, null, image); }
 	}
 
@@ -135,8 +117,6 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
-		public float length = 1f;
-		public AudioClip() { }
 		public AudioClip(string name) { this.name = name; }
 	}
 

@@ -42,7 +42,6 @@ namespace UnityEngine
 		internal static MonoBehaviour drawing;
 
 		public static RuntimePlatform Platform = RuntimePlatform.LinuxPlayer;
-		public static bool IsEditor;
 		public static string PersistentDataPath;
 
 		public static void RegisterScene(string name, Action build) { builders[name] = build; }
@@ -56,7 +55,7 @@ namespace UnityEngine
 			Time.Reset(); Input.Reset(); GUI.Reset(); Physics.Reset();
 			Random.InitState(seed);
 			SetScreen(1280, 720);
-			Platform = RuntimePlatform.LinuxPlayer; IsEditor = false;
+			Platform = RuntimePlatform.LinuxPlayer;
 			PersistentDataPath = Path.Combine(Path.GetTempPath(), "standin-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(PersistentDataPath);
 		}
@@ -183,18 +182,17 @@ namespace UnityEngine
 		}
 
 		// Instantiate: clones the whole hierarchy; references into the original point at the copies.
-		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation, Transform parent)
+		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			GameObject copy = CloneObject(source, map);
 			copy.name = source.name + "(Clone)";
 			Transform t = copy.transform;
-			if (parent != null) t.SetParent(parent, false);
 			if (position.HasValue) { t.position = position.Value; t.rotation = rotation.Value; }
 			foreach (KeyValuePair<Object, Object> pair in map)
 				if (pair.Value is Component c && !(c is Transform)) CopyFields((Component)pair.Key, c, map);
-			if (copy.transform.parent == null || !copy.transform.parent.gameObject.isAsset) Refresh(copy);
+			Refresh(copy);
 			return map[original];
 		}
 
@@ -318,8 +316,6 @@ namespace UnityEngine
 		}
 
 		internal static void AddInvoke(MonoBehaviour target, string method, float delay) { invokes.Add((target, method, Time.time + delay)); }
-		internal static void CancelInvoke(MonoBehaviour target, string method) { invokes.RemoveAll(i => ReferenceEquals(i.target, target) && (method == null || i.method == method)); }
-		internal static bool IsInvoking(MonoBehaviour target, string method) { return invokes.Exists(i => ReferenceEquals(i.target, target) && i.method == method); }
 
 		// ---- the frame loop ----
 		public static void Run(int frames = 1) { for (int i = 0; i < frames; i++) RunFrame(); }
@@ -383,11 +379,6 @@ namespace UnityEngine
 		}
 	}
 
-	public static class Debug
-	{
-		public static void Log(object message) { Host.Log.Add(message == null ? "Null" : message.ToString()); }
-	}
-
 	public static class Screen
 	{
 		public static int width { get; internal set; } = 1280;
@@ -399,7 +390,7 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static RuntimePlatform platform { get { return Host.Platform; } }
-		public static bool isEditor { get { return Host.IsEditor; } }
+		public static bool isEditor { get { return false; } }
 		public static string persistentDataPath { get { return Host.PersistentDataPath; } }
 	}
 }

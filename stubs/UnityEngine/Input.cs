@@ -6,8 +6,8 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None, Delete, Space, Comma, Minus, Period, Equals, Alpha1, Alpha2, Alpha3, Alpha4, C, G, I, V, X,
-		UpArrow, DownArrow, RightArrow, LeftArrow, F1, F2, F3, F4, F9, F10, F12, Mouse0, Mouse1, Mouse2
+		Delete, Space, Comma, Minus, Period, Equals, Alpha1, Alpha2, Alpha3, Alpha4, C, G, I, V, X,
+		UpArrow, DownArrow, RightArrow, LeftArrow, F1, F2, F3, F4, F9, F10, F12, Mouse0
 	}
 
 	public static class Input

@@ -1,7 +1,8 @@
 // Stand-in for Unity's physics, lite: Rigidbody velocity and angular velocity move the body
 // each fixed step (no gravity, no forces); sphere and box colliders; Raycast and OverlapSphere;
-// after each fixed step, pairs that newly overlap get OnTriggerEnter (either is a trigger) or
-// OnCollisionEnter, on both sides. As in Unity, a pair needs a Rigidbody on one side, colliders of one body don't meet,
+// after each fixed step, pairs with a sphere that newly overlap get OnTriggerEnter (either is a
+// trigger) or OnCollisionEnter, on both sides (two boxes never meet: no script answers such a
+// pair). As in Unity, a pair needs a Rigidbody on one side, colliders of one body don't meet,
 // and a ray starting inside a collider doesn't hit it.
 using System;
 using System.Collections.Generic;
@@ -18,12 +19,9 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool isTrigger;
-		internal bool isEnabled = true;
-		public bool enabled { get { return isEnabled; } set { isEnabled = value; Host.Changed(); } }
 		public Rigidbody attachedRigidbody { get { return gameObject.GetComponentInParent<Rigidbody>(); } }
 		public Vector3 center;
-		internal virtual bool Contains(Vector3 p) { return false; }
-		internal virtual bool RayHit(Ray ray, out float distance, out Vector3 normal) { distance = 0f; normal = Vector3.zero; return false; }
+		internal virtual bool RayHit(Ray ray, out float distance) { distance = 0f; return false; }
 		// The point of this collider nearest to p (p itself when inside).
 		internal virtual Vector3 Closest(Vector3 p) { return transform.position; }
 	}
@@ -36,23 +34,20 @@ namespace UnityEngine
 		{
 			get { Vector3 s = transform.lossyScale; return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z))); }
 		}
-		internal override bool Contains(Vector3 p) { return (p - WorldCenter).magnitude < WorldRadius; }
 		internal override Vector3 Closest(Vector3 p)
 		{
 			Vector3 d = p - WorldCenter;
 			return d.magnitude <= WorldRadius ? p : WorldCenter + d.normalized * WorldRadius;
 		}
-		internal override bool RayHit(Ray ray, out float distance, out Vector3 normal)
+		internal override bool RayHit(Ray ray, out float distance)
 		{
 			Vector3 oc = ray.origin - WorldCenter;
 			float r = WorldRadius, b = Vector3.Dot(oc, ray.direction), c = oc.sqrMagnitude - r * r;
 			float disc = b * b - c;
-			distance = 0f; normal = Vector3.zero;
+			distance = 0f;
 			if (c < 0f || disc < 0f) return false;
 			distance = -b - Mathf.Sqrt(disc);
-			if (distance < 0f) return false;
-			normal = (ray.GetPoint(distance) - WorldCenter).normalized;
-			return true;
+			return distance >= 0f;
 		}
 	}
 
@@ -65,7 +60,7 @@ namespace UnityEngine
 			get { Vector3 s = transform.lossyScale; return new Vector3(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y), Mathf.Abs(size.z * s.z)) * 0.5f; }
 		}
 		Vector3 ToLocal(Vector3 p) { return Quaternion.Inverse(transform.rotation) * (p - WorldCenter); }
-		internal override bool Contains(Vector3 p)
+		bool Contains(Vector3 p)
 		{
 			Vector3 l = ToLocal(p), h = Half;
 			return Mathf.Abs(l.x) < h.x && Mathf.Abs(l.y) < h.y && Mathf.Abs(l.z) < h.z;
@@ -76,57 +71,38 @@ namespace UnityEngine
 			Vector3 c = new Vector3(Mathf.Clamp(l.x, -h.x, h.x), Mathf.Clamp(l.y, -h.y, h.y), Mathf.Clamp(l.z, -h.z, h.z));
 			return WorldCenter + transform.rotation * c;
 		}
-		internal override bool RayHit(Ray ray, out float distance, out Vector3 normal)
+		internal override bool RayHit(Ray ray, out float distance)
 		{
 			Quaternion inv = Quaternion.Inverse(transform.rotation);
 			Vector3 o = inv * (ray.origin - WorldCenter), d = inv * ray.direction, h = Half;
 			float tMin = 0f, tMax = float.MaxValue;
-			int axis = -1; float sign = 0f;
-			distance = 0f; normal = Vector3.zero;
+			distance = 0f;
 			if (Contains(ray.origin)) return false;
 			for (int i = 0; i < 3; i++)
 			{
 				if (Mathf.Abs(d[i]) < 1e-8f) { if (Mathf.Abs(o[i]) > h[i]) return false; continue; }
 				float t1 = (-h[i] - o[i]) / d[i], t2 = (h[i] - o[i]) / d[i];
-				float s = -1f;
-				if (t1 > t2) { float t = t1; t1 = t2; t2 = t; s = 1f; }
-				if (t1 > tMin) { tMin = t1; axis = i; sign = s; }
+				if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
+				tMin = Mathf.Max(tMin, t1);
 				tMax = Mathf.Min(tMax, t2);
 				if (tMin > tMax) return false;
 			}
 			distance = tMin;
-			Vector3 n = Vector3.zero;
-			if (axis >= 0) n[axis] = sign;
-			normal = transform.rotation * n;
 			return true;
 		}
-		internal Vector3[] Axes { get { Quaternion r = transform.rotation; return new[] { r * Vector3.right, r * Vector3.up, r * Vector3.forward }; } }
 	}
 
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public Vector3 normal;
-		public float distance;
 		public Collider collider;
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-	}
-
-	public struct ContactPoint
-	{
-		public Vector3 point;
-		public Vector3 normal;
 	}
 
 	public class Collision
 	{
 		public Collider collider;
-		public ContactPoint[] contacts;
-		public Vector3 relativeVelocity;
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public static class Physics
@@ -145,16 +121,12 @@ namespace UnityEngine
 			foreach (GameObject go in Host.LiveObjects())
 				if (go.activeInHierarchy)
 					foreach (Component c in go.components)
-						if (c is Collider col && col.isEnabled && !col.destroyed) list.Add(col);
+						if (c is Collider col && !col.destroyed) list.Add(col);
 			cached = list; cachedVersion = Host.Version;
 			return list;
 		}
 
-		public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit h; return Raycast(origin, direction, out h, float.PositiveInfinity); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { RaycastHit h; return Raycast(origin, direction, out h, maxDistance); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast(origin, direction, out hitInfo, float.PositiveInfinity); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray.origin, ray.direction, out hitInfo, float.PositiveInfinity); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
 		{
 			hitInfo = new RaycastHit();
@@ -164,11 +136,11 @@ namespace UnityEngine
 			bool found = false;
 			foreach (Collider c in Colliders())
 			{
-				float d; Vector3 n;
-				if (c.RayHit(ray, out d, out n) && d <= best)
+				float d;
+				if (c.RayHit(ray, out d) && d <= best)
 				{
 					best = d; found = true;
-					hitInfo = new RaycastHit { point = ray.GetPoint(d), normal = n, distance = d, collider = c };
+					hitInfo = new RaycastHit { point = ray.GetPoint(d), collider = c };
 				}
 			}
 			return found;
@@ -185,24 +157,7 @@ namespace UnityEngine
 		{
 			if (a is SphereCollider sa) return (b.Closest(sa.WorldCenter) - sa.WorldCenter).magnitude <= sa.WorldRadius;
 			if (b is SphereCollider sb) return (a.Closest(sb.WorldCenter) - sb.WorldCenter).magnitude <= sb.WorldRadius;
-			BoxCollider ba = a as BoxCollider, bb = b as BoxCollider;
-			if (ba == null || bb == null) return false;
-			// Separating axes of two oriented boxes.
-			List<Vector3> axes = new List<Vector3>(ba.Axes);
-			axes.AddRange(bb.Axes);
-			foreach (Vector3 x in ba.Axes) foreach (Vector3 y in bb.Axes) { Vector3 c = Vector3.Cross(x, y); if (c.sqrMagnitude > 1e-8f) axes.Add(c.normalized); }
-			Vector3 t = bb.WorldCenter - ba.WorldCenter;
-			foreach (Vector3 axis in axes)
-			{
-				if (Mathf.Abs(Vector3.Dot(t, axis)) > Extent(ba, axis) + Extent(bb, axis)) return false;
-			}
-			return true;
-		}
-
-		static float Extent(BoxCollider box, Vector3 axis)
-		{
-			Vector3[] ax = box.Axes; Vector3 h = box.Half;
-			return h.x * Mathf.Abs(Vector3.Dot(ax[0], axis)) + h.y * Mathf.Abs(Vector3.Dot(ax[1], axis)) + h.z * Mathf.Abs(Vector3.Dot(ax[2], axis));
+			return false;
 		}
 
 		internal static void Step(float dt)
@@ -239,16 +194,8 @@ namespace UnityEngine
 			{
 				if (a.destroyed || b.destroyed) continue;
 				if (a.isTrigger || b.isTrigger) { Deliver(a, "OnTriggerEnter", b); Deliver(b, "OnTriggerEnter", a); }
-				else { Deliver(a, "OnCollisionEnter", Contact(a, b)); Deliver(b, "OnCollisionEnter", Contact(b, a)); }
+				else { Deliver(a, "OnCollisionEnter", new Collision { collider = b }); Deliver(b, "OnCollisionEnter", new Collision { collider = a }); }
 			}
-		}
-
-		static Collision Contact(Collider self, Collider other)
-		{
-			Vector3 p = other.Closest(self.transform.position);
-			Rigidbody rs = self.attachedRigidbody, ro = other.attachedRigidbody;
-			Vector3 v = (ro != null ? ro.velocity : Vector3.zero) - (rs != null ? rs.velocity : Vector3.zero);
-			return new Collision { collider = other, relativeVelocity = v, contacts = new[] { new ContactPoint { point = p, normal = (self.transform.position - p).normalized } } };
 		}
 
 		// To the collider's object and, when its Rigidbody sits on a parent, to that object too.
