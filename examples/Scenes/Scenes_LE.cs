@@ -84,7 +84,7 @@ public static class Scenes_LE
 
 		// Player side: the player, two fighters and a bomber with a gun turret; the bomber and the
 		// second fighter hold the player's mission points.
-		Aircraft("PlayerAircraft_LE", new Vector3(0f, 150f, -200f), Quaternion.identity, fx, false, true, false, false, 1);
+		Transform player = Aircraft("PlayerAircraft_LE", new Vector3(0f, 150f, -200f), Quaternion.identity, fx, false, true, false, false, 1).transform;
 		Aircraft("Spitfire_01_LE", new Vector3(-40f, 150f, -220f), Quaternion.identity, fx, false, false, false, false, 1);
 		Aircraft("Spitfire_02_LE", new Vector3(40f, 150f, -220f), Quaternion.identity, fx, false, false, true, false, 1);
 		GameObject bomber = Aircraft("Blenheim_01_LE", new Vector3(0f, 140f, -260f), Quaternion.identity, fx, false, false, true, true, 0);
@@ -118,6 +118,7 @@ public static class Scenes_LE
 		GameObject controls = Make("Controls_LE", Vector3.zero, null);
 		ControlOnOff_LE onOff = controls.AddComponent<ControlOnOff_LE>();
 		onOff.joystick = Make("Joystick_LE", Vector3.zero, controls.transform);
+		onOff.joystick.AddComponent<SimpleJoystick>();
 		onOff.fireButton = TouchButton("Button_Fire_LE", "Fire", controls.transform, false, false, false, false);
 		onOff.rocketButton = TouchButton("Button_Rocket_LE", "Rocket", controls.transform, true, false, false, false);
 		onOff.turnLeftButton = TouchButton("Button_TurnLeft_LE", "TurnLeft", controls.transform, false, true, true, false);
@@ -128,7 +129,8 @@ public static class Scenes_LE
 		CombatManager_LE combat = GameObject.Find("CombatManager_LE").GetComponent<CombatManager_LE>();
 		SceneLoader.Report = () => "mission " + play.thisMissionNum + " points player " + play.missionPoints_Player
 			+ " enemy " + play.missionPoints_Enemy + ", status " + play.missionStatus + ", bullets " + play.num_Bullets
-			+ ", rockets " + play.num_Rockets + ", live planes player " + Count(combat.isLive_Player) + " enemy " + Count(combat.isLive_Enemy);
+			+ ", rockets " + play.num_Rockets + ", live planes player " + Count(combat.isLive_Player) + " enemy " + Count(combat.isLive_Enemy)
+			+ ", player facing " + player.forward + " up " + player.up;
 	}
 
 	static int Count(bool[] flags)

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.EventSystems' pointer interfaces: a touch is the host calling
-// OnPointerDown/OnPointerUp with a PointerEventData.
+// OnPointerDown/OnDrag/OnPointerUp with a PointerEventData.
 namespace UnityEngine.EventSystems
 {
 	public class PointerEventData
@@ -9,4 +9,5 @@ namespace UnityEngine.EventSystems
 
 	public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
 	public interface IPointerUpHandler { void OnPointerUp(PointerEventData eventData); }
+	public interface IDragHandler { void OnDrag(PointerEventData eventData); }
 }

@@ -123,6 +123,23 @@ public class PlayerAndAITests_LE : System.IDisposable
 	}
 
 	[Fact]
+	public void JoystickDragUpRightPitchesAndRolls_ReleaseStops()
+	{
+		Load();
+		IDragHandler stick = controls.joystick.GetComponent<IDragHandler>();
+		Vector3 up0 = player.transform.up;
+		((IPointerDownHandler)stick).OnPointerDown(new PointerEventData { position = new Vector2(600f, 200f) });
+		stick.OnDrag(new PointerEventData { position = new Vector2(700f, 300f) });
+		Host.Run(50);
+		((IPointerUpHandler)stick).OnPointerUp(new PointerEventData());
+		// Up pushes the nose down, as the up arrow does; right rolls right.
+		Assert.True(Vector3.Dot(player.transform.forward, up0) < -0.05f && Vector3.Dot(player.transform.right, up0) < -0.3f);
+		Quaternion held = player.transform.rotation;
+		Host.Run(50);
+		Assert.True(Quaternion.Angle(held, player.transform.rotation) < 3f, "kept moving " + Quaternion.Angle(held, player.transform.rotation));
+	}
+
+	[Fact]
 	public void FireButtonSpendsBulletsLeftAndRightAndStopsAtZero()
 	{
 		Load(5.1f);
