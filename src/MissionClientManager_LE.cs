@@ -120,16 +120,11 @@ public class MissionClientManager_LE : MonoBehaviour
 
 			if (GUI.Button (new Rect (screenWidth * 0.5f - buttonSize * 0.5f * confirmButtonEffect, screenHeight * 0.7f, (buttonSize * confirmButtonEffect), (buttonSize * confirmButtonEffect)), image_ConfirmButton, styleButton))
 			{
-				// A victory saves the next mission's number as campaign progress and leads to the
-				// ending scene after the final mission and to the next mission otherwise; a defeat
-				// returns to the main menu.
+				// A victory leads to the ending scene after the final mission (the save stays) and
+				// otherwise saves the next mission's number as campaign progress and loads it; a
+				// defeat returns to the main menu.
 				if (missionPlayManager.missionStatus == 1)
 				{
-					if (MainDataManager_LE.mainData != null)
-					{
-						MainDataManager_LE.mainData.Save (missionPlayManager.thisMissionNum + 1);
-					}
-
 					if (missionPlayManager.isFinalMission == true)
 					{
 						LoadMissionScene (-1);
@@ -137,6 +132,7 @@ public class MissionClientManager_LE : MonoBehaviour
 
 					else
 					{
+						MainDataManager_LE.mainData.Save (missionPlayManager.thisMissionNum + 1);
 						LoadMissionScene (missionPlayManager.thisMissionNum + 1);
 					}
 				}

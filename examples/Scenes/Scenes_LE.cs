@@ -41,6 +41,12 @@ public static class Scenes_LE
 	/// <summary>Builds Mission_NN_LE; mission 10 is the final one.</summary>
 	public static void Mission(int number)
 	{
+		// A mission started directly gets the data manager the menu would have kept for it.
+		if(MainDataManager_LE.mainData == null)
+		{
+			new GameObject("MainDataManager_LE").AddComponent<MainDataManager_LE>();
+		}
+
 		Prefabs_LE fx = new Prefabs_LE();
 
 		MissionPlayManager_LE play = new GameObject("MissionPlayManager_LE").AddComponent<MissionPlayManager_LE>();
@@ -153,7 +159,8 @@ public static class Scenes_LE
 		cam.AddComponent<Camera>();
 		cam.AddComponent<EndingView_LE>().point_Aircraft = plane.transform;
 
-		SceneLoader.Report = () => "back to the menu at 5 s";
+		SceneLoader.Report = () => "plane at " + plane.transform.position + ", view at " + cam.transform.position
+			+ " facing " + cam.transform.forward;
 	}
 
 	// ---------------------------------------------------------------- parts

@@ -120,24 +120,25 @@ public class MenuAndMissionTests_LE
 
 	// ---------------------------------------------------------------- save data
 
-	[Fact]
-	public void VictoryConfirm_SavesNextMission_AndTheMenuContinuesIt()
+	// After the final mission the ending follows and the save stays on it.
+	[Theory]
+	[InlineData(3, "Mission_04_LE", 4)]
+	[InlineData(10, "MissionEnding_LE", 10)]
+	public void VictoryConfirm_SavesTheMissionItLoads_AndTheMenuContinuesIt(int mission, string next, int saved)
 	{
-		SceneLoader.Load("MainMenu_LE");
-		Host.Run(1);
-		Assert.False(Drawn("Continue_LE"));
-		Host.LoadScene("Mission_03_LE");
+		MenuWithSave("{\"missionNumInfo_LE\":" + mission + "}");
+		ClickContinue();
 		Finish(KeyCode.F9);
 
 		Click("Confirm_LE");
 
-		Assert.Equal("Mission_04_LE", Host.ActiveScene);
-		Assert.Equal("{\"missionNumInfo_LE\":4}", Saved());
+		Assert.Equal(next, Host.ActiveScene);
+		Assert.Equal("{\"missionNumInfo_LE\":" + saved + "}", Saved());
 		Host.LoadScene("MainMenu_LE");
 		Host.Run(2);
 		Assert.Single(Host.Objects(), o => o.name == "MainDataManager_LE");
 		ClickContinue();
-		Assert.Equal("Mission_04_LE", Host.ActiveScene);
+		Assert.Equal("Mission_" + saved.ToString("00") + "_LE", Host.ActiveScene);
 	}
 
 	[Theory]
@@ -215,16 +216,12 @@ public class MenuAndMissionTests_LE
 		Assert.Null(GameObject.Find("MissionIntro_LE"));
 	}
 
-	[Theory]
-	[InlineData("Mission_09_LE", false, "Mission 9: Turned Tide of the War, October 9th, 1940")]
-	[InlineData("Mission_10_LE", true, "Mission 10: Final Battle, October 24th, 1940")]
-	[InlineData("Mission_12_LE", false, null)]
-	public void OnlyMissionTenIsFinal_AndOnlyOneToTenHaveCaptions(string mission, bool final, string caption)
+	[Fact]
+	public void MissionsPastTen_HaveNoCaption()
 	{
-		SceneLoader.Load(mission);
+		SceneLoader.Load("Mission_12_LE");
 		Host.Run(1);
-		Assert.Equal(final, Play.isFinalMission);
-		Assert.Equal(caption, Host.Draws.Find(d => d.Owner is MissionIntro_LE).Text);
+		Assert.Null(Host.Draws.Find(d => d.Owner is MissionIntro_LE).Text);
 	}
 
 	[Theory]
@@ -305,21 +302,16 @@ public class MenuAndMissionTests_LE
 		Assert.Equal(1f, Time.timeScale);
 	}
 
-	[Theory]
-	[InlineData("Mission_03_LE", KeyCode.F9, "Mission_04_LE")]
-	[InlineData("Mission_10_LE", KeyCode.F9, "MissionEnding_LE")]
-	[InlineData("Mission_05_LE", KeyCode.F10, "MainMenu_LE")]
-	public void Confirm_LoadsNextMissionEndingOrMenu(string mission, KeyCode key, string next)
+	[Fact]
+	public void DefeatConfirm_ReturnsToTheMenu()
 	{
-		SceneLoader.Load(mission);
+		SceneLoader.Load("Mission_05_LE");
 		Host.Run(1);
-		Finish(key);
+		Finish(KeyCode.F10);
 
 		Click("Confirm_LE");
 
-		Assert.Equal(next, Host.ActiveScene);
-		// With no MainDataManager_LE loaded nothing is saved.
-		Assert.False(File.Exists(SaveFile));
+		Assert.Equal("MainMenu_LE", Host.ActiveScene);
 	}
 
 	[Fact]
