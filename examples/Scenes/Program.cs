@@ -141,7 +141,13 @@ public static class Program
 			if (up == null) return " (no pointer handler)";
 			up.OnPointerUp(new PointerEventData { position = point });
 		}
-		else return " (no drag handler)";
+		else
+		{
+			IDragHandler drag = target.GetComponent<IDragHandler>();
+			if (drag == null) return " (no drag handler)";
+			if (touches.ContainsKey(v[0])) point = touches[v[0]];
+			drag.OnDrag(new PointerEventData { position = new Vector2(point.x + num(1), point.y + num(2)) });
+		}
 		return "";
 	}
 
