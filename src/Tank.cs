@@ -72,7 +72,7 @@ public class Tank : MonoBehaviour
         // Parameter
         myHP = 100;
 
-        // Seconds between shots. time_Fire only accumulates while the hull faces the target within
+        // Seconds between shots. time_Fire only accumulates while the turret faces the target within
         // angleFire.
         wait_Fire = 5;
 
@@ -328,14 +328,14 @@ public class Tank : MonoBehaviour
 
     private void AttackMyTarget(Vector3 myTarget)
     {
-        // Checks the hull's forward, so a shot needs both hull and turret aligned with the target.
-        if (Vector3.Angle(m_transform.forward, myTarget - m_transform.position) < angleFire)
+        // Checks the turret's forward, so the hull may point elsewhere while the tank fires.
+        if (Vector3.Angle(axis_Turret.forward, myTarget - axis_Turret.position) < angleFire)
         {
             time_Fire += Time.deltaTime;
 
             if (time_Fire > wait_Fire)
             {
-                // The timer resets only on a shot and keeps its value while the hull is off
+                // The timer resets only on a shot and keeps its value while the turret is off
                 // target.
                 time_Fire = 0;
 

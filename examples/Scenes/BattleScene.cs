@@ -5,9 +5,10 @@ using UnityEngine;
 /// The 'Battle' scene (the scripts with no suffix): three friendly and three enemy planes and two
 /// tanks a side fight on their own over a flat Land; ViewManager's buttons pick which friendly
 /// unit (slot ID) the camera follows.
-/// Friendly units are tagged "Player", enemy ones "Enemy": the bullets' Bullet_LE stops 0.1 s after
-/// entering a unit of the other side (the tank shell, neutral, after entering any unit) and passes
-/// through its own side, which is what Aircraft and Tank expect (own-side bullets cost nothing).
+/// Friendly units are tagged "Player", enemy ones "Enemy". The planes' bullets (Bullet_FA, which
+/// outruns the planes) fly 5 s, stop on entering an "Enemy" unit and pass through "Player" ones; the
+/// tank shell (Bullet_LE, neutral, as fast as a plane but far faster than a tank) stops 0.1 s after
+/// entering any unit. Aircraft and Tank read the bullets' tags (own-side bullets cost nothing).
 /// </summary>
 public static class BattleScene
 {
@@ -40,11 +41,22 @@ public static class BattleScene
         land.transform.position = new Vector3(0f, -5f, 0f);
         land.AddComponent<BoxCollider>().size = new Vector3(6000f, 10f, 6000f);
 
-        GameObject playerBullet = Bullet("PlayerBullet", "PlayerBullet", false, 0.3f);
-        GameObject enemyBullet = Bullet("EnemyBullet", "EnemyBullet", true, 0.3f);
-        GameObject tankShell = Bullet("TankShell", "TankBullet", false, 0.5f);
-        tankShell.GetComponent<Bullet_LE>().isNeutral = true;
-        tankShell.AddComponent<DestroyByTime>();
+        // A plane's bullet that comes within 15 of Land leaves a hit mark there, which stays 150 s.
+        GameObject bulletHit = Host.Prefab("BulletHit");
+        bulletHit.AddComponent<DestroyByTime>();
+        GameObject playerBullet = Bullet("PlayerBullet", "PlayerBullet", 1f);
+        GameObject enemyBullet = Bullet("EnemyBullet", "EnemyBullet", 1f);
+        foreach (GameObject b in new[] { playerBullet, enemyBullet })
+        {
+            // Five times the planes' 120 units/s.
+            Bullet_FA f = b.AddComponent<Bullet_FA>();
+            f.velocityBullet = 600f;
+            f.bulletHit = bulletHit;
+        }
+        GameObject tankShell = Bullet("TankShell", "TankBullet", 0.5f);
+        tankShell.AddComponent<Bullet_LE>().isNeutral = true;
+        tankShell.AddComponent<ShellCount>();
+        ShellCount.fired = 0;
 
         for (int i = 0; i < PlayerPlanes.Length; i++)
         { Plane("PlayerAircraft" + (i + 1), false, PlayerPlanes[i], Quaternion.identity, playerBullet); }
@@ -58,7 +70,16 @@ public static class BattleScene
         SceneLoader.Report = Report;
     }
 
-    // For the printout: each unit's state and place, the bullets in flight, the followed slot.
+    // For the printout: counts the shells fired, as one flies 3.5 s at most and is rarely in flight
+    // when the state is printed.
+    private class ShellCount : MonoBehaviour
+    {
+        public static int fired;
+        private void Awake() { fired++; }
+    }
+
+    // For the printout: each unit's state and place, the bullets in flight, the shells fired, the
+    // followed slot.
     private static string Report()
     {
         List<string> units = new List<string>();
@@ -73,7 +94,7 @@ public static class BattleScene
             if (go.CompareTag("TankBullet")) { shells++; }
         }
         ViewManager view = GameObject.Find("ViewManager").GetComponent<ViewManager>();
-        return string.Join(", ", units) + "; bullets " + bullets + ", shells " + shells + "; camera follows slot " + view.viewID_selected;
+        return string.Join(", ", units) + "; bullets " + bullets + ", shells " + shells + " (" + ShellCount.fired + " fired); camera follows slot " + view.viewID_selected;
     }
 
     private static string Place(Vector3 p)
@@ -81,15 +102,14 @@ public static class BattleScene
         return "(" + p.x.ToString("F0") + "," + p.y.ToString("F0") + "," + p.z.ToString("F0") + ")";
     }
 
-    private static GameObject Bullet(string name, string tag, bool isEnemy, float radius)
+    private static GameObject Bullet(string name, string tag, float radius)
     {
         GameObject b = Host.Prefab(name);
         b.tag = tag;
         SphereCollider c = b.AddComponent<SphereCollider>();
         c.radius = radius;
         c.isTrigger = true;
-        b.AddComponent<Rigidbody>().isKinematic = true;
-        b.AddComponent<Bullet_LE>().isEnemy = isEnemy;
+        b.AddComponent<Rigidbody>();
         return b;
     }
 

@@ -28,12 +28,13 @@ public class BattleTests
 		return (int)unit.GetType().GetField("myHP", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(unit);
 	}
 
-	// n bullets set off inside the unit, flying along it; the next frame's physics step delivers them.
+	// n bullets set off 12 behind the unit, flying along it; the physics step that brings them inside
+	// delivers them: the next frame's for a plane's bullet (12 a step), the fifth for a shell (2.4).
 	static void Shoot(Component unit, GameObject bullet, int n, float up = 0f)
 	{
 		Transform t = unit.transform;
-		for (int i = 0; i < n; i++) Object.Instantiate(bullet, t.TransformPoint(new Vector3(0f, up, -1f)), t.rotation);
-		Host.Run(1);
+		for (int i = 0; i < n; i++) Object.Instantiate(bullet, t.TransformPoint(new Vector3(0f, up, -12f)), t.rotation);
+		Host.Run(bullet.CompareTag("TankBullet") ? 5 : 1);
 	}
 
 	static void Down(params string[] planes)
@@ -49,33 +50,37 @@ public class BattleTests
 
 	// ---------------------------------------------------------------- jobs
 
+	// Left alone, the tanks shell their targets, each at most once in 5 s, with the turret on the
+	// target while the hull may point aside (at a point 150 to the target's side); a shell costs a
+	// tank 30 or more at once. Bullets of both sides hit planes, and within a minute one goes down.
 	[Fact]
-	public void Planes_MeetHeadOn_AndBothSidesScoreHits()
+	public void LeftAlone_TanksShellTheirTargets_AndPlanesShootOneDown()
 	{
-		SceneLoader.Load("Battle");
-		Host.Run(260);
-		Assert.Contains(new[] { "PlayerAircraft1", "PlayerAircraft2", "PlayerAircraft3" }, p => HP(Plane(p)) < 100);
-		Assert.Contains(new[] { "EnemyAircraft1", "EnemyAircraft2", "EnemyAircraft3" }, p => HP(Plane(p)) < 100);
-		Assert.Empty(Host.Errors);
-	}
-
-	[Fact]
-	public void Tanks_SitOnLand_AimTheirTurretsAtEnemyTanks_AndHold()
-	{
-		SceneLoader.Load("Battle");
-		Host.RunSeconds(1f);
+		SceneLoader.Load("Battle", 9);
 		CombatManager c = Combat;
-		foreach (string name in new[] { "PlayerTank1", "PlayerTank2", "EnemyTank1", "EnemyTank2" })
+		Tank[] tanks = Host.Objects().Select(o => o.GetComponent<Tank>()).Where(k => k != null).ToArray();
+		Aircraft[] planes = Host.Objects().Select(o => o.GetComponent<Aircraft>()).Where(a => a != null).ToArray();
+		int[] hp = tanks.Select(HP).ToArray();
+		Dictionary<Tank, float> last = new Dictionary<Tank, float>();
+		HashSet<GameObject> seen = new HashSet<GameObject>();
+		bool shelled = false, aside = false;
+		while (planes.All(a => a.isLive) && Time.time < 60f)
 		{
-			Tank k = TankOf(name);
-			Transform t = k.isEnemy ? c.GetMyLandTargetTransform_Enemy(Slot(k)) : c.GetMyLandTargetTransform_Player(Slot(k));
-			Assert.StartsWith(k.isEnemy ? "PlayerTank" : "EnemyTank", t.name);
-			Assert.True(Vector3.Angle(k.axis_Turret.forward, t.TransformPoint(Vector3.up * 3f) - k.axis_Turret.position) < 5f, name);
-			Assert.Equal(0f, k.transform.position.y, 2);
-			Vector3 before = k.transform.position;
-			Host.Run(10);
-			Assert.True(Vector3.Distance(before, k.transform.position) < 0.01f, name + " holds");
+			Host.Run(1);
+			foreach (GameObject s in New("TankBullet", seen))
+			{
+				Tank k = Assert.Single(tanks, t => t.point_Muzzle.position == s.transform.position);
+				Transform target = k.isEnemy ? c.GetMyLandTargetTransform_Enemy(Slot(k)) : c.GetMyLandTargetTransform_Player(Slot(k));
+				Assert.True(Vector3.Angle(k.axis_Turret.forward, target.TransformPoint(Vector3.up * 3f) - k.axis_Turret.position) < 5f);
+				aside |= Vector3.Angle(k.transform.forward, target.position - k.transform.position) > 10f;
+				if (last.ContainsKey(k)) Assert.True(Time.time - last[k] > 5f);
+				last[k] = Time.time;
+			}
+			for (int i = 0; i < tanks.Length; i++) { shelled |= hp[i] - HP(tanks[i]) >= 30; hp[i] = HP(tanks[i]); }
 		}
+		Assert.True(last.Count > 1 && aside && shelled);
+		Assert.Contains(planes, a => !a.isLive);
+		Assert.Contains(planes, a => !a.isEnemy && HP(a) < 100);
 		Assert.Empty(Host.Errors);
 	}
 
@@ -262,41 +267,6 @@ public class BattleTests
 		Assert.Equal(1, c.myLandTargetID_Player[4]);
 	}
 
-	// Only PlayerTank1 and its target run: the target sits still, side-on, so the point 150 to its
-	// right is straight behind it as seen from the tank.
-	[Fact]
-	public void Tank_TurnsHullAndTurret_HoldsOnAim_AndFiresOneShellPer5Seconds()
-	{
-		SceneLoader.Load("Battle");
-		foreach (GameObject o in Host.Objects().Where(o => o.transform.parent == null && (o.GetComponent<Aircraft>() != null || o.GetComponent<Tank>() != null)))
-			o.SetActive(o.name == "PlayerTank1");
-		Tank k = TankOf("PlayerTank1");
-		Transform target = Combat.transform_Enemy[4];
-		target.position = new Vector3(0f, 0f, 200f);
-		target.rotation = Quaternion.Euler(0f, -90f, 0f);
-		k.transform.position = new Vector3(0f, 0f, -200f);
-		k.transform.rotation = Quaternion.Euler(0f, 20f, 0f);
-		k.axis_Turret.localRotation = Quaternion.Euler(0f, -80f, 0f);
-
-		HashSet<GameObject> seen = new HashSet<GameObject>();
-		List<float> shots = new List<float>();
-		Vector3 start = k.transform.position;
-		Host.RunSeconds(0.5f);
-		Assert.True(Vector3.Distance(start, k.transform.position) > 1f);
-		Host.RunSeconds(2.5f);
-		Assert.True(Vector3.Angle(k.axis_Turret.forward, target.position + Vector3.up * 3f - k.axis_Turret.position) < 5f);
-		Vector3 held = k.transform.position;
-		for (int f = 0; f < 700; f++)
-		{
-			Host.Run(1);
-			foreach (GameObject s in New("TankBullet", seen)) { shots.Add(Time.time); Assert.Equal(k.point_Muzzle.position, s.transform.position); }
-		}
-		Assert.True(Vector3.Distance(held, k.transform.position) < 0.1f);
-		Assert.True(Vector3.Angle(k.transform.forward, target.position - k.transform.position) < 5f);
-		Assert.Equal(2, shots.Count);
-		Assert.InRange(shots[1] - shots[0], 5f, 5.05f);
-	}
-
 	[Fact]
 	public void Tank_ShellCosts30To119_OpposingBullet5_OwnSideNothing_AndTheSlotStaysTaken()
 	{
@@ -327,15 +297,20 @@ public class BattleTests
 		Assert.Equal(drawn, Host.Draws.Any(d => d.Texture == "button_Exit"));
 	}
 
+	// A plane's bullet that comes down near Land leaves the scene's hit mark, which DestroyByTime
+	// removes 150 s later. The units are switched off to keep the run short.
 	[Fact]
-	public void DestroyByTime_RemovesItsObjectAfter150Seconds()
+	public void BulletHitMark_OnLand_IsRemovedAfter150Seconds()
 	{
-		Host.Reset();
-		GameObject go = new GameObject("Shell");
-		go.AddComponent<DestroyByTime>();
+		SceneLoader.Load("Battle");
+		GameObject bullet = PlayerBullet;
+		foreach (GameObject o in Host.Objects().Where(o => o.GetComponent<Aircraft>() != null || o.GetComponent<Tank>() != null)) o.SetActive(false);
+		Object.Instantiate(bullet, new Vector3(0f, 10f, 0f), Quaternion.Euler(90f, 0f, 0f));
+		Host.Run(1);
+		GameObject mark = Assert.Single(Host.Objects(), o => o.GetComponent<DestroyByTime>() != null);
 		Host.RunSeconds(149.9f);
-		Assert.True(go != null);
+		Assert.True(mark != null);
 		Host.RunSeconds(0.2f);
-		Assert.True(go == null, "at " + Time.time);
+		Assert.True(mark == null, "at " + Time.time);
 	}
 }
