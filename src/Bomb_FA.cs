@@ -54,19 +54,10 @@ public class Bomb_FA : MonoBehaviour
             Ctrl_Aircraft_FA aircraft = raycastHit.collider.gameObject.GetComponent<Ctrl_Aircraft_FA>();
             this.aircraftType = aircraft.type_Aircraft;
             // The launcher's slot and order steer the guided bomb at its land target, and its
-            // side picks the marker colour.
-            if (aircraft.signal_IsEnemy == 0)
-            {
-                this.aircraftNum = aircraft.viewNum_OurForces;
-                this.aircraftOrder = aircraft.flightOrder;
-                this.affiliatedGroup = 1;
-            }
-            if (aircraft.signal_IsEnemy == 1)
-            {
-                this.aircraftNum = aircraft.viewNum_Enemy;
-                this.aircraftOrder = aircraft.flightOrder;
-                this.affiliatedGroup = 2;
-            }
+            // side (OurForces) picks the marker colour.
+            this.aircraftNum = aircraft.viewNum_OurForces;
+            this.aircraftOrder = aircraft.flightOrder;
+            this.affiliatedGroup = 1;
         }
 		UnityEngine.Object.Destroy(base.gameObject, 30f);
     }

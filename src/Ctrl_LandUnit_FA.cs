@@ -15,6 +15,7 @@ public class Ctrl_LandUnit_FA : MonoBehaviour {
 	Transform pos_View;
 
 	Ctrl_WingCommander_FA wingCommand;
+	Ctrl_MainView_FA view;
 
 	int viewNum_LandUnit;				// slot with the wing commander, 0 : unregistered
 
@@ -24,6 +25,7 @@ public class Ctrl_LandUnit_FA : MonoBehaviour {
 		m_transform = this.transform;
 		wingCommand = GameObject.Find("WingCommander_FA").GetComponent<Ctrl_WingCommander_FA>();
 		pos_View = GameObject.Find("MainView_FA").GetComponent<Transform>();
+		view = pos_View.GetComponent<Ctrl_MainView_FA>();
 
 		Register_LandUnit();
 	}
@@ -31,15 +33,11 @@ public class Ctrl_LandUnit_FA : MonoBehaviour {
 	// ----------------------------------------------------------
 
 	/// <summary>
-	/// Takes the first free slot; slot 0 means the commander is full and the unit stays
-	/// unregistered. Group 1 is the side the enemy bombs, group 2 the side our forces bomb.
+	/// Takes the first free slot. Group 1 is the side the enemy bombs, group 2 the side our
+	/// forces bomb.
 	/// </summary>
 	void Register_LandUnit(){
 		viewNum_LandUnit = wingCommand.UnregisteredNumber_LandUnit();
-
-		if (viewNum_LandUnit == 0){
-			return;
-		}
 
 		wingCommand.transform_LandUnit[viewNum_LandUnit] = m_transform;
 		wingCommand.type_LandUnit[viewNum_LandUnit] = unitType;
@@ -66,10 +64,6 @@ public class Ctrl_LandUnit_FA : MonoBehaviour {
 		}
 		signal_IsDestroyed = 1;
 
-		if (viewNum_LandUnit == 0){
-			return;
-		}
-
 		wingCommand.status_LandUnit[viewNum_LandUnit] = 0;
 
 		if (signal_IsEnemy == 0){
@@ -90,12 +84,19 @@ public class Ctrl_LandUnit_FA : MonoBehaviour {
 	// ----------------------------------------------------------
 
 	/// <summary>
-	/// Trails 25 units behind and 5 above the unit, easing at deltaTime * 3.
+	/// Trails 25 units behind and 5 above the unit, or looks down from 3000 above it on the map,
+	/// easing at deltaTime * 3.
 	/// </summary>
 	void View_Manager(){
-		if (viewNum_LandUnit != 0 && wingCommand.view_Group == 3 && wingCommand.selectedViewNum_LandUnit == viewNum_LandUnit){
-			pos_View.position = Vector3.Lerp(pos_View.position, m_transform.TransformPoint(Vector3.forward * -25 + Vector3.up * 5), Time.deltaTime * 3);
-			pos_View.rotation = Quaternion.Lerp(pos_View.rotation, m_transform.rotation, Time.deltaTime * 3);
+		if (wingCommand.view_Group == 3 && wingCommand.selectedViewNum_LandUnit == viewNum_LandUnit){
+			Vector3 camPoint = m_transform.TransformPoint(Vector3.forward * -25 + Vector3.up * 5);
+			Quaternion camRotation = m_transform.rotation;
+			if (view.camPos == 120){
+				camPoint = m_transform.position + Vector3.up * 3000f;
+				camRotation = Quaternion.Euler(90f, 0f, 0f);
+			}
+			pos_View.position = Vector3.Lerp(pos_View.position, camPoint, Time.deltaTime * 3);
+			pos_View.rotation = Quaternion.Lerp(pos_View.rotation, camRotation, Time.deltaTime * 3);
 		}
 	}
 

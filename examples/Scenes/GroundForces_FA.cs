@@ -24,8 +24,6 @@ public static partial class Scenes_FA
 		zone.radius = 50f;
 		zone.isTrigger = true;
 		Explosion_FA explosion = explosionPrefab.GetComponent<Explosion_FA>();
-		if (explosion == null) explosion = explosionPrefab.AddComponent<Explosion_FA>();
-		explosion.typeExplosion = 0;
 		explosion.decal = decal;
 		explosion.deathZone = deathZone;
 		explosion.explosionSoundClip = new AudioClip("Explosion");

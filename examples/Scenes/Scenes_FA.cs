@@ -27,7 +27,7 @@ public static partial class Scenes_FA
 		Texture green = new Texture("TargetGreen"), red = new Texture("TargetRed"), flag = new Texture("FlightPathFlag");
 
 		GameObject explosion = Host.Prefab("Explosion_FA");
-		explosion.AddComponent<Explosion_FA>().typeExplosion = 1;
+		explosion.AddComponent<Explosion_FA>().typeExplosion = 0;
 		Sphere(explosion, 40f, true);
 
 		GameObject bulletHit = Host.Prefab("BulletHit_FA");

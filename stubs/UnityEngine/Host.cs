@@ -321,13 +321,19 @@ namespace UnityEngine
 		public static void Run(int frames = 1) { for (int i = 0; i < frames; i++) RunFrame(); }
 		public static void RunSeconds(float seconds) { Run((int)Math.Ceiling(seconds / FrameTime - 1e-4)); }
 
+		// Start runs before an object's first Update, and for one made during the frame before its LateUpdate and OnGUI.
+		static void StartNew()
+		{
+			foreach (Behaviour b in Running())
+				if (!b.started && !b.destroyed && b.Runs) { b.started = true; Send(b, "Start"); }
+		}
+
 		static void RunFrame()
 		{
 			Frame++;
 			Input.BeginFrame();
 			Time.BeginFrame(FrameTime);
-			foreach (Behaviour b in Running())
-				if (!b.started && !b.destroyed && b.Runs) { b.started = true; Send(b, "Start"); }
+			StartNew();
 			fixedAccumulator += FrameTime * Time.timeScale;
 			while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
 			{
@@ -338,7 +344,9 @@ namespace UnityEngine
 				Time.inFixedStep = false;
 			}
 			Broadcast("Update");
+			StartNew();
 			Broadcast("LateUpdate");
+			StartNew();
 			Draws = new List<GuiDraw>();
 			GUI.BeginPass();
 			Broadcast("OnGUI");
