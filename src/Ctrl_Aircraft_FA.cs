@@ -771,7 +771,8 @@ public class Ctrl_Aircraft_FA : MonoBehaviour {
 	/// does, easing position and rotation by deltaTime * 3.
 	/// </summary>
 	void View_Manager(){
-		if (IsViewed() == 0){
+		// While mouse look is on, Ctrl_MainView_FA turns (and with Minus/Equals moves) the view.
+		if (IsViewed() == 0 || view.signal_MouseLook == 1){
 			return;
 		}
 

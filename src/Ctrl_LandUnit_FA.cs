@@ -85,10 +85,10 @@ public class Ctrl_LandUnit_FA : MonoBehaviour {
 
 	/// <summary>
 	/// Trails 25 units behind and 5 above the unit, or looks down from 3000 above it on the map,
-	/// easing at deltaTime * 3.
+	/// easing at deltaTime * 3; while mouse look is on, Ctrl_MainView_FA moves the view.
 	/// </summary>
 	void View_Manager(){
-		if (wingCommand.view_Group == 3 && wingCommand.selectedViewNum_LandUnit == viewNum_LandUnit){
+		if (wingCommand.view_Group == 3 && wingCommand.selectedViewNum_LandUnit == viewNum_LandUnit && view.signal_MouseLook == 0){
 			Vector3 camPoint = m_transform.TransformPoint(Vector3.forward * -25 + Vector3.up * 5);
 			Quaternion camRotation = m_transform.rotation;
 			if (view.camPos == 120){

@@ -40,7 +40,7 @@ public class Ctrl_MainView_FA : MonoBehaviour {
 
 	Quaternion originalRotation;
 
-	private int signal_MouseLook = 0;
+	public int signal_MouseLook = 0;
 
 	//Signal
 	public bool signal_TargetIndicatorOn = true;

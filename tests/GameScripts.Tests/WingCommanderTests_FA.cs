@@ -544,6 +544,11 @@ public class WingCommanderTests_FA
 		Host.Tap(KeyCode.I);
 		Host.Run(1);
 		Assert.Contains(Host.Draws, d => d.Text == "MouseLook");
+		// OurForces_0 is viewed, yet the mouse turns the view: 3 a frame for 20 frames is 120 degrees.
+		Vector3 before = view.transform.forward;
+		Host.SetAxis("Mouse X", 3f);
+		Host.Run(20);
+		Assert.InRange(Vector3.Angle(before, view.transform.forward), 110f, 130f);
 	}
 
 	[Fact]
