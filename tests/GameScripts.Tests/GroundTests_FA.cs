@@ -101,6 +101,11 @@ public class GroundTests_FA
 		Host.Run(200);
 		Assert.True(Vector3.Distance(view.position, unit.TransformPoint(new Vector3(0, 5, -25))) < 0.5f);
 		Assert.True(Quaternion.Angle(view.rotation, unit.rotation) < 0.5f);
+		// The map looks down on it from 3000 above.
+		Assert.True(Host.ClickButton("Map"));
+		Host.Run(200);
+		Assert.True(Vector3.Distance(view.position, unit.position + Vector3.up * 3000f) < 0.5f);
+		Assert.True(Vector3.Dot(view.forward, Vector3.down) > 0.999f);
 	}
 
 	[Fact]

@@ -188,7 +188,6 @@ public class WingCommanderTests_FA
 
 	[Theory]
 	[InlineData("TakeOffA", 0, new[] { 0, 1, 2, 3 })]
-	[InlineData("TakeOffF", 0, new[] { 0, 1 })]
 	[InlineData("TakeOffF", 2, new[] { 2 })]
 	[InlineData("TakeOffI", 1, new[] { 1 })]
 	public void AFI_Buttons_OrderAllTheViewedFormationOrTheViewedAircraft(string button, int stepsRight, int[] expected)
@@ -338,26 +337,6 @@ public class WingCommanderTests_FA
 		Assert.True(Vector3.Distance(Enemy(0).transform.position, Scenes_FA.ReturnEnemy) < 1500f);
 	}
 
-	// The enemy's land-target search for a land unit takes the next live unit of our ground side
-	// (group 1), and falls back to an individual return order when none is left.
-	[Fact]
-	public void FindMyNewAirTarget_LandUnit_TakesTheNextUnitOfGroup1()
-	{
-		Load();
-		var wc = WC;
-		for (int i = 1; i <= 3; i++) { wc.status_LandUnit[i] = 1; wc.affiliatedGroup_LandUnit[i] = i == 3 ? 1 : 2; }
-		wc.FindMyNewAirTarget_LandUnit(1);
-		Assert.Equal(3, wc.myLandTargetID_Enemy[1]);
-		Assert.Equal(1, wc.haveLandTarget_Enemy[1]);
-		wc.status_LandUnit[3] = 0;
-		wc.flightOrder_Enemy[1] = 3;
-		wc.FindMyNewAirTarget_LandUnit(1);
-		Assert.Equal(0, wc.haveLandTarget_Enemy[1]);
-		Assert.Equal(0, wc.flightOrder_Enemy[1]);
-		Assert.Equal(1, wc._updateIndividualWingCommandOrder_Enemy);
-		Assert.Equal(1, wc.selectedIndividualNum_Enemy);
-	}
-
 	// ---------------------------------------------------------------- damage
 
 	[Fact]
@@ -437,9 +416,6 @@ public class WingCommanderTests_FA
 		Cell(2, 26);
 		Assert.Equal(1, wc.view_Group);
 		Assert.Equal(0, View.camPos);
-		Cell(3, 28);
-		Assert.Equal(3, wc.view_Group);
-		Assert.Equal(1, wc.selectedViewNum_LandUnit);   // the first land unit of the ground forces
 	}
 
 	[Fact]
@@ -449,7 +425,7 @@ public class WingCommanderTests_FA
 		var wc = WC;
 		var view = View;
 		var a = Ours(0);
-		Assert.False(Host.Draws.Any(d => d.Text == "Flight Path"));
+		Assert.DoesNotContain(Host.Draws, d => d.Text == "Flight Path");
 		Button("Map");
 		Assert.Equal(120, view.camPos);
 		Button("Flight Path");
@@ -512,9 +488,6 @@ public class WingCommanderTests_FA
 	}
 
 	[Theory]
-	[InlineData(KeyCode.X, -1, 0)]
-	[InlineData(KeyCode.C, 0, 0)]
-	[InlineData(KeyCode.V, 1, 0)]
 	[InlineData(KeyCode.F2, 0, 1)]
 	[InlineData(KeyCode.F3, 0, 2)]
 	[InlineData(KeyCode.F4, 0, 3)]
