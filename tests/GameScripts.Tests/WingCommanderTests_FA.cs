@@ -278,14 +278,17 @@ public class WingCommanderTests_FA
 		Assert.Equal(0, wc.haveAirTarget_OurForces[1]);
 	}
 
-	[Fact]
-	public void Return_FliesToTheReturnPointAndCirclesThere()
+	[Theory]
+	[InlineData("ReturnA")]
+	[InlineData("ReturnF")]
+	[InlineData("ReturnI")]
+	public void Return_FliesToTheReturnPointAndCirclesThere(string button)
 	{
 		Load();
 		ExplodeEnemies();
 		var a = Ours(0);
 		TakeOffFirst();
-		Button("ReturnI");
+		Button(button);
 		Assert.Equal(0, a.flightOrder);
 		Assert.Equal(0, WC.flightOrder_OurForces[1]);
 		RunUntil(() => Vector3.Distance(a.transform.position, Scenes_FA.ReturnOurForces) < 300f, 1000);
@@ -419,7 +422,7 @@ public class WingCommanderTests_FA
 	}
 
 	[Fact]
-	public void MapFlightPathAndTargetView_TogglesAndAPlacedFlightPath()
+	public void MapAndFlightPath_TogglesAndAPlacedFlightPath()
 	{
 		Load();
 		var wc = WC;
@@ -455,7 +458,13 @@ public class WingCommanderTests_FA
 		Host.MouseDown(0);
 		Host.Run(2);
 		Assert.Equal(2, Count<FlightPath_FA>());
+	}
 
+	[Fact]
+	public void TargetView_TogglesTheIndicators()
+	{
+		Load();
+		var view = View;
 		Assert.Contains(Host.Draws, d => d.Texture == "TargetRed");
 		Button("TargetView");
 		Assert.False(view.signal_TargetIndicatorOn);
