@@ -35,8 +35,6 @@ public class Ctrl_Aircraft_FA : MonoBehaviour {
 
 	public Transform point_Left;
 	public Transform point_Right;
-	public Transform point_Front;
-	public Transform point_Behind;
 	public Transform point_Up;
 	public Transform point_Down;
 	public Transform point_RightWingWheel;
@@ -60,6 +58,7 @@ public class Ctrl_Aircraft_FA : MonoBehaviour {
 	private Ctrl_WingCommander_FA wingCommand;
 	private Ctrl_MainView_FA view;
 	private Transform pos_View;
+	private Transform gun;
 
 	private int myHP = 100;
 
@@ -89,17 +88,24 @@ public class Ctrl_Aircraft_FA : MonoBehaviour {
 	private float waitRelease = 1.0f;
 	private float timeRelease;
 
+	private float distance_Gunfire = 950f;		// OnBoardGun_FA's firing range
+	private float angle_Gunfire = 30f;			// OnBoardGun_FA's firing angle
+	private float altitude_PullOut = 500f;		// below this with its nose down, it pulls out to level flight
+
 	private int size_TI = Screen.height / 30;
 	private int signal_IsExplosion;
+	private Vector3 position_LastFrame;
 
 	// --------------------------------------------------------------------------
 
 	void Awake () {
 		m_transform = this.transform;
+		position_LastFrame = m_transform.position;
 		m_rigidbody = this.GetComponent<Rigidbody>();
 		wingCommand = GameObject.Find("WingCommander_FA").GetComponent<Ctrl_WingCommander_FA>();
 		pos_View = GameObject.Find("MainView_FA").GetComponent<Transform>();
 		view = pos_View.GetComponent<Ctrl_MainView_FA>();
+		gun = this.gameObject.GetComponentInChildren<OnBoardGun_FA>().transform;
 
 		if (type_Aircraft == 0){ velocity_Aircraft = 200f;}
 		if (type_Aircraft == 1){ velocity_Aircraft = 150f; pilotage = 0.6f;}
@@ -372,6 +378,12 @@ public class Ctrl_Aircraft_FA : MonoBehaviour {
 	/// wings levelled.
 	/// </summary>
 	void FlightToTarget(Vector3 target){
+		// Below altitude_PullOut with its nose down, it first pulls out toward level flight there
+		// (not on the take-off path, which starts on the runway).
+		if (signal_TakingOff == 0 && m_transform.position.y < altitude_PullOut && m_transform.forward.y < 0f){
+			target = m_transform.position + new Vector3(m_transform.forward.x, 0f, m_transform.forward.z) * 1000f;
+			target.y = altitude_PullOut;
+		}
 		float angleToTarget = Vector3.Angle(target - m_transform.position, m_transform.forward);
 
 		if (angleToTarget > 120f){
@@ -555,10 +567,20 @@ public class Ctrl_Aircraft_FA : MonoBehaviour {
 			}
 			target = wingCommand.FindMyAirTargetTransform_Enemy(viewNum_Enemy);
 		}
-		if (target != null){
-			FlightToTarget(target.position);
-		} else {
+		if (target == null){
 			FlightToTarget(point_ReturnPoint.position);
+			return;
+		}
+		// The gun fires 1.4 s after it locks on, along the aim it took then, so it hits only a
+		// target that stays ahead. With its target behind it, in gun range and pointing at it, the
+		// aircraft flies on level: the one of a pair that comes round first gets on the other's
+		// tail instead of meeting it head-on again.
+		if (Vector3.Angle(target.position - m_transform.position, m_transform.forward) > 90f &&
+			Vector3.Angle(m_transform.position - target.position, target.forward) < angle_Gunfire &&
+			Vector3.Distance(m_transform.position, target.position) < distance_Gunfire){
+			FlightToTarget(m_transform.position + new Vector3(m_transform.forward.x, 0f, m_transform.forward.z) * 1000f);
+		} else {
+			FlightToTarget(target.position);
 		}
 	}
 
@@ -694,6 +716,11 @@ public class Ctrl_Aircraft_FA : MonoBehaviour {
 	// Damage
 
 	void OnTriggerEnter(Collider other){
+		// A live aircraft that meets Land away from its take-off, landing and base crashes as a
+		// shot-down one does.
+		if (statusFlight != -2 && other.gameObject.tag == "Land" && signal_TakingOff == 0 && signal_Landing == 0 && signal_InAirport == 0){
+			Destroyed();
+		}
 		if (statusFlight == -2){
 			if (other.gameObject.tag == "Land" && signal_IsExplosion == 0){
 				signal_IsExplosion = 1;
@@ -768,11 +795,17 @@ public class Ctrl_Aircraft_FA : MonoBehaviour {
 
 	/// <summary>
 	/// Cockpit and head views ride in the aircraft; the others trail it as Aircraft.View_Manager
-	/// does, easing position and rotation by deltaTime * 3.
+	/// does, easing position and rotation by deltaTime * 3. While mouse look is on, the view turns
+	/// and moves by Ctrl_MainView_FA and the aircraft only carries it along as it flies.
 	/// </summary>
 	void View_Manager(){
-		// While mouse look is on, Ctrl_MainView_FA turns (and with Minus/Equals moves) the view.
-		if (IsViewed() == 0 || view.signal_MouseLook == 1){
+		Vector3 moved = m_transform.position - position_LastFrame;
+		position_LastFrame = m_transform.position;
+		if (IsViewed() == 0){
+			return;
+		}
+		if (view.signal_MouseLook == 1){
+			pos_View.position += moved;
 			return;
 		}
 
@@ -857,7 +890,11 @@ public class Ctrl_Aircraft_FA : MonoBehaviour {
 		m_rigidbody.velocity = m_transform.forward * velocity_Advanced;
 	}
 
+	// The nose gun turns to its target as it locks on, and its next lock is sought within 30
+	// degrees of where it points then, so lock by lock it would drift off the nose. The aircraft
+	// holds it along its nose: it locks on and fires where the aircraft points.
 	void LateUpdate(){
+		gun.localRotation = Quaternion.identity;
 		View_Manager();
 	}
 }

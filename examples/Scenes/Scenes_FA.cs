@@ -34,7 +34,9 @@ public static partial class Scenes_FA
 		bulletHit.AddComponent<DestroyByTime>();
 		GameObject bullet = Host.Prefab("Bullet_FA");
 		bullet.AddComponent<Rigidbody>();
-		Sphere(bullet, 1f, true);
+		// A bullet gains 26 a step on an aircraft it chases: radius 6 with the aircraft's 8 spans
+		// that, so it cannot skip over the aircraft between two steps.
+		Sphere(bullet, 6f, true);
 		Bullet_FA b = bullet.AddComponent<Bullet_FA>();
 		b.velocityBullet = 1500f;
 		b.bulletHit = bulletHit;
@@ -75,7 +77,7 @@ public static partial class Scenes_FA
 
 		AddGroundForces(land, wingCommander, explosion);
 		SceneLoader.Report = () => string.Join(", ", Host.Objects().Select(o => o.GetComponent<Ctrl_Aircraft_FA>()).Where(a => a != null)
-			.Select(a => a.name + " status " + a.statusFlight + " order " + a.flightOrder + (a.signal_TakingOff == 1 || a.signal_Landing == 1 ? " TL " + a.destination_TL : "")));
+			.Select(a => a.name + " status " + a.statusFlight + " order " + a.flightOrder + (a.signal_TakingOff == 1 || a.signal_Landing == 1 ? " TL " + a.destination_TL : "") + " y " + a.transform.position.y.ToString("F0")));
 	}
 
 	static SphereCollider Sphere(GameObject go, float radius, bool trigger)
@@ -146,8 +148,6 @@ public static partial class Scenes_FA
 		Transform t = go.transform;
 		a.point_Left = Child(t, "point_Left", new Vector3(-10, 0, 0));
 		a.point_Right = Child(t, "point_Right", new Vector3(10, 0, 0));
-		a.point_Front = Child(t, "point_Front", new Vector3(0, 0, 10));
-		a.point_Behind = Child(t, "point_Behind", new Vector3(0, 0, -10));
 		a.point_Up = Child(t, "point_Up", new Vector3(0, 5, 0));
 		a.point_Down = Child(t, "point_Down", new Vector3(0, -5, 0));
 		a.point_Weapon = Child(t, "point_Weapon", new Vector3(0, -14, 0));

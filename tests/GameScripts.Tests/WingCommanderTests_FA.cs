@@ -343,6 +343,29 @@ public class WingCommanderTests_FA
 	// ---------------------------------------------------------------- damage
 
 	[Fact]
+	public void LiveAircraft_MeetingLand_IsDestroyed()
+	{
+		Load();
+		var e = Enemy(0);
+		e.transform.position = new Vector3(e.transform.position.x, 1f, e.transform.position.z);
+		Host.Run(2);
+		Assert.Equal(-2, e.statusFlight);
+		Assert.Equal(3, WC.totalNum_Enemy);
+	}
+
+	// Left to fight, our fighters shoot an enemy down in the air (a crash on Land comes low).
+	[Fact]
+	public void DogfightA_OurFightersShootAnEnemyDown()
+	{
+		Load();
+		Button("TakeOffA");
+		Host.RunSeconds(10f);
+		Button("DogfightA");
+		RunUntil(() => Enumerable.Range(0, 4).Any(i => Enemy(i).statusFlight == -2), 5000);
+		Assert.True(Enumerable.Range(0, 4).Select(Enemy).Single(e => e.statusFlight == -2).transform.position.y > 100f);
+	}
+
+	[Fact]
 	public void DestroyedLeader_HandsTheFormationOverAndCrashesOnce()
 	{
 		Load();
