@@ -730,7 +730,7 @@ public class Ctrl_Aircraft_FA : MonoBehaviour {
 			}
 			return;
 		}
-		if (other.GetComponent<Bullet_FA>() != null){
+		if (other.gameObject.tag == (signal_IsEnemy == 0 ? "EnemyBullet" : "OurForcesBullet")){
 			myHP -= 5;
 		}
 		if (other.GetComponent<Explosion_FA>() != null || other.GetComponent<DeathZone_FA>() != null){

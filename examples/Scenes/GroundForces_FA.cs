@@ -34,11 +34,12 @@ public static partial class Scenes_FA
 			fragment.gameObject.AddComponent<Fragments_FA>();
 		}
 
-		// The AA guns' bullets; a hit on Land leaves a short-lived speck.
+		// The AA guns' bullets, the enemy's; a hit on Land leaves a short-lived speck.
 		GameObject bulletHit = Host.Prefab("AABulletHit_FA");
 		bulletHit.AddComponent<Rigidbody>();
 		bulletHit.AddComponent<Fragments_FA>();
 		GameObject bullet = Host.Prefab("AABullet_FA");
+		bullet.tag = "EnemyBullet";
 		bullet.AddComponent<Rigidbody>();
 		SphereCollider bulletCollider = bullet.AddComponent<SphereCollider>();
 		bulletCollider.radius = 1f;

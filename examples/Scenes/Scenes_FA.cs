@@ -32,14 +32,9 @@ public static partial class Scenes_FA
 
 		GameObject bulletHit = Host.Prefab("BulletHit_FA");
 		bulletHit.AddComponent<DestroyByTime>();
-		GameObject bullet = Host.Prefab("Bullet_FA");
-		bullet.AddComponent<Rigidbody>();
-		// A bullet gains 26 a step on an aircraft it chases: radius 6 with the aircraft's 8 spans
-		// that, so it cannot skip over the aircraft between two steps.
-		Sphere(bullet, 6f, true);
-		Bullet_FA b = bullet.AddComponent<Bullet_FA>();
-		b.velocityBullet = 1500f;
-		b.bulletHit = bulletHit;
+		// Each side's guns fire their own bullet, told apart by tag: a bullet hurts only the other side.
+		GameObject bullet = Bullet("Bullet_FA", "OurForcesBullet", bulletHit);
+		GameObject enemyBullet = Bullet("EnemyBullet_FA", "EnemyBullet", bulletHit);
 
 		GameObject bomb = Host.Prefab("Bomb_FA");
 		bomb.AddComponent<Rigidbody>();
@@ -61,7 +56,7 @@ public static partial class Scenes_FA
 		Transform returnO = Marker("ReturnPoint_OurForces", ReturnOurForces, 0, flag);
 		Transform returnE = Marker("ReturnPoint_Enemy", ReturnEnemy, -1, flag);
 
-		GameObject[] weapons = { bullet, bomb, rocket, explosion };
+		GameObject[] weapons = { bullet, bomb, rocket, explosion, enemyBullet };
 		Texture[] marks = { green, red };
 		// Ours wait on the airfield: two fighters, a bomber and a ground-attack jet.
 		int[] typesO = { 0, 0, 1, 2 };
@@ -129,6 +124,20 @@ public static partial class Scenes_FA
 		return go.transform;
 	}
 
+	static GameObject Bullet(string name, string tag, GameObject bulletHit)
+	{
+		GameObject bullet = Host.Prefab(name);
+		bullet.tag = tag;
+		bullet.AddComponent<Rigidbody>();
+		// A bullet gains 26 a step on an aircraft it chases: radius 6 with the aircraft's 8 spans
+		// that, so it cannot skip over the aircraft between two steps.
+		Sphere(bullet, 6f, true);
+		Bullet_FA b = bullet.AddComponent<Bullet_FA>();
+		b.velocityBullet = 1500f;
+		b.bulletHit = bulletHit;
+		return bullet;
+	}
+
 	// One aircraft with its parts: point markers, a body that tilts on the runway with the wheels,
 	// control surfaces, gear, engine trail, propeller or rotor, and a gun at the nose outside the
 	// aircraft's own collider.
@@ -177,7 +186,7 @@ public static partial class Scenes_FA
 		Propeller_FA prop = Child(body, "Propeller", type == 3 ? new Vector3(0, 4, 0) : new Vector3(0, 0, 9)).gameObject.AddComponent<Propeller_FA>();
 		prop.type_Propeller = type == 3 ? 3 : 0;
 		prop.angularVelocity = 1800;
-		Child(t, "Gun", new Vector3(0, 0, 15)).gameObject.AddComponent<OnBoardGun_FA>().bullet = weapons[0];
+		Child(t, "Gun", new Vector3(0, 0, 15)).gameObject.AddComponent<OnBoardGun_FA>().bullet = weapons[isEnemy == 0 ? 0 : 4];
 		return go;
 	}
 }

@@ -353,6 +353,16 @@ public class WingCommanderTests_FA
 		Assert.Equal(3, WC.totalNum_Enemy);
 	}
 
+	// Ours climb out one behind the other toward the enemy; no nose gun downs a wingman ahead.
+	[Fact]
+	public void TakeOffA_AllOfOursStillFlyTwentySecondsLater()
+	{
+		Load();
+		Button("TakeOffA");
+		Host.RunSeconds(20f);
+		Assert.All(Enumerable.Range(0, 4), i => Assert.Equal(1, Ours(i).statusFlight));
+	}
+
 	// Left to fight, our fighters shoot an enemy down in the air (a crash on Land comes low).
 	[Fact]
 	public void DogfightA_OurFightersShootAnEnemyDown()
@@ -388,17 +398,20 @@ public class WingCommanderTests_FA
 		Assert.Equal(wreck, jet.transform.position);
 	}
 
+	// Twenty of our bullets or a death zone destroy an enemy jet; bullets of its own side, though
+	// they end on it, take nothing.
 	[Fact]
 	public void Hits_TwentyBulletsOrADeathZoneDestroy()
 	{
 		Load();
 		var jet = Enemy(3);
-		GameObject bullet = jet.transform.Find("Gun").GetComponent<OnBoardGun_FA>().bullet;
-		for (int i = 1; i <= 20; i++)
+		GameObject own = jet.transform.Find("Gun").GetComponent<OnBoardGun_FA>().bullet;
+		GameObject bullet = Ours(0).transform.Find("Gun").GetComponent<OnBoardGun_FA>().bullet;
+		for (int i = -4; i <= 20; i++)
 		{
 			// A step closes 36 units (bullet 1500/s, jet 300/s), so it lands inside.
 			Transform t = jet.transform;
-			UnityEngine.Object.Instantiate(bullet, t.TransformPoint(0f, 0f, 36f), Quaternion.LookRotation(-t.forward));
+			UnityEngine.Object.Instantiate(i <= 0 ? own : bullet, t.TransformPoint(0f, 0f, 36f), Quaternion.LookRotation(-t.forward));
 			Host.Run(1);
 			Assert.Equal(i < 20 ? 1 : -2, jet.statusFlight);
 		}
