@@ -14,9 +14,9 @@ public class AircraftInfo_LE : MonoBehaviour
 	/// <summary>
 	/// Marker size in pixels. Integer division, so a 600-pixel-high screen gives 20.
 	/// </summary>
-	private int size_TI = Screen.height / 30;
-	private float screen_Width = Screen.width;
-	private float screen_Height = Screen.height;
+	private int size_TI;
+	private float screen_Width;
+	private float screen_Height;
 	public Texture image_TI;
 	public Texture image_EdgeTI;
 	public Texture image_PlayerAim;
@@ -39,6 +39,9 @@ public class AircraftInfo_LE : MonoBehaviour
 
 	void Awake()
 	{
+		this.size_TI = Screen.height / 30;
+		this.screen_Width = Screen.width;
+		this.screen_Height = Screen.height;
 		this.m_transform = this.transform;
 		this.pos_View = GameObject.Find("MissionView_LE").GetComponent<Transform>();
 		this.aircraft = this.gameObject.GetComponent<Ctrl_Aircraft_LE>();

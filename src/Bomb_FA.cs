@@ -9,9 +9,9 @@ public class Bomb_FA : MonoBehaviour
     private Rigidbody m_rigidbody;
     private float velocityBomb = 300f;
     /// <summary>
-    /// Marker size is a thirtieth of the screen height, set when the object is created.
+    /// Marker size is a thirtieth of the screen height, set in Awake.
     /// </summary>
-    private int size_TI = Screen.height / 30;
+    private int size_TI;
     private Vector3 vTarget;
     public int type_Bomb;
     public Texture image_TargetGreen;
@@ -32,6 +32,7 @@ public class Bomb_FA : MonoBehaviour
     private float grv;
     private void Awake()
     {
+        this.size_TI = Screen.height / 30;
         this.m_rigidbody = base.GetComponent<Rigidbody>();
         this.m_rigidbody.velocity = base.transform.forward * this.velocityBomb;
         this.wingCommand = GameObject.Find("WingCommander_FA").GetComponent<Ctrl_WingCommander_FA>();

@@ -92,13 +92,14 @@ public class Ctrl_Aircraft_FA : MonoBehaviour {
 	private float angle_Gunfire = 30f;			// OnBoardGun_FA's firing angle
 	private float altitude_PullOut = 500f;		// below this with its nose down, it pulls out to level flight
 
-	private int size_TI = Screen.height / 30;
+	private int size_TI;
 	private int signal_IsExplosion;
 	private Vector3 position_LastFrame;
 
 	// --------------------------------------------------------------------------
 
 	void Awake () {
+		size_TI = Screen.height / 30;
 		m_transform = this.transform;
 		position_LastFrame = m_transform.position;
 		m_rigidbody = this.GetComponent<Rigidbody>();

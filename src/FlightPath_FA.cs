@@ -14,15 +14,15 @@ public class FlightPath_FA : MonoBehaviour {
 
 	private int pathNum;
 	/// <summary>
-	/// Read once when the component is created, so a later window resize does not change the marker
-	/// size.
+	/// Read once at Start, so a later window resize does not change the marker size.
 	/// </summary>
-	private int size_TI = Screen.height/15;
+	private int size_TI;
 
 
 	// ----------------------------------------------------------
 
 	void Start () {
+		size_TI = Screen.height/15;
 		// Both objects must exist by these exact names when this starts, or the lookup fails.
 		wingCommand = GameObject.Find("WingCommander_FA").GetComponent<Ctrl_WingCommander_FA>();
 		view = GameObject.Find("MainView_FA").GetComponent<Ctrl_MainView_FA>();

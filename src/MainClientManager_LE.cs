@@ -18,10 +18,11 @@ public class MainClientManager_LE : MonoBehaviour
 	private GUIStyle styleButton;
 	public bool soundOn;
 	private bool hideClientUI;
-	private float buttonSize = Screen.height * 0.2f;
+	private float buttonSize;
 
 	void Awake()
 	{
+		this.buttonSize = Screen.height * 0.2f;
 		this.mainData = GameObject.Find("MainDataManager_LE").GetComponent<MainDataManager_LE>();
 
 		this.Init_GUI();

@@ -27,17 +27,21 @@ public class MissionClientManager_LE : MonoBehaviour
 	private GUIStyle styleButton;
 
 	/// <summary>
-	/// These sizes are taken from the screen when the object is created, so a later resolution
-	/// change does not resize the menu.
+	/// These sizes are taken from the screen in Awake, so a later resolution change does not
+	/// resize the menu.
 	/// </summary>
-	private float menuButtonSize = Screen.width/15;
-	private float buttonSize = Screen.width/7;
-	private float screenWidth = Screen.width;
-	private float screenHeight = Screen.height;
+	private float menuButtonSize;
+	private float buttonSize;
+	private float screenWidth;
+	private float screenHeight;
 	private float confirmButtonEffect = 0.0f;
 
 	void Awake()
 	{
+		menuButtonSize = Screen.width/15;
+		buttonSize = Screen.width/7;
+		screenWidth = Screen.width;
+		screenHeight = Screen.height;
 		missionPlayManager = GameObject.Find ("MissionPlayManager_LE").GetComponent<MissionPlayManager_LE> ();
 		Init_GUI ();
 		Time.timeScale = 1.0f;

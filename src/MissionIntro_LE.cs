@@ -10,11 +10,12 @@ public class MissionIntro_LE : MonoBehaviour
 	private GUIContent contentInfo;
 	private Vector2 sizeInfo;
 
-	private float infoSize = Screen.height/10;
+	private float infoSize;
 	private float alphaInfo = 1.0f;
 
 	void Awake()
 	{
+		infoSize = Screen.height/10;
 		missionPlayManager = GameObject.Find ("MissionPlayManager_LE").GetComponent<MissionPlayManager_LE> ();
 		missionClient = GameObject.Find ("MissionClientManager_LE").GetComponent<MissionClientManager_LE> ();
 		Init_MissionInfo();

@@ -22,12 +22,12 @@ public class MissionPlayManager_LE : MonoBehaviour
 	float alphaWarning = 1.0f;
 	
 	/// <summary>
-	/// These are read once, when the component is created. Screen.width / 15 is integer division,
-	/// so a width of 1000 gives 66, not 66.67.
+	/// These are read once, at Start. Screen.width / 15 is integer division, so a width of 1000
+	/// gives 66, not 66.67.
 	/// </summary>
-	float unitButtonSize = Screen.width / 15;
-	float screenWith = Screen.width;
-	float screenHeight = Screen.height;
+	float unitButtonSize;
+	float screenWith;
+	float screenHeight;
 	
 	public int num_Bullets;
 	public int num_Rockets;
@@ -71,6 +71,9 @@ public class MissionPlayManager_LE : MonoBehaviour
 	
 	void Start()
 	{
+		unitButtonSize = Screen.width / 15;
+		screenWith = Screen.width;
+		screenHeight = Screen.height;
 		missionClient = GameObject.Find("MissionClientManager_LE").GetComponent<MissionClientManager_LE>();
 		player = GameObject.Find("PlayerAircraft_LE").GetComponent<Ctrl_Aircraft_LE>();
 		combat = GameObject.Find("CombatManager_LE").GetComponent<CombatManager_LE>();

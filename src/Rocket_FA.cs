@@ -26,7 +26,7 @@ public class Rocket_FA : MonoBehaviour {
 	/// <summary>
 	/// Marker size scales with screen height using integer maths: 1080 px gives 36 px.
 	/// </summary>
-	int size_TI = (int)(Screen.height / 30.0f) ;
+	int size_TI;
 	
 	int aircraftNum;
 	int affiliatedGroup;
@@ -44,6 +44,7 @@ public class Rocket_FA : MonoBehaviour {
 	int signal_TimeOut;
 
 	void Awake(){
+		size_TI = (int)(Screen.height / 30.0f) ;
 		
 		m_rigidbody = GetComponent<Rigidbody>();	// 로켓에 있는 RigidBody를 m_rigidbody에 할당
 		// This is set before the spread below, so the first push follows the unspread heading

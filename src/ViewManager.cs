@@ -18,10 +18,11 @@ public class ViewManager : MonoBehaviour
     /// <summary>
     /// Buttons are drawn at half this size: squares 0.1 of screen height.
     /// </summary>
-    private float buttonSize = Screen.height * 0.2f;
+    private float buttonSize;
 
     private void Awake()
     {
+        buttonSize = Screen.height * 0.2f;
         Init_GUI();
     }
 

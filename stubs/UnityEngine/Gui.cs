@@ -1,6 +1,6 @@
-// Stand-in for Unity's immediate-mode GUI (GUI, GUIStyle, GUIContent), Texture, Camera, audio
-// and JsonUtility. Nothing is rendered or heard: every GUI draw is recorded in Host.Draws, and a
-// click the host asked for makes the first Button whose rect holds it return true.
+// Stand-in for Unity's immediate-mode GUI (GUI, GUIStyle, GUIContent, Event), Texture, Camera,
+// audio and JsonUtility. Nothing is rendered or heard: every GUI draw is recorded in Host.Draws,
+// and a click the host asked for makes the first Button whose rect holds it return true.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -74,6 +74,15 @@ namespace UnityEngine
 		public static void DrawTexture(Rect position, Texture image) { Record("DrawTexture", position, null, image); }
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { Record("DrawTexture", position, null, image); }
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect) { Record("DrawTexture", position, null, image); }
+	}
+
+	// Unity calls OnGUI once for each GUI event (layout, repaint, input); the stand-in's one pass a
+	// frame is the repaint.
+	public enum EventType { Repaint }
+	public class Event
+	{
+		public static Event current { get; } = new Event();
+		public EventType type { get { return EventType.Repaint; } }
 	}
 
 	public class Camera : Behaviour

@@ -208,7 +208,7 @@ namespace UnityEngine
 			foreach (Component c in source.components)
 			{
 				if (c is Transform) continue;
-				Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
+				Component cc = Create(c.GetType());
 				cc.gameObject = copy;
 				copy.components.Add(cc);
 				map[c] = cc;
@@ -220,6 +220,21 @@ namespace UnityEngine
 				copy.transform.children.Add(cc.transform);
 			}
 			return copy;
+		}
+
+		// Makes a component. Unity throws when a script reads the screen size in its constructor
+		// or field initializers, and so does the stand-in.
+		static bool constructing;
+		internal static Component Create(Type type)
+		{
+			constructing = true;
+			try { return (Component)Activator.CreateInstance(type, true); }
+			finally { constructing = false; }
+		}
+		internal static int ScreenSize(int value, string name)
+		{
+			if (constructing) throw new InvalidOperationException("Screen." + name + " may not be read in a MonoBehaviour constructor or field initializer; read it in Awake or Start");
+			return value;
 		}
 
 		// Scripts: public fields, as Unity serializes them; the stand-in's own
@@ -316,6 +331,7 @@ namespace UnityEngine
 		}
 
 		internal static void AddInvoke(MonoBehaviour target, string method, float delay) { invokes.Add((target, method, Time.time + delay)); }
+		internal static void CancelInvokes(MonoBehaviour target, string method) { invokes.RemoveAll(c => c.target == target && c.method == method); }
 
 		// ---- the frame loop ----
 		public static void Run(int frames = 1) { for (int i = 0; i < frames; i++) RunFrame(); }
@@ -389,8 +405,9 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width { get; internal set; } = 1280;
-		public static int height { get; internal set; } = 720;
+		static int w = 1280, h = 720;
+		public static int width { get { return Host.ScreenSize(w, "width"); } internal set { w = value; } }
+		public static int height { get { return Host.ScreenSize(h, "height"); } internal set { h = value; } }
 	}
 
 	public enum RuntimePlatform { WindowsEditor, IPhonePlayer, Android, LinuxPlayer }

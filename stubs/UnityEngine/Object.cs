@@ -108,7 +108,7 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type)
 		{
-			Component c = (Component)Activator.CreateInstance(type, true);
+			Component c = Host.Create(type);
 			c.gameObject = this;
 			components.Add(c);
 			Host.Refresh(this);
@@ -157,5 +157,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time); }
+		public void CancelInvoke(string methodName) { Host.CancelInvokes(this, methodName); }
 	}
 }
