@@ -118,7 +118,7 @@ public class AircraftInfo_LE : MonoBehaviour
 						// Markers and names are skipped within 10 units of the view.
 						if(Vector3.Distance(this.transform.position, this.pos_View.position) > 10.0f)
 						{
-							GUI.DrawTexture(new Rect(this.pos_OnScreen.x - this.size_TI * 0.25f, this.screen_Height - this.pos_OnScreen.y - this.size_TI * 1.0f, this.size_TI * 0.5f, this.size_TI * 0.5f), this.image_EdgeTI);
+							GUI.DrawTexture(new Rect(this.pos_OnScreen.x - this.size_TI * 0.25f, this.screen_Height - this.pos_OnScreen.y - this.size_TI * 1.0f, this.size_TI * 0.5f, this.size_TI * 0.5f), this.image_TI);
 						}
 
 						// The player's aim is pinned to the vertical centre of the screen and
@@ -151,12 +151,13 @@ public class AircraftInfo_LE : MonoBehaviour
 								else
 								{
 									// Only the enemy still holding the slot clears it, so leaving
-									// the cone never releases another enemy's claim.
+									// the cone never releases another enemy's claim; its own claim
+									// ends either way, so it can claim again when it comes back.
 									if(this.allocated_Target && this.aircraft.ID_AutoAim == this.playerAircraft.ID_AutoAim)
 									{
 										this.playerAircraft.ID_AutoAim = 0;
-										this.allocated_Target = false;
 									}
+									this.allocated_Target = false;
 								}
 							}
 						}
@@ -193,7 +194,8 @@ public class AircraftInfo_LE : MonoBehaviour
 					else
 					{
 						// A target behind the camera whose projection lands inside the screen is
-						// still pushed to the edge on its side, so it never shows as an in-view
+						// still pushed to the side edge on its side (or to the top or bottom edge
+						// where that line leaves the screen), so it never shows as an in-view
 						// marker.
 						if (this.pos_OnScreen.x <= this.screen_Width * 0.5f)
 						{
@@ -205,12 +207,12 @@ public class AircraftInfo_LE : MonoBehaviour
 							this.pos_OnScreen.x = this.screen_Width - this.size_TI * 0.5f;
 							this.pos_OnScreen.y = (Camera.main.WorldToScreenPoint(this.transform.position).y - this.screen_Height * 0.5f) / (Camera.main.WorldToScreenPoint(this.transform.position).x - this.screen_Width * 0.5f) * (this.pos_OnScreen.x - this.screen_Width * 0.5f) + this.screen_Height * 0.5f;
 						}
-						if(this.pos_OnScreen.y <= this.screen_Height * 0.5f)
+						if(this.pos_OnScreen.y < this.size_TI * 0.5f)
 						{
 							this.pos_OnScreen.y = this.size_TI * 0.5f;
 							this.pos_OnScreen.x = (Camera.main.WorldToScreenPoint(this.transform.position).x - this.screen_Width * 0.5f) / (Camera.main.WorldToScreenPoint(this.transform.position).y - this.screen_Height * 0.5f) * (this.pos_OnScreen.y - this.screen_Height * 0.5f) + this.screen_Width * 0.5f;
 						}
-						if(this.pos_OnScreen.y > this.screen_Height * 0.5f)
+						if(this.pos_OnScreen.y > this.screen_Height - this.size_TI * 0.5f)
 						{
 							this.pos_OnScreen.y = this.screen_Height - this.size_TI * 0.5f;
 							this.pos_OnScreen.x = (Camera.main.WorldToScreenPoint(this.transform.position).x - this.screen_Width * 0.5f) / (Camera.main.WorldToScreenPoint(this.transform.position).y - this.screen_Height * 0.5f) * (this.pos_OnScreen.y - this.screen_Height * 0.5f) + this.screen_Width * 0.5f;

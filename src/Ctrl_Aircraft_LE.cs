@@ -1315,9 +1315,9 @@ public class Ctrl_Aircraft_LE : MonoBehaviour
                 SoundEffects_Manager();
                 SubWing_Manager();      //roll / yaw / pitch 비행 조종의 복원력 연산 (반복 작동)
 
-                if (playerGunfireOn) { PlayerGunfireOn(); }
-
                 if (missionPlay.missionFinished) { playerGunfireOn = false; }
+
+                if (playerGunfireOn) { PlayerGunfireOn(); }
 
                 // The player never stops: each frame it closes deltaTime*velocity_Advanced of the
                 // gap to a point 10 units ahead, e.g. 0.45*0.016*10 ≈ 0.07 units per frame at

@@ -125,7 +125,11 @@ public class MissionPlayManager_LE : MonoBehaviour
 				// warning shows for about one second and then resets.
 				if(alphaWarning > 0)
 				{
-					alphaWarning -= Time.deltaTime * 1.0f;
+					// OnGUI runs once for each GUI event, so only the repaint pass counts time.
+					if(Event.current.type == EventType.Repaint)
+					{
+						alphaWarning -= Time.deltaTime * 1.0f;
+					}
 				}
 				else
 				{
@@ -220,8 +224,9 @@ public class MissionPlayManager_LE : MonoBehaviour
 	public void Action_CallAAGun()
 	{
 		activate_CallAAGun = true;
-		// Each call schedules its own Deactivate. A repeat call during a strike is ended by the
-		// first pending one, 19 s after the first call.
+		// A repeat call during a strike drops the pending Deactivate, so the strike runs 19 s
+		// from the latest call.
+		CancelInvoke("Deactivate_AAGun");
 		Invoke("Deactivate_AAGun", 19.0f);
 	}
 	

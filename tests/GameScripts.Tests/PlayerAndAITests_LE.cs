@@ -373,6 +373,29 @@ public class PlayerAndAITests_LE : System.IDisposable
 		Assert.Equal(0, player.ID_AutoAim);
 	}
 
+	// An enemy whose claim another took, that leaves the cone and comes back, claims again.
+	[Fact]
+	public void AnEnemyWhoseAutoAimClaimWasTakenClaimsAgainWhenItComesBack()
+	{
+		Load(5.2f);
+		Ctrl_Aircraft_LE first = Planes(true)[0], second = Planes(true)[1];
+		Vector3 inCone = view.position + Quaternion.AngleAxis(2f, view.up) * view.forward * 100f;
+		Vector3 outside = view.position + Quaternion.AngleAxis(20f, view.up) * view.forward * 100f;
+		Hold(first, inCone, view.rotation);
+		Host.Run(1);
+		Hold(second, inCone + view.up, view.rotation);
+		Host.Run(1);
+		Assert.Equal(second.ID_AutoAim, player.ID_AutoAim);
+		first.transform.position = outside;
+		Host.Run(1);
+		second.transform.position = outside + view.up * 10f;
+		Host.Run(1);
+		Assert.Equal(0, player.ID_AutoAim);
+		first.transform.position = inCone;
+		Host.Run(1);
+		Assert.Equal(first.ID_AutoAim, player.ID_AutoAim);
+	}
+
 	[Fact]
 	public void InstalledGunFiresAtItsPlanesEnemy()
 	{
