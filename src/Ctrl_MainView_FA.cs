@@ -146,11 +146,14 @@ public class Ctrl_MainView_FA : MonoBehaviour {
 		if (Input.GetKeyDown(KeyCode.F3)){ viewDirection = 2;}
 		if (Input.GetKeyDown(KeyCode.F4)){ viewDirection = 3;}
 
-		// Both branches recapture the current rotation so toggling never makes the view jump.
+		// Both branches recapture the current rotation, and turning mouse look on starts its turns
+		// from zero, so toggling never makes the view jump.
 		if (Input.GetKeyDown(KeyCode.I)){
 			if (signal_MouseLook == 0){
 				signal_MouseLook = 1;
 				originalRotation = this.transform.rotation;
+				rotationX = 0F;
+				rotationY = 0F;
 			} else {
 				signal_MouseLook = 0;
 				originalRotation = this.transform.rotation;

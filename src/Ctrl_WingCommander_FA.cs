@@ -1611,20 +1611,21 @@ public class Ctrl_WingCommander_FA : MonoBehaviour {
 
 
 	/// <summary>
-	/// Uses a ground unit's viewNum to index the enemy aircraft arrays, and ignores which group the
-	/// candidate belongs to. Both this unit and the candidate must be live and not yet targeted.
+	/// Pairs a live ground unit that has no pairing yet with the first live enemy aircraft that has no
+	/// land target yet; each records the other, as the air pairings do. The air targets are enemy
+	/// aircraft, so this serves ground units of ours (group 1).
 	/// </summary>
 	public void FindMyAirTarget_LandUnit(int viewNum){
 		//출격 명령이 내려오면
 		//출동 조건 (미출격, 살아있으면, 진영이 敵 이면)
 		if (status_LandUnit [viewNum] == 1 && haveAirTarget_LandUnit [viewNum] == 0) {
-			for (int i = 1; i < unitOn_LandUnit.Length; i++) {
+			for (int i = 1; i < unitOn_Enemy.Length; i++) {
 				//대상 타겟 조건 (살아있으면, 진영이 敵 이면, 타겟이 없으면)
-				if (status_LandUnit [i] == 1 && haveAirTarget_LandUnit [i] == 0) {
-					myLandTargetID_Enemy [viewNum] = i;
-					haveLandTarget_Enemy [viewNum] = 1;
-					myAirTargetID_LandUnit [i] = viewNum;
-					haveAirTarget_LandUnit [i] = 1;
+				if (status_Enemy [i] == 1 && haveLandTarget_Enemy [i] == 0) {
+					myAirTargetID_LandUnit [viewNum] = i;
+					haveAirTarget_LandUnit [viewNum] = 1;
+					myLandTargetID_Enemy [i] = viewNum;
+					haveLandTarget_Enemy [i] = 1;
 					return;
 				}
 			}
@@ -1635,21 +1636,21 @@ public class Ctrl_WingCommander_FA : MonoBehaviour {
 	public void FindMyNewAirTarget_LandUnit(int viewNum){
 		int found = 0;
 		//타겟을 모두 찾지 못했을 시 (모두다 격파), 교전 조건 (타겟이 없고, 기다리고 있는 항공기가 있으면)
-		for (int i = myLandTargetID_Enemy [viewNum] + 1; i < unitOn_LandUnit.Length; i++) {
+		for (int i = myAirTargetID_LandUnit [viewNum] + 1; i < unitOn_Enemy.Length; i++) {
 			//대상 타겟 조건 (살아있으면, 진영이 敵이면, 今 기다리는 항공기가 타겟팅하고 있는 유닛이 아니면)
-			if (status_LandUnit [i] == 1 && affiliatedGroup_LandUnit [i] == 1) {
-				myLandTargetID_Enemy [viewNum] = i;
-				haveLandTarget_Enemy [viewNum] = 1;
+			if (status_Enemy [i] == 1) {
+				myAirTargetID_LandUnit [viewNum] = i;
+				haveAirTarget_LandUnit [viewNum] = 1;
 				found = 1;
 				return;
 			}
 		}
 		if (found == 0) {
-			for (int i = 1; i < unitOn_LandUnit.Length; i++) {
+			for (int i = 1; i < unitOn_Enemy.Length; i++) {
 				//대상 타겟 조건
-				if (status_LandUnit [i] == 1 && affiliatedGroup_LandUnit [i] == 1) {
-					myLandTargetID_Enemy [viewNum] = i;
-					haveLandTarget_Enemy [viewNum] = 1;
+				if (status_Enemy [i] == 1) {
+					myAirTargetID_LandUnit [viewNum] = i;
+					haveAirTarget_LandUnit [viewNum] = 1;
 					found = 1;
 					return;
 				}
@@ -1657,18 +1658,13 @@ public class Ctrl_WingCommander_FA : MonoBehaviour {
 		}
 		//혹시나 위의 조건으로 타겟 설정이 안된 경우, 재복귀
 		if (found == 0) {
-			haveLandTarget_Enemy [viewNum] = 0;
-			flightOrder_Enemy [viewNum] = 0;
-			individualOrderByWingCommander_Enemy = 0;
-			selectedIndividualNum_Enemy = viewNum;
-			_updateIndividualWingCommandOrder_Enemy = 1;
-
+			haveAirTarget_LandUnit [viewNum] = 0;
 		}
 	}
 
 	/// <summary>
-	/// Reads myLandTargetID_LandUnit. The target-finding methods above for ground units write to
-	/// the enemy arrays instead, so this ID may not reflect them.
+	/// Reads myLandTargetID_LandUnit. The target-finding methods above for ground units set the air
+	/// target instead, so this ID may not reflect them.
 	/// </summary>
 	public Transform FindMyLandTargetTransform_LandUnit(int viewNum){
 		Transform rtnTarget = null;

@@ -125,7 +125,8 @@ public class FlightPath_FA : MonoBehaviour {
 
 			} else {
 				// For points behind the camera the projection is mirrored, so the marker is pushed
-				// out to the nearest edge by screen half and drawn there.
+				// out to the side edge by screen half (or to the top or bottom edge where that
+				// line leaves the screen) and drawn there.
 				if (screenPoint.x <= Screen.width/2){
 					screenPoint.x = size_TI/2;
 					screenPoint.y = (Camera.main.WorldToScreenPoint(transform.position).y-Screen.height/2)/(Camera.main.WorldToScreenPoint(transform.position).x-Screen.width/2)*(screenPoint.x-Screen.width/2)+Screen.height/2;
@@ -134,11 +135,11 @@ public class FlightPath_FA : MonoBehaviour {
 					screenPoint.x = Screen.width-size_TI/2;
 					screenPoint.y = (Camera.main.WorldToScreenPoint(transform.position).y-Screen.height/2)/(Camera.main.WorldToScreenPoint(transform.position).x-Screen.width/2)*(screenPoint.x-Screen.width/2)+Screen.height/2;
 				} 
-				if (screenPoint.y <= Screen.height/2){
+				if (screenPoint.y < size_TI/2){
 					screenPoint.y = size_TI/2;
 					screenPoint.x = (Camera.main.WorldToScreenPoint(transform.position).x-Screen.width/2)/(Camera.main.WorldToScreenPoint(transform.position).y-Screen.height/2)*(screenPoint.y-Screen.height/2)+Screen.width/2;
 				} 
-				if (screenPoint.y > Screen.height/2){
+				if (screenPoint.y > Screen.height-size_TI/2){
 					screenPoint.y = Screen.height-size_TI/2;
 					screenPoint.x = (Camera.main.WorldToScreenPoint(transform.position).x-Screen.width/2)/(Camera.main.WorldToScreenPoint(transform.position).y-Screen.height/2)*(screenPoint.y-Screen.height/2)+Screen.width/2;
 				} 

@@ -300,13 +300,14 @@ public class Rocket_FA : MonoBehaviour {
 		
 		if(type_Rocket == 1){
 		
-		// The timeout sets the flag without spawning an effect. From then on velocity is no longer
-		// driven and neither detector can fire, leaving the 50 s removal.
+		// The timeout bursts the rocket in the air, so it does not linger after a miss.
 		if(signal_TimeOut == 0){		// 어느정도 시기동안 감지하지 못하면 폭발함으로써 너무 오래 남지 않게됨
 		timeTO += Time.deltaTime;		// 폭발 카운트를 센다.
 		
 		if(timeTO > waitTO){						// 카운트한 시간이 폭발시간 이상이면
 			signal_IsExplosion = 1;		// 폭발 신호 발행
+			Instantiate(airExplosion, transform.position, transform.rotation);
+			Destroy(gameObject,0.1f);
 		signal_TimeOut = 1;					// 타임 오버신호 발행
 		timeTO = 0;							// 시간 초기화
 		}

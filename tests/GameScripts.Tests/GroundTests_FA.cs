@@ -134,6 +134,24 @@ public class GroundTests_FA
 		Assert.Equal(0, WC._updateAllWingCommandOrder_OurForces);
 	}
 
+	// A land unit of ours pairs with an enemy aircraft (both record it), a new pick moves on to
+	// the next live one, and with none left it gives up its own target and no aircraft's order.
+	[Fact]
+	public void LandUnit_AirTarget_PairsWithAnEnemyAircraftThenMovesOn()
+	{
+		Load();
+		Ctrl_WingCommander_FA wc = WC;
+		wc.FindMyAirTarget_LandUnit(2);
+		Assert.Equal(new[] { 1, 1, 2, 1, 0 }, new[] { wc.myAirTargetID_LandUnit[2], wc.haveAirTarget_LandUnit[2], wc.myLandTargetID_Enemy[1], wc.haveLandTarget_Enemy[1], wc.haveLandTarget_Enemy[2] });
+		wc.FindMyNewAirTarget_LandUnit(2);
+		Assert.Equal(2, wc.myAirTargetID_LandUnit[2]);
+		ExplodeEnemies();
+		int[] orders = (int[])wc.flightOrder_Enemy.Clone();
+		wc.FindMyNewAirTarget_LandUnit(2);
+		Assert.Equal(0, wc.haveAirTarget_LandUnit[2]);
+		Assert.Equal(orders, wc.flightOrder_Enemy);
+	}
+
 	// ---- bombing ----
 
 	// BombA orders every airborne aircraft; BombF the viewed aircraft's formation (the jet, alone

@@ -567,6 +567,13 @@ public class WingCommanderTests_FA
 		Host.SetAxis("Mouse X", 3f);
 		Host.Run(20);
 		Assert.InRange(Vector3.Angle(before, view.transform.forward), 110f, 130f);
+		// Off and on again with the mouse still: the view carries on from where it is.
+		Host.SetAxis("Mouse X", 0f);
+		Host.Tap(KeyCode.I);
+		Host.Tap(KeyCode.I);
+		before = view.transform.forward;
+		Host.Run(1);
+		Assert.True(Vector3.Angle(before, view.transform.forward) < 1f);
 	}
 
 	[Fact]
