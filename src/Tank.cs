@@ -213,6 +213,11 @@ public class Tank : MonoBehaviour
                     {
                         AttackMyTarget(myTargetTransform.TransformPoint(Vector3.up * 3));
                     }
+                    else
+                    {
+                        // Off aim: the halt AttackMyTarget called ends, so the tank drives on.
+                        holdPosition = false;
+                    }
                 }
             }
         }
@@ -243,6 +248,10 @@ public class Tank : MonoBehaviour
                         Vector3.Distance(myTargetTransform.position, axis_Turret.position) > distanceMinimumFire)
                     {
                         AttackMyTarget(myTargetTransform.TransformPoint(Vector3.up * 3));
+                    }
+                    else
+                    {
+                        holdPosition = false;
                     }
                 }
             }

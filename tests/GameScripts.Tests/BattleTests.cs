@@ -267,6 +267,22 @@ public class BattleTests
 		Assert.Equal(1, c.myLandTargetID_Player[4]);
 	}
 
+	// A tank halts while its turret is on its target, and drives on once the target moves off aim.
+	[Fact]
+	public void Tank_HaltsOnAim_AndDrivesOnWhenTheTargetMovesAway()
+	{
+		SceneLoader.Load("Battle");
+		Host.RunSeconds(10f);
+		Tank k = TankOf("PlayerTank1");
+		Vector3 at = k.transform.position;
+		Host.RunSeconds(1f);
+		Assert.True(Vector3.Distance(at, k.transform.position) < 0.1f);
+		Combat.GetMyLandTargetTransform_Player(Slot(k)).position = k.transform.position + k.axis_Turret.right * 300f;
+		at = k.transform.position;
+		Host.RunSeconds(1f);
+		Assert.True(Vector3.Distance(at, k.transform.position) > 1f, "moved " + Vector3.Distance(at, k.transform.position));
+	}
+
 	[Fact]
 	public void Tank_ShellCosts30To119_OpposingBullet5_OwnSideNothing_AndTheSlotStaysTaken()
 	{
