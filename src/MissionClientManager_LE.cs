@@ -116,8 +116,9 @@ public class MissionClientManager_LE : MonoBehaviour
 			}
 
 			// The confirm button grows from zero to full size in about 0.4 seconds (1 / 2.5),
-			// centred on the screen.
-			if(confirmButtonEffect < 1.0f)
+			// centred on the screen. OnGUI runs once for each GUI event, so only the repaint
+			// pass counts time.
+			if(confirmButtonEffect < 1.0f && Event.current.type == EventType.Repaint)
 			{
 				confirmButtonEffect += Time.deltaTime * 2.5f;
 			}

@@ -105,8 +105,12 @@ public class MissionIntro_LE : MonoBehaviour
 
 				// Alpha drops by 0.06 per second, so the caption lasts about 17 seconds before
 				// this object destroys itself; the fade pauses while the menu is open or the
-				// mission has finished.
-				alphaInfo -= 0.06f * Time.deltaTime;
+				// mission has finished. OnGUI runs once for each GUI event, so only the repaint
+				// pass counts time.
+				if (Event.current.type == EventType.Repaint)
+				{
+					alphaInfo -= 0.06f * Time.deltaTime;
+				}
 			} 
 
 			else 
