@@ -45,28 +45,24 @@ public class CombatManager : MonoBehaviour
     /// </summary>
     public int UnregisteredID_Player()
     {
-        int result = 0;
         for (int i = 1; i <= 30; i++)
         {
             if (!unitOn_Player[i])
             {
                 unitOn_Player[i] = true;
-                result = i;
-                return result;
+                return i;
             }
         }
         return 0;
     }
     public int UnregisteredID_Enemy()
     {
-        int result = 0;
         for (int i = 1; i <= 30; i++)
         {
             if (!unitOn_Enemy[i])
             {
                 unitOn_Enemy[i] = true;
-                result = i;
-                return result;
+                return i;
             }
         }
         return 0;

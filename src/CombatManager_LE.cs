@@ -29,14 +29,12 @@ public class CombatManager_LE : MonoBehaviour
     {
         // Claims the slot before returning it, so two calls never get the same ID. Returns 0 once
         // all 50 are taken.
-        int returnID = 0;
         for (int i = 1; i <= 50; i++)
         {
             if (!unitOn_Player[i])
             {
                 unitOn_Player[i] = true;
-                returnID = i;
-                return returnID;
+                return i;
 
             }
         }
@@ -45,14 +43,12 @@ public class CombatManager_LE : MonoBehaviour
 
     public int UnregisteredID_Enemy()
     {
-        int returnID = 0;
         for (int i = 1; i <= 50; i++)
         {
             if (!unitOn_Enemy[i])
             {
                 unitOn_Enemy[i] = true;
-                returnID = i;
-                return returnID;
+                return i;
 
             }
         }
