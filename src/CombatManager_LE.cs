@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class CombatManager_LE : MonoBehaviour
 {
-    Vector3 returnTransform;
+    Vector3 lastEnemyPosition;
 
     /// <summary>
     /// Slot 0 is never handed out, so ID 0 means none and usable IDs are 1 to 50.
@@ -150,13 +150,13 @@ public class CombatManager_LE : MonoBehaviour
             {
                 if (unitOn_Enemy[i] && isLive_Enemy[i])
                 {
-                    returnTransform = transform_Enemy[i].position;
-                    return returnTransform;
+                    lastEnemyPosition = transform_Enemy[i].position;
+                    return lastEnemyPosition;
                 }
             }
         }
 
-        return returnTransform;
+        return lastEnemyPosition;
     }
 
 
