@@ -69,17 +69,17 @@ public class Bomb_FA : MonoBehaviour
         // The marker is drawn only when Dot(camera minus bomb, camera forward) is at or below 0,
         // that is when the bomb is in front of the camera, and when it sits at least half a marker
         // inside the screen edges.
-        if (this.type_Bomb == 1 && Vector3.Dot(vector2, this.pos_View.forward) <= 0f && vector.x >= (float)(this.size_TI / 2) && vector.x <= (float)(Screen.width - this.size_TI / 2) && vector.y >= (float)(this.size_TI / 2) && vector.y <= (float)(Screen.height - this.size_TI / 2))
+        if (this.type_Bomb == 1 && Vector3.Dot(vector2, this.pos_View.forward) <= 0f && vector.x >= this.size_TI / 2 && vector.x <= Screen.width - this.size_TI / 2 && vector.y >= this.size_TI / 2 && vector.y <= Screen.height - this.size_TI / 2)
         {
             if (this.affiliatedGroup == 1)
             {
                 // GUI y runs down from the top while screen points run up, hence Screen.height -
                 // y.
-                GUI.DrawTexture(new Rect(vector.x - (float)(this.size_TI / 3), (float)Screen.height - vector.y - (float)(this.size_TI / 3), (float)this.size_TI / 1.5f, (float)this.size_TI / 1.5f), this.image_TargetGreen, ScaleMode.StretchToFill);
+                GUI.DrawTexture(new Rect(vector.x - this.size_TI / 3, Screen.height - vector.y - this.size_TI / 3, this.size_TI / 1.5f, this.size_TI / 1.5f), this.image_TargetGreen, ScaleMode.StretchToFill);
             }
             if (this.affiliatedGroup == 2)
             {
-                GUI.DrawTexture(new Rect(vector.x - (float)(this.size_TI / 3), (float)Screen.height - vector.y - (float)(this.size_TI / 3), (float)this.size_TI / 1.5f, (float)this.size_TI / 1.5f), this.image_TargetRed, ScaleMode.StretchToFill);
+                GUI.DrawTexture(new Rect(vector.x - this.size_TI / 3, Screen.height - vector.y - this.size_TI / 3, this.size_TI / 1.5f, this.size_TI / 1.5f), this.image_TargetRed, ScaleMode.StretchToFill);
             }
         }
     }

@@ -14,17 +14,17 @@ public class Propeller_FA : MonoBehaviour
         if (this.type_Propeller == 0)
         {
             // angularVelocity is in degrees per second.
-            base.transform.Rotate(Vector3.forward * Time.deltaTime * (float)this.angularVelocity);
+            base.transform.Rotate(Vector3.forward * Time.deltaTime * this.angularVelocity);
         }
         if (this.type_Propeller == 3)
         {
             if (this.type_Axis == 0)
             {
-                base.transform.Rotate(Vector3.up * Time.deltaTime * (float)this.angularVelocity);
+                base.transform.Rotate(Vector3.up * Time.deltaTime * this.angularVelocity);
             }
             if (this.type_Axis == 1)
             {
-                base.transform.Rotate(Vector3.right * Time.deltaTime * (float)this.angularVelocity);
+                base.transform.Rotate(Vector3.right * Time.deltaTime * this.angularVelocity);
             }
         }
     }
