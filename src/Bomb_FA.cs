@@ -64,22 +64,22 @@ public class Bomb_FA : MonoBehaviour
     }
     private void OnGUI()
     {
-        Vector3 vector = Camera.main.WorldToScreenPoint(base.transform.position);
-        Vector3 vector2 = this.pos_View.position - base.transform.position;
+        Vector3 screenPoint = Camera.main.WorldToScreenPoint(base.transform.position);
+        Vector3 viewVector = this.pos_View.position - base.transform.position;
         // The marker is drawn only when Dot(camera minus bomb, camera forward) is at or below 0,
         // that is when the bomb is in front of the camera, and when it sits at least half a marker
         // inside the screen edges.
-        if (this.type_Bomb == 1 && Vector3.Dot(vector2, this.pos_View.forward) <= 0f && vector.x >= this.size_TI / 2 && vector.x <= Screen.width - this.size_TI / 2 && vector.y >= this.size_TI / 2 && vector.y <= Screen.height - this.size_TI / 2)
+        if (this.type_Bomb == 1 && Vector3.Dot(viewVector, this.pos_View.forward) <= 0f && screenPoint.x >= this.size_TI / 2 && screenPoint.x <= Screen.width - this.size_TI / 2 && screenPoint.y >= this.size_TI / 2 && screenPoint.y <= Screen.height - this.size_TI / 2)
         {
             if (this.affiliatedGroup == 1)
             {
                 // GUI y runs down from the top while screen points run up, hence Screen.height -
                 // y.
-                GUI.DrawTexture(new Rect(vector.x - this.size_TI / 3, Screen.height - vector.y - this.size_TI / 3, this.size_TI / 1.5f, this.size_TI / 1.5f), this.image_TargetGreen, ScaleMode.StretchToFill);
+                GUI.DrawTexture(new Rect(screenPoint.x - this.size_TI / 3, Screen.height - screenPoint.y - this.size_TI / 3, this.size_TI / 1.5f, this.size_TI / 1.5f), this.image_TargetGreen, ScaleMode.StretchToFill);
             }
             if (this.affiliatedGroup == 2)
             {
-                GUI.DrawTexture(new Rect(vector.x - this.size_TI / 3, Screen.height - vector.y - this.size_TI / 3, this.size_TI / 1.5f, this.size_TI / 1.5f), this.image_TargetRed, ScaleMode.StretchToFill);
+                GUI.DrawTexture(new Rect(screenPoint.x - this.size_TI / 3, Screen.height - screenPoint.y - this.size_TI / 3, this.size_TI / 1.5f, this.size_TI / 1.5f), this.image_TargetRed, ScaleMode.StretchToFill);
             }
         }
     }

@@ -116,7 +116,7 @@ public class OnBoardGun_FA : MonoBehaviour {
 		timeFire += Time.deltaTime;									// 발포시간을 잰다.
 
 		if(timeFire > waitFire){										// 특정시간 이상이면
-			int s = Random.Range(0,2);									// 좌 우 발포 랜덤선정
+			int side = Random.Range(0,2);									// 좌 우 발포 랜덤선정
 			
 		// Both bounds are re-rolled on every check. Counts 0–22 never fire, 25–31 always do, and
 		// 23–24 and 32–36 fire only on a lucky roll.
@@ -124,13 +124,13 @@ public class OnBoardGun_FA : MonoBehaviour {
 		
 		// Either way three bullets spawn at the gun's pose, and each bullet's own spawn spread
 		// pulls them apart.
-		if(s == 0){
+		if(side == 0){
 			Instantiate(bullet, transform.position, transform.rotation);										 
 			Instantiate(bullet, transform.position, transform.rotation);										 
 			Instantiate(bullet, transform.position, transform.rotation);										 
 		}
 		
-		if(s == 1){
+		if(side == 1){
 			Instantiate(bullet, transform.position, transform.rotation);										 
 			Instantiate(bullet, transform.position, transform.rotation);										 
 			Instantiate(bullet, transform.position, transform.rotation);										 

@@ -31,10 +31,10 @@ public class Radar_FA : MonoBehaviour
             {
                 // Index 0 of the friendly list is never chosen, since the range starts at 1 and
                 // excludes the length.
-                int num = UnityEngine.Random.Range(1, this.wingCommand.unitOn_OurForces.Length);
-                if (this.wingCommand.unitOn_OurForces[num] == 1 && Vector3.Distance(base.transform.position, this.wingCommand.transform_OurForces[num].position) < this.distance_Radar && this.wingCommand.status_OurForces[num] == 1)
+                int candidate = UnityEngine.Random.Range(1, this.wingCommand.unitOn_OurForces.Length);
+                if (this.wingCommand.unitOn_OurForces[candidate] == 1 && Vector3.Distance(base.transform.position, this.wingCommand.transform_OurForces[candidate].position) < this.distance_Radar && this.wingCommand.status_OurForces[candidate] == 1)
                 {
-                    this.targetNum = num;
+                    this.targetNum = candidate;
                     this.signal_HaveTarget = 1;
                     // Returning right after choosing means turning and firing start on the next
                     // frame.
@@ -78,19 +78,19 @@ public class Radar_FA : MonoBehaviour
                 this.timeFire += Time.deltaTime;
                 if (this.timeFire > this.waitFire)
                 {
-                    int num = UnityEngine.Random.Range(0, 2);
+                    int side = UnityEngine.Random.Range(0, 2);
                     // Shots are spawned only while the shot count is between two fresh random
                     // bounds, roughly shots 23 to 37 of each cycle; the other ticks count but fire
                     // nothing. Three bullets leave one randomly chosen gun.
                     if (this.countFire > UnityEngine.Random.Range(22, 25) && this.countFire < UnityEngine.Random.Range(32, 38))
                     {
-                        if (num == 0)
+                        if (side == 0)
                         {
 				UnityEngine.Object.Instantiate<GameObject>(this.bullet, this.point_GunL.position, this.point_GunL.rotation);
 				UnityEngine.Object.Instantiate<GameObject>(this.bullet, this.point_GunL.position, this.point_GunL.rotation);
 				UnityEngine.Object.Instantiate<GameObject>(this.bullet, this.point_GunL.position, this.point_GunL.rotation);
                         }
-                        if (num == 1)
+                        if (side == 1)
                         {
 				UnityEngine.Object.Instantiate<GameObject>(this.bullet, this.point_GunR.position, this.point_GunR.rotation);
 				UnityEngine.Object.Instantiate<GameObject>(this.bullet, this.point_GunR.position, this.point_GunR.rotation);
