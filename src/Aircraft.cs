@@ -2,12 +2,12 @@ using UnityEngine;
 
 //自機・敵機の飛行
 //自機・敵機の戦闘
+/// <summary>
+/// One component per plane, friendly or enemy by isEnemy. Each frame it steers, fires and
+/// reports its state to CombatManager under the slot ID it claims in Awake.
+/// </summary>
 public class Aircraft : MonoBehaviour
 {
-    /// <summary>
-    /// One component per plane, friendly or enemy by isEnemy. Each frame it steers, fires and
-    /// reports its state to CombatManager under the slot ID it claims in Awake.
-    /// </summary>
     private int myID;
     public bool isLive;
     public bool isEnemy;
@@ -276,12 +276,12 @@ public class Aircraft : MonoBehaviour
 
             // With the target behind, the plane rolls and yaws toward a point above the target's x
             // and z at a fixed height of 500 while pulling, rather than toward the target itself.
-            Vector3 target1 = new Vector3();
-            target1.x = myTarget.x;
-            target1.y = 500f;
-            target1.z = myTarget.z;
-            Control_WingToVerticality(target1, 1.2f);
-            Control_WingToTargetByTurning(target1, 20f / 40f);
+            Vector3 targetAtFixedHeight = new Vector3();
+            targetAtFixedHeight.x = myTarget.x;
+            targetAtFixedHeight.y = 500f;
+            targetAtFixedHeight.z = myTarget.z;
+            Control_WingToVerticality(targetAtFixedHeight, 1.2f);
+            Control_WingToTargetByTurning(targetAtFixedHeight, 20f / 40f);
         }
 
         if (Vector3.Angle(myTarget - m_transform.position, m_transform.forward) <= angleOutofSight && Vector3.Angle(myTarget - m_transform.position, m_transform.forward) > angleHigh)

@@ -7,10 +7,10 @@ using UnityEngine;
 public class Tank : MonoBehaviour
 {
     //------------------------Parameter-----------------------
-    public bool isLive;
     /// <summary>
     /// Never set true in this class, so a tank must start with isLive true or Update does nothing.
     /// </summary>
+    public bool isLive;
     public bool isEnemy;
 
     private int myID;
